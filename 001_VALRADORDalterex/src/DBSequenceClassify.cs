@@ -111,25 +111,25 @@ namespace VALRADOR.Dalterex
 
                             test.Set(
                                 wire, 
-                                (int)SequenceClassifyTest.ClassifyParam.VDC, 
+                                (int)SequenceClassifyTest.MeasType.VDC, 
                                 value_vdc, (byte)range_vdc, (byte)flags_vdc
                                 );
 
                             test.Set(
                                 wire,
-                                (int)SequenceClassifyTest.ClassifyParam.VAC,
+                                (int)SequenceClassifyTest.MeasType.VAC,
                                 value_vac, (byte)range_vac, (byte)flags_vac
                                 );
 
                             test.Set(
                                 wire,
-                                (int)SequenceClassifyTest.ClassifyParam.R,
+                                (int)SequenceClassifyTest.MeasType.RES,
                                 value_r, (byte)range_r, (byte)flags_r
                                 );
 
                             test.Set(
                                 wire,
-                                (int)SequenceClassifyTest.ClassifyParam.IFOM,
+                                (int)SequenceClassifyTest.MeasType.IFOM,
                                 value_ifom, (byte)range_ifom, (byte)flags_ifom
                                 );
 

@@ -2,6 +2,13 @@ using System;
 
 namespace VALRADOR.Dalterex
 {
+	/// <summary>
+	/// A recorded test, from a sequence stage or a manual test.
+	/// </summary>
+	public interface ITest
+	{
+	}
+
 	public class SequenceTest : ITest
 	{
 		protected Sequence sequence;

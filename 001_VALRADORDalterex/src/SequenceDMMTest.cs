@@ -29,6 +29,14 @@ namespace VALRADOR.Dalterex
 			IAC     = 6,
 		};
 
+		public const int DMM_TEST_VDC = (int)MeasType.VDC;
+		public const int DMM_TEST_VAC = (int)MeasType.VAC;
+		public const int DMM_TEST_R = (int)MeasType.RES;
+		public const int DMM_TEST_C = (int)MeasType.CAP;
+		public const int DMM_TEST_AFOM = (int)MeasType.AFOM;
+		public const int DMM_TEST_IDC = (int)MeasType.IDC;
+		public const int DMM_TEST_IAC = (int)MeasType.IAC;
+
 		protected int[,] values = new int[7, PAIR_COUNT];
 		protected byte[,] flags = new byte[7, PAIR_COUNT];
 		protected byte[,] ranges = new byte[7, PAIR_COUNT];

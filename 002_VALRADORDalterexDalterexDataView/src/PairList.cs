@@ -53,7 +53,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
 				for (index = 0; index < PAIR_COUNT; index++)
 				{
-					Utility.ConvertScreenPairItemToPair(index, ref frwire, ref towire);
+					Utility.ConvertScreenPairItemToPair(index, out frwire, out towire);
 					if (!value[frwire-1] || !value[towire-1])
 					{
 						availablePairs[index] = false;
@@ -189,7 +189,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
 			for (index=0; index<PAIR_COUNT; index++)
 			{
-				Utility.ConvertScreenPairItemToPair(index, ref frwire, ref towire);
+				Utility.ConvertScreenPairItemToPair(index, out frwire, out towire);
 				
 				int left = 0;
 				// Same row geometry as the hit tests in OnMouseMove and OnMouseClick; changing one
