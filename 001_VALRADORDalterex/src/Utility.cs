@@ -695,6 +695,9 @@ namespace VALRADOR.Dalterex {
             Disconnected = 2,
             OpenCircuit = 3,
             Eol = 4,
+            // The two stages that a recorded sequence opens on, compared with each other
+            HISTORY = OnHook,
+            OBJECT = OffHook,
         };
         #endregion
 

@@ -11,6 +11,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
     using ZedGraph;
     using VALRADOR.Dalterex;
+    using Location = VALRADOR.Dalterex.Location;
 
     /// <summary>
     /// <para>The main class for data viewing contained in this assembly.</para>

@@ -994,6 +994,14 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         }
 
         /// <summary>
+        /// The tooltip of the point under the mouse: its pair and distance.
+        /// </summary>
+        private string Graph_PointValueEvent(ZedGraphControl sender, GraphPane pane, CurveItem curve, int iPt)
+        {
+            return curve.Label.Text + ": " + XAxis_ScaleFormatEvent(pane, pane.XAxis, curve.Points[iPt].X, iPt);
+        }
+
+        /// <summary>
         /// This function handles the graph zooming based on the horizontal zoom factor.
         /// </summary>
         /// <param name="sender"></param>

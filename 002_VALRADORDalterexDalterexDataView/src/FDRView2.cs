@@ -66,7 +66,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 
 		private IContainer components;
 		private DBTableLayout tblFDRMain;
-		private ZedGraphPanel2 graph;
+		private ZedGraphPanel graph;
 		private System.Windows.Forms.Label lblTitle;
 		private System.Windows.Forms.Label lblUnits;
 		private System.Windows.Forms.Label lblVelocityCoeff;
@@ -158,7 +158,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 			System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
 			System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
 			this.tblFDRMain = new VALRADOR.Dalterex.DalterexDataViewer.FDRView2.DBTableLayout();
-			this.graph = new VALRADOR.Dalterex.DalterexDataViewer.ZedGraphPanel2();
+			this.graph = new VALRADOR.Dalterex.DalterexDataViewer.ZedGraphPanel();
 			this.lblTitle = new System.Windows.Forms.Label();
 			this.lblUnits = new System.Windows.Forms.Label();
 			this.lblVelocityCoeff = new System.Windows.Forms.Label();
@@ -546,7 +546,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 
 			public delegate void TestRemovedHandler(FDRGraphInfo sender, FDRTestInfo test);
 
-			public ZedGraphPanel2 Panel;
+			public ZedGraphPanel Panel;
 			private List<FDRTestInfo> tests;
 			private string name;
 			private FDRGraphType type;
@@ -1390,6 +1390,12 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 		private string XAxis_ScaleFormatEvent(GraphPane pane, Axis axis, double val, int index)
 		{
 			return val.ToString("0") + (rdoEnglish.Checked ? " ft" : " m");
+		}
+
+		// The tooltip of the point under the mouse: its pair and distance.
+		private string Graph_PointValueEvent(ZedGraphControl sender, GraphPane pane, CurveItem curve, int iPt)
+		{
+			return curve.Label.Text + ": " + XAxis_ScaleFormatEvent(pane, pane.XAxis, curve.Points[iPt].X, iPt);
 		}
 
 		private void graph_Resize(object sender, EventArgs e)

@@ -40,7 +40,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         private bool[] chartActiveWires;
         private List<MultiGraphPane.GraphInfo> graphInfo = new List<MultiGraphPane.GraphInfo>();
         private FDRView2.FDRGraphInfo fdrGraphInfo = null;
-        private RFSpectrumView2.RFSpectrumGraphInfo rfSpectrumGraphInfo = null;
+        private RFSpectrumView.RFSpectrumGraphInfo rfSpectrumGraphInfo = null;
 
         [DllImport("gdi32.dll")]
         private static extern IntPtr CopyEnhMetaFile(IntPtr hEMFSrc, StringBuilder hFileName);
@@ -361,9 +361,9 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             }
             else if (item as ManualRFSpectrumTest != null)
             {
-                RFSpectrumView2 view5 = new RFSpectrumView2();
-                RFSpectrumView2.RFSpectrumGraphInfo info = new RFSpectrumView2.RFSpectrumGraphInfo("RF Spectrum Manual Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString(), RFSpectrumView2.RFSpectrumGraphInfo.RFSpectrumGraphType.RF_SPECTRUM_SINGLE_TEST);
-                info.AddTest(new RFSpectrumView2.RFSpectrumTestInfo(item, Color.Gray));
+                RFSpectrumView view5 = new RFSpectrumView();
+                RFSpectrumView.RFSpectrumGraphInfo info = new RFSpectrumView.RFSpectrumGraphInfo("RF Spectrum Manual Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString(), RFSpectrumView.RFSpectrumGraphInfo.RFSpectrumGraphType.RF_SPECTRUM_SINGLE_TEST);
+                info.AddTest(new RFSpectrumView.RFSpectrumTestInfo(item, Color.Gray));
                 view5.OpenGraph(info);
                 control = view5;
             }
@@ -571,11 +571,11 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                     }
                     else if (this.grdManualTests["colName", 0].Value as ManualRFSpectrumTest != null)
                     {
-                        RFSpectrumView2 view = new RFSpectrumView2();
-                        RFSpectrumView2.RFSpectrumGraphInfo info = new RFSpectrumView2.RFSpectrumGraphInfo("Manual RF Spectrum: Graphical Comparison", RFSpectrumView2.RFSpectrumGraphInfo.RFSpectrumGraphType.RF_SPECTRUM_COMPARE_TESTS);
+                        RFSpectrumView view = new RFSpectrumView();
+                        RFSpectrumView.RFSpectrumGraphInfo info = new RFSpectrumView.RFSpectrumGraphInfo("Manual RF Spectrum: Graphical Comparison", RFSpectrumView.RFSpectrumGraphInfo.RFSpectrumGraphType.RF_SPECTRUM_COMPARE_TESTS);
                         for (int i = 0; i < this.grdManualTests.Rows.Count; i++)
                             if (this.grdManualTests["colName", i].Value as ManualRFSpectrumTest != null)
-                                info.AddTest(new RFSpectrumView2.RFSpectrumTestInfo((ManualRFSpectrumTest)this.grdManualTests["colName", i].Value, this.grdManualTests["colColor", i].Style.BackColor));
+                                info.AddTest(new RFSpectrumView.RFSpectrumTestInfo((ManualRFSpectrumTest)this.grdManualTests["colName", i].Value, this.grdManualTests["colColor", i].Style.BackColor));
                         this.rfSpectrumGraphInfo = info;
                         view.OpenGraph(info);
                         view.Dock = DockStyle.Fill;
