@@ -137,7 +137,7 @@ namespace SampleJob
             long classify = stage == 2 ? Insert(conn, "T_CLASSIFY_SEQUENCE", seq, stage) : 0;
             long nljd = stage == 3 ? Insert(conn, "T_NLJD_SEQUENCE", seq, stage) : 0;
             long fdr = stage >= 2 ? Insert(conn, "T_FDR_SEQUENCE", seq, stage) : 0;
-            Insert(conn, "T_RF_ANTENNA_SEQUENCE_DATA", Insert(conn, "T_RF_ANTENNA_SEQUENCE", seq, stage), k, k + 1000);
+            Insert(conn, "T_RF_ANTENNA_SEQUENCE_DATA", Insert(conn, "T_RF_ANTENNA_SEQUENCE", seq, stage), k, k + 10);
 
             foreach (int[] p in Pairs())
             {

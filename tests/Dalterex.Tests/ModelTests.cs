@@ -121,7 +121,7 @@ namespace Dalterex.Tests
                         Assert.Equal(Items(d => (d + g) % 2 == 1), st.Audio.GetCorrelationData());
                         Assert.Equal(Items(d => (k / 2 + d) / 255.0), st.RFLevel.GetRFLevelPercentages());
                         Assert.Equal(Spectrum(k + 27), st.RFSpectrum.GetSpectrumData(27));
-                        Assert.Equal((k, k + 1000), (st.RFAntenna.GetLow(), st.RFAntenna.GetHigh()));
+                        Assert.Equal((k, k + 10), (st.RFAntenna.GetLow(), st.RFAntenna.GetHigh()));
                     }
             }
         }

@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using VALRADOR.Dalterex;
+using VALRADOR.Dalterex.DalterexDataViewer;
+using Xunit;
+using ZedGraph;
+
+namespace Dalterex.Tests
+{
+    /// <summary>
+    /// The data views opened on a stage of the sample job's first sequence or on a manual test.
+    /// </summary>
+    public class ViewTests
+    {
+        internal static IEnumerable<T> All<T>(Control root) where T : Control
+        {
+            foreach (Control c in root.Controls)
+            {
+                if (c is T) yield return (T)c;
+                foreach (T t in All<T>(c)) yield return t;
+            }
+        }
+
+        private static DataGridView Grid(Control view)
+        {
+            return All<DataGridView>(view).First(g => g.Columns.Contains("colLevels") || g.Columns.Contains("colVDC"));
+        }
+
+        private static string Tip(double level, string format)
+        {
+            return double.IsNaN(level) ? "Not Tested" : (level * 100).ToString(format) + "%";
+        }
+
+        [Fact]
+        public void DmmTable_ShowsTheStageValuesScaledToTheColumnMaximum()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                Sequence seq = job.Desk().Sequences[0];
+                DMMTabularView view = new DMMTabularView();
+                view.OpenSequence(seq, Sequence.Stage.OffHook);
+
+                double[] vdc = seq.OffHookStage.DMM.getVDCData();
+                DataGridView grid = Grid(view);
+                for (int i = 0; i < 28; i++)
+                    Assert.Equal((vdc[i] / vdc.Max()).ToString(), grid["colVDC", i].Tag);
+            }
+        }
+
+        [Fact]
+        public void PairViews_FillEachPairWithTheModelsLevels()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                Sequence seq = job.Desk().Sequences[1];
+                NLJDView nljd = new NLJDView();
+                nljd.OpenSequence(seq, Sequence.Stage.OpenCircuit);
+                RFLevelView level = new RFLevelView();
+                level.OpenSequence(seq, Sequence.Stage.Eol);
+                ClassifyPairView classify = new ClassifyPairView();
+                classify.OpenSequence(seq, Sequence.Stage.Disconnected);
+
+                double[] second = seq.OpenCircuitStage.NLJD.GetSecondHarmonicPercentages();
+                double[] third = seq.OpenCircuitStage.NLJD.GetThirdHarmonicPercentages();
+                double[] levels = seq.EOLStage.RFLevel.GetRFLevelPercentages();
+                double[] classes = seq.DisconnectedStage.Classify.GetChartWidthPercentages(9);
+                for (int i = 0; i < 28; i++)
+                {
+                    int pri, sec;
+                    Utility.ConvertDataItemToPair(i, out pri, out sec);
+                    Assert.Equal("2nd: " + (second[i] * 100.0).ToString("0.00") + "% 3rd: " + (third[i] * 100.0).ToString("0.00") + "%", Grid(nljd)["colLevels", i].Value.ToString());
+                    Assert.Equal("Pair " + pri + "-" + sec + ":  " + Tip(levels[i], "0"), Grid(level)["colLevels", i].ToolTipText);
+                    Assert.Equal("Pair " + pri + "-" + sec + ": " + Tip(classes[i], "0"), Grid(classify)["colLevels", i].ToolTipText);
+                }
+            }
+        }
+
+        [Fact]
+        public void RFAntennaView_ShowsLowAndHighLevels()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                Sequence seq = job.Desk().Sequences[0];
+                RFAntennaView view = new RFAntennaView();
+                view.OpenSequence(seq, Sequence.Stage.OffHook);
+
+                SequenceRFAntennaTest test = seq.OffHookStage.RFAntenna;
+                string[] texts = All<System.Windows.Forms.Label>(view).Where(l => l.Name.EndsWith("Percentage")).OrderBy(l => l.Name).Select(l => l.Text).ToArray();
+                Assert.Equal(new[] { (test.GetHigh() / 2.55).ToString("0.0") + "%", (test.GetLow() / 2.55).ToString("0.0") + "%" }, texts);
+            }
+        }
+
+        [Fact]
+        public void FdrViews_PlotOneCurvePerPairWithData()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                SequenceFDRTest stageTest = job.Desk().Sequences[0].EOLStage.FDR;
+                FDRView view = new FDRView();
+                FDRView.FDRGraphInfo info = new FDRView.FDRGraphInfo("FDR", FDRView.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
+                info.AddTest(new FDRView.FDRTestInfo(stageTest, Color.Gray));
+                view.OpenGraph(info);
+                int withData = Enumerable.Range(0, 28).Count(i => stageTest.GetShortRangeData(i) != null);
+                Assert.Equal(withData, All<ZedGraphControl>(view).Single().GraphPane.CurveList.Count);
+
+                ManualFDRTest manual = ManualFDRTest.GetList(job.Conn)[0];
+                FDRView2 view2 = new FDRView2();
+                FDRView2.FDRGraphInfo info2 = new FDRView2.FDRGraphInfo("FDR", FDRView2.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
+                info2.AddTest(new FDRView2.FDRTestInfo(manual, Color.Gray));
+                view2.OpenGraph(info2);
+                withData = Enumerable.Range(0, 28).Count(i => manual.GetShortRangeData(i) != null);
+                Assert.Equal(withData, All<ZedGraphControl>(view2).Single().GraphPane.CurveList.Count);
+            }
+        }
+
+        [Fact]
+        public void RFSpectrumView_PlotsOneSpectrumPerPair()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                SequenceRFSpectrumTest test = job.Desk().Sequences[0].OnHookStage.RFSpectrum;
+                RFSpectrumView view = new RFSpectrumView();
+                RFSpectrumView.RFSpectrumGraphInfo info = new RFSpectrumView.RFSpectrumGraphInfo("RF", RFSpectrumView.RFSpectrumGraphInfo.RFSpectrumGraphType.RF_SPECTRUM_SINGLE_TEST);
+                info.AddTest(new RFSpectrumView.RFSpectrumTestInfo(test, Color.Gray));
+                view.OpenGraph(info);
+
+                CurveList curves = All<ZedGraphControl>(view).Single().GraphPane.CurveList;
+                Assert.Equal(Enumerable.Range(0, 28).Count(i => test.GetSpectrumData(i) != null), curves.Count);
+                Assert.Equal(test.GetSpectrumData(0).Max(), Enumerable.Range(0, curves[0].Points.Count).Max(i => curves[0].Points[i].Y), 6);
+            }
+        }
+
+        [Fact]
+        public void SequenceSummary_GraphsBothStagesInTheirColours()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                Sequence seq = job.Desk().Sequences[0];
+                SequenceSummaryView view = new SequenceSummaryView();
+                view.OpenSummary(seq, Sequence.Stage.OnHook, Color.Blue, seq, Sequence.Stage.OffHook, Color.Green);
+
+                ZedGraphPanel[] graphs = All<ZedGraphPanel>(view).ToArray();
+                Assert.Equal(4, graphs.Length);
+                foreach (ZedGraphPanel graph in graphs)
+                {
+                    Color[] colours = graph.Graph.GraphPane.CurveList.Select(c => c.Color).Distinct().ToArray();
+                    Assert.Contains(Color.Blue, colours);
+                    Assert.Contains(Color.Green, colours);
+                }
+            }
+        }
+
+        [Fact]
+        public void ZedGraphPanel_ZoomsTheXScaleBetweenOneAndTheMaximum()
+        {
+            Form form = new Form();
+            ZedGraphPanel panel = new ZedGraphPanel();
+            panel.Dock = DockStyle.Fill;
+            panel.DisplayControls = true;
+            form.Controls.Add(panel);
+            form.Show();
+            panel.DataXMin = 0;
+            panel.DataXMax = 100;
+            panel.MaxHorizontalZoomFactor = 4;
+            panel.Graph.GraphPane.XAxis.Scale.Min = 0;
+            panel.Graph.GraphPane.XAxis.Scale.Max = 100;
+            int changes = 0;
+            panel.ZoomChangedEvent += delegate { changes++; };
+            Button[] buttons = All<Button>(panel).ToArray();
+
+            buttons[0].PerformClick();
+            Scale scale = panel.Graph.GraphPane.XAxis.Scale;
+            Assert.Equal(new[] { 25d, 75d }, new[] { scale.Min, scale.Max });
+            buttons[0].PerformClick();
+            buttons[0].PerformClick();
+            Assert.Equal(4, panel.HorizontalZoomFactor);
+            Assert.Equal(2, changes);
+            Assert.Equal(25, scale.Max - scale.Min);
+
+            buttons[2].PerformClick();
+            Assert.Equal(new[] { 0d, 100d }, new[] { scale.Min, scale.Max });
+            Assert.Equal(3, changes);
+            form.Dispose();
+        }
+    }
+}
