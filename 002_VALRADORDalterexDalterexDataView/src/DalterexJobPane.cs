@@ -1294,9 +1294,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 components = null;
             }
 
-            tempBackground.Dispose();
-            toolTip.Dispose();
-            savedTip.Dispose();
+            // Only on Dispose: from the finalizer these objects may already be finalized.
+            if (disposing)
+            {
+                tempBackground.Dispose();
+                toolTip.Dispose();
+                savedTip.Dispose();
+            }
 
             base.Dispose(disposing);
         }
