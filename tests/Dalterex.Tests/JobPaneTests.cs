@@ -209,6 +209,29 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void DoubleClickingTreeNodes_OpensASequenceOrManualTestPaneOnce()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            using (DalterexJobPane pane = new DalterexJobPane("Data Source=" + job.Path))
+            {
+                Action<string, TreeNode> doubleClick = (handler, node) => pane.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(pane, new object[] { node.TreeView, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 1, 1) });
+                TreeNode sequence = pane.SequenceTree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Head Office").Nodes[0].Nodes[0].Nodes[0].Nodes[0];
+                TreeNode dmm = pane.ManualTree.Nodes[0];
+
+                doubleClick("treeSequence_NodeMouseDoubleClick", sequence);
+                doubleClick("treeSequence_NodeMouseDoubleClick", sequence);
+                doubleClick("treeManual_NodeMouseDoubleClick", dmm.Nodes[1]);
+                doubleClick("treeManual_NodeMouseDoubleClick", dmm);
+
+                TabControl tabs = Field<TabControl>(pane, "tabsData");
+                Assert.Equal(new[] { "Seq [Sequence 1]", "Man [DMM]" }, tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+                Assert.IsType<DalterexSequencePane>(tabs.TabPages[0].Controls[0]);
+                Assert.IsType<ManualTestPane>(tabs.TabPages[1].Controls[0]);
+            }
+        }
+
+        [Fact]
         public void TreeButtons_AddEditAndDeleteLocationsAndTargets_ButNotATargetWithSequences()
         {
             using (SampleJobFile job = new SampleJobFile())
