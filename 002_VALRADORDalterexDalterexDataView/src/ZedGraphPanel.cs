@@ -51,7 +51,6 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             this.pnlControls.Controls.AddRange(new Control[] { this.btnZoomIn, this.btnZoomOut, this.btnZoomReset });
 
             this.graph.Location = new Point(0, 0);
-            this.graph.GraphPane.Title.IsVisible = false;
             this.pnlGraph.Dock = DockStyle.Fill;
             this.pnlGraph.Controls.Add(this.graph);
             this.pnlGraph.Resize += delegate { layoutGraph(); };
