@@ -86,7 +86,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             this.pnlScrollPanel.Margin = new Padding(0);
             this.pnlScrollPanel.Name = "pnlScrollPanel";
             this.pnlScrollPanel.Size = new Size(0x322, 0x23c);
-            this.tblDataPaneMain.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.tblDataPaneMain.Dock = DockStyle.Top;
             this.tblDataPaneMain.AutoSize = true;
             this.tblDataPaneMain.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.tblDataPaneMain.ColumnCount = 2;

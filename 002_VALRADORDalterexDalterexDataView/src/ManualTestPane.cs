@@ -110,7 +110,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             this.pnlScrollPanel.Size = new Size(0x322, 0x23c);
             this.pnlScrollPanel.TabIndex = 2;
             this.pnlScrollPanel.Scroll += new ScrollEventHandler(this.pnlScrollPanel_Scroll);
-            this.tblDataPaneMain.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.tblDataPaneMain.Dock = DockStyle.Top;
             this.tblDataPaneMain.AutoSize = true;
             this.tblDataPaneMain.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.tblDataPaneMain.ColumnCount = 2;

@@ -168,6 +168,32 @@ namespace Dalterex.Tests {
         }
 
         [Fact]
+        public void ShownInAWindow_EveryDmmColumnCanBeSeenOrScrolledTo()
+        {
+            using (Form form = new Form())
+            {
+                DalterexJobPane jobPane = new DalterexJobPane("Data Source=" + job.Path);
+                jobPane.Dock = DockStyle.Fill;
+                form.ClientSize = new Size(1208, 710);
+                form.Controls.Add(jobPane);
+                form.Show();
+                TreeNode test = jobPane.ManualTree.Nodes[0].Nodes[0];
+                typeof(DalterexJobPane).GetMethod("treeManual_NodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(jobPane, new object[] { test.TreeView, new TreeNodeMouseClickEventArgs(test, MouseButtons.Left, 2, 1, 1) });
+                Application.DoEvents();
+
+                ManualTestPane pane = (ManualTestPane)field<TabControl>(jobPane, "tabsData").TabPages[0].Controls[0];
+                Panel scroll = field<Panel>(pane, "pnlScrollPanel");
+                DataGridView grid = field<DataGridView>(shown(pane), "grdPairData");
+                foreach (DataGridViewColumn column in grid.Columns)
+                {
+                    Rectangle shownAt = scroll.RectangleToClient(grid.RectangleToScreen(grid.GetColumnDisplayRectangle(column.Index, false)));
+                    Assert.True(shownAt.Width > 0 && shownAt.Right <= scroll.DisplayRectangle.Right, column.Name + " at " + shownAt + " in " + scroll.DisplayRectangle);
+                }
+            }
+        }
+
+        [Fact]
         public void AddTests_OfASecondKind_Throws() {
             using (var pane = new ManualTestPane()) {
                 pane.AddTests(load("Audio"));
