@@ -4,6 +4,7 @@
  * the target.
  */
 using System.Data;
+using System.Drawing;
 using System.Data.Common;
 using System.IO;
 using System.Windows.Forms;
@@ -51,8 +52,23 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
         protected override void OnDrawNode(DrawTreeNodeEventArgs e)
         {
-            e.DrawDefault = true;
+            DrawNode(this, e);
             base.OnDrawNode(e);
+        }
+
+        /// <summary>
+        /// Draws the selected node's highlight and name itself (Mono leaves them out), and any other
+        /// node by default.
+        /// </summary>
+        internal static void DrawNode(TreeView tree, DrawTreeNodeEventArgs e)
+        {
+            if ((e.State & TreeNodeStates.Selected) == 0)
+            {
+                e.DrawDefault = true;
+                return;
+            }
+            e.Graphics.FillRectangle(tree.Focused ? SystemBrushes.Highlight : SystemBrushes.Control, e.Bounds);
+            TextRenderer.DrawText(e.Graphics, e.Node.Text, e.Node.NodeFont ?? tree.Font, e.Bounds, tree.Focused ? SystemColors.HighlightText : SystemColors.ControlText, TextFormatFlags.VerticalCenter);
         }
     }
 

@@ -678,10 +678,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 // Set the appropriate image format
                 ImageFormat format;
                 {
-                    // Initialize a bitmap
-                    Bitmap bitmap = new Bitmap(pnlRightSide.Bounds.Width, pnlRightSide.Bounds.Height);
-                    // Draw the right panel to the bitmap
-                    this.pnlRightSide.DrawToBitmap(bitmap, new Rectangle(0, 0, pnlRightSide.Bounds.Width, pnlRightSide.Bounds.Height));
+                    // Draw the right panel to a bitmap
+                    Bitmap bitmap = this.drawToBitmap(this.pnlRightSide);
                     if (dialog.FilterIndex == 1)
                         format = ImageFormat.Bmp;
                     else
@@ -701,6 +699,20 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 if (this.pnlRightSide.Controls.Count > 0 && this.pnlRightSide.Controls[0] as MultiGraphPane != null)
                     ((MultiGraphPane)this.pnlRightSide.Controls[0]).ShowControls = true;
             }
+        }
+
+        // Draws the control and then each visible child at its place: under Mono, DrawToBitmap
+        // paints the control alone.
+        private Bitmap drawToBitmap(Control ctrl)
+        {
+            Bitmap bitmap = new Bitmap(ctrl.Width, ctrl.Height);
+            ctrl.DrawToBitmap(bitmap, new Rectangle(Point.Empty, ctrl.Size));
+            using (Graphics g = Graphics.FromImage(bitmap))
+                for (int i = ctrl.Controls.Count - 1; i >= 0; i--)
+                    if (ctrl.Controls[i].Visible && ctrl.Controls[i].Width > 0 && ctrl.Controls[i].Height > 0)
+                        using (Bitmap child = this.drawToBitmap(ctrl.Controls[i]))
+                            g.DrawImageUnscaled(child, ctrl.Controls[i].Location);
+            return bitmap;
         }
 
         private Metafile drawToMetafile(Control ctrl)

@@ -65,7 +65,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
         protected override void OnDrawNode(DrawTreeNodeEventArgs e)
         {
-            e.DrawDefault = true;
+            LocationTree.DrawNode(this, e);
             base.OnDrawNode(e);
         }
 

@@ -678,11 +678,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             OOBCurve.Line.IsVisible = false;
             #endregion
             #region No Data AddCurves
-            Metafile m1 = null;
-            using(Graphics g = this.CreateGraphics())
+            Bitmap m1 = new Bitmap(11, 11);
             {
-                IntPtr ptr = g.GetHdc();
-                m1 = new Metafile(ptr, EmfType.EmfPlusDual);
                 using (Graphics gm = Graphics.FromImage(m1))
                 {
                     using (Brush brush = new SolidBrush(color1))
@@ -694,7 +691,6 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                         }
                     }
                 }
-                g.ReleaseHdc(ptr);
             }
 
             LineItem NoDataCurve = myGraphPane.AddCurve(Utility.GetStageText(stageType1), noDataList1,
@@ -708,11 +704,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             NoDataCurve.Symbol.Size = 35;
             NoDataCurve.Line.IsVisible = false;
             
-            Metafile m2 = null;
-            using (Graphics g = this.CreateGraphics())
+            Bitmap m2 = new Bitmap(11, 11);
             {
-                IntPtr ptr = g.GetHdc();
-                m2 = new Metafile(ptr, EmfType.EmfPlusDual);
                 using (Graphics gm = Graphics.FromImage(m2))
                 {
                     using (Brush brush = new SolidBrush(color2))
@@ -724,7 +717,6 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                         }
                     }
                 }
-                g.ReleaseHdc(ptr);
             }
 
             NoDataCurve = myGraphPane.AddCurve(Utility.GetStageText(stageType2), noDataList2,

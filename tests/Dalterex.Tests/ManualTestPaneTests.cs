@@ -194,6 +194,40 @@ namespace Dalterex.Tests {
         }
 
         [Fact]
+        public void SaveImage_SavesTheComparisonAsShown()
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            using (Form form = new Form())
+            {
+                ManualTestPane pane = new ManualTestPane();
+                pane.Dock = DockStyle.Fill;
+                form.ClientSize = new Size(1208, 710);
+                form.Controls.Add(pane);
+                form.Show();
+                pane.AddTests(load("DMM"));
+                pane.ShowCompare();
+                Func<Form, bool> typePath = f =>
+                {
+                    ViewTests.All<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                    return false;
+                };
+                using (new DialogAnswerer(typePath))
+                    field<Button>(pane, "btnSaveImage").PerformClick();
+            }
+            using (Bitmap image = new Bitmap(path))
+            {
+                List<Color> pixels = new List<Color>();
+                for (int x = 0; x < image.Width; x += 2)
+                    for (int y = 0; y < image.Height; y += 2)
+                        pixels.Add(image.GetPixel(x, y));
+                // The bars' own colours, as the JPEG keeps them.
+                Assert.Contains(pixels, c => c.R > 200 && c.G < 60 && c.B < 60);
+                Assert.Contains(pixels, c => c.B > 200 && c.R < 60 && c.G < 60);
+            }
+            System.IO.File.Delete(path);
+        }
+
+        [Fact]
         public void AddTests_OfASecondKind_Throws() {
             using (var pane = new ManualTestPane()) {
                 pane.AddTests(load("Audio"));

@@ -154,6 +154,23 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void SequenceSummary_MarksTheStageWithoutDataInItsColour()
+        {
+            using (SampleJobFile job = new SampleJobFile()
+                .Exec("DELETE FROM T_DMM_SEQUENCE_VCR_DATA WHERE RIID = (SELECT rowid FROM T_DMM_SEQUENCE WHERE SEQIID = ? AND STAGE = ?)", 1, (int)Sequence.Stage.OffHook))
+            {
+                Sequence seq = job.Desk().Sequences[0];
+                SequenceSummaryView view = new SequenceSummaryView();
+                view.OpenSummary(seq, Sequence.Stage.OnHook, Color.Blue, seq, Sequence.Stage.OffHook, Color.Green);
+
+                using (Bitmap image = All<ZedGraphPanel>(view).Single(g => g.Name == "vdcGraph").Graph.GraphPane.GetImage())
+                {
+                    Assert.Contains(Color.Green.ToArgb(), Enumerable.Range(0, image.Width * image.Height).Select(i => image.GetPixel(i % image.Width, i / image.Width).ToArgb()));
+                }
+            }
+        }
+
+        [Fact]
         public void ZedGraphPanel_ZoomsTheXScaleBetweenOneAndTheMaximum()
         {
             Form form = new Form();
