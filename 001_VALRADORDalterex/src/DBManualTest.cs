@@ -93,7 +93,7 @@ namespace VALRADOR.Dalterex
 					int flags_vdc = rdr.GetInt32(2);
 					int range_vdc = rdr.GetInt32(3);
 					int value_vdc = rdr.GetInt32(4);
-					rdr.GetInt32(5);
+					int flags_vac = rdr.GetInt32(5);
 					int range_vac = rdr.GetInt32(6);
 					int value_vac = rdr.GetInt32(7);
 					int flags_r = rdr.GetInt32(8);
@@ -106,9 +106,8 @@ namespace VALRADOR.Dalterex
 					int range_afom = rdr.GetInt32(15);
 					int value_afom = rdr.GetInt32(16);
 
-					//The VAC status is taken from the _VDC column.
 					test.SetPairData(item, 0, value_vdc, (byte)range_vdc, (byte)flags_vdc);
-					test.SetPairData(item, 1, value_vac, (byte)range_vac, (byte)flags_vdc);
+					test.SetPairData(item, 1, value_vac, (byte)range_vac, (byte)flags_vac);
 					test.SetPairData(item, 2, value_r, (byte)range_r, (byte)flags_r);
 					test.SetPairData(item, 3, value_c, (byte)range_c, (byte)flags_c);
 					test.SetPairData(item, 4, value_afom, (byte)range_afom, (byte)flags_afom);

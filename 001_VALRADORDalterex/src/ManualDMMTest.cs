@@ -40,6 +40,10 @@ namespace VALRADOR.Dalterex
 		public ManualDMMTest(String name, DateTime date, int iid)
 			: base(name, date, iid)
         {
+			// Make sure the pair test is all off
+			for (int i = 0; i < 7; i++)
+				for (int j = 0; j < PAIR_COUNT; j++)
+					flags[i, j] = (byte)(DMM_FLAGS.UNTESTED);
         }
 
 
@@ -550,7 +554,7 @@ namespace VALRADOR.Dalterex
 			bool dirty = false;
 			if (data_item >= 0)
 			{
-				if (data_item <= PAIR_COUNT)
+				if (data_item < PAIR_COUNT)
 				{
 					if (values[type, data_item] != value)
 					{

@@ -544,7 +544,7 @@ namespace VALRADOR.Dalterex
 			bool dirty = false;
 			if (data_item >= 0)
 			{
-				if (data_item <= PAIR_COUNT)
+				if (data_item < PAIR_COUNT)
 				{
 					if (values[type, data_item] != value)
 					{

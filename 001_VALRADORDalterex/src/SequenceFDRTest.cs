@@ -113,8 +113,6 @@ namespace VALRADOR.Dalterex
 
 				if (flags == (FILLED_80K | FILLED_20K)) {
 					hasData = true;
-				} else {
-					hasData = false;
 				}
 			}
 			return retval;

@@ -482,7 +482,7 @@ namespace VALRADOR.Dalterex {
                             vdc_flags = reader.GetInt32( 2 );
                             vdc_range = reader.GetInt32( 3 );
                             vdc_value = reader.GetInt32( 4 );
-                            vac_flags = reader.GetInt32( 5 );//unused
+                            vac_flags = reader.GetInt32( 5 );
                             vac_range = reader.GetInt32( 6 );
                             vac_value = reader.GetInt32( 7 );
                             r_flags = reader.GetInt32( 8 );
@@ -496,7 +496,7 @@ namespace VALRADOR.Dalterex {
                             afom_value = reader.GetInt32( 16 );
 
                             abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_VDC, vdc_value, (byte)vdc_range, (byte)vdc_flags );
-                            abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_VAC, vac_value, (byte)vac_range, (byte)vdc_flags );
+                            abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_VAC, vac_value, (byte)vac_range, (byte)vac_flags );
                             abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_R, r_value, (byte)r_range, (byte)r_flags );
                             abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_C, c_value, (byte)c_range, (byte)c_flags );
                             abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_AFOM, afom_value, (byte)afom_range, (byte)afom_flags );

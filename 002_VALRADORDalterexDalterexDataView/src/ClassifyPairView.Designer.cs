@@ -118,7 +118,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             this.colLevels.Name = "colLevels";
             this.colLevels.ReadOnly = true;
             this.colLevels.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.colLevels.ToolTipText = "NLJD Harmonic Levels";
+            this.colLevels.ToolTipText = "Classify Levels";
             this.colLevels.Width = 259;
             // 
             // colPair

@@ -552,7 +552,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                     else if (this.grdManualTests["colName", 0].Value as ManualAudioTest != null)
                     {
                         pane.Title = "Manual Audio - Graphical Comparison";
-                        MultiGraphPane.GraphInfo info = new MultiGraphPane.GraphInfo(MultiGraphPane.GRAPH_TYPE.AUDIO_GRAPH, this.chartActivePairs, this.chartActiveWires, "RF Level", 400);
+                        MultiGraphPane.GraphInfo info = new MultiGraphPane.GraphInfo(MultiGraphPane.GRAPH_TYPE.AUDIO_GRAPH, this.chartActivePairs, this.chartActiveWires, "Audio", 400);
                         for (int i = 0; i < this.grdManualTests.Rows.Count; i++)
                             if (this.grdManualTests["colName", i].Value as ManualAudioTest != null)
                                 info.AddTest(new MultiGraphPane.TestInfo((ManualAudioTest)this.grdManualTests["colName", i].Value, this.grdManualTests["colColor", i].Style.BackColor));

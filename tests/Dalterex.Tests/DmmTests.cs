@@ -82,5 +82,14 @@ namespace Dalterex.Tests
                 Assert.Equal(hasData, t.HasData);
             }
         }
+
+        [Fact]
+        public void PairDataPastTheLastPair_IsRefused()
+        {
+            SequenceDMMTest sequence = new SequenceDMMTest(Sequence.Stage.OnHook, null);
+            ManualDMMTest manual = new ManualDMMTest("Manual", System.DateTime.MinValue, 1);
+            Assert.False(sequence.SetPairData(SequenceDMMTest.PAIR_COUNT, (int)MeasType.VDC, 1, 0, 0));
+            Assert.False(manual.SetPairData(ManualDMMTest.PAIR_COUNT, (int)MeasType.VDC, 1, 0, 0));
+        }
     }
 }

@@ -143,16 +143,23 @@ namespace Dalterex.Tests
         }
 
         [Fact]
-        public void NextInstance_HandsItsFilesButNotItsSwitchesToTheRunningWindow()
+        public void NextInstance_HandsItsFilesButNotItsSwitchToTheRunningWindow()
         {
             using (SampleJobFile a = new SampleJobFile())
+            using (SampleJobFile b = new SampleJobFile())
+            using (SampleJobFile c = new SampleJobFile())
             using (frmDalterexDataViewer form = MainWindow())
+            using (DialogAnswerer answerer = new DialogAnswerer())
             {
                 typeof(Program).GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, form);
-                StartupNextInstanceEventArgs e = new StartupNextInstanceEventArgs(new ReadOnlyCollection<string>(new[] { "DalterexDataViewer.exe", "/debug", a.Path }), false);
-                typeof(Program).GetMethod("OnStartupNextInstance", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(new Program(), new object[] { e });
+                MethodInfo next = typeof(Program).GetMethod("OnStartupNextInstance", BindingFlags.Instance | BindingFlags.NonPublic);
+                next.Invoke(new Program(), new object[] { new StartupNextInstanceEventArgs(new ReadOnlyCollection<string>(new[] { "DalterexDataViewer.exe", "/debug", a.Path }), false) });
+                // A missing file between two others is refused on its own.
+                string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "missing.tal");
+                next.Invoke(new Program(), new object[] { new StartupNextInstanceEventArgs(new ReadOnlyCollection<string>(new[] { "DalterexDataViewer.exe", b.Path, missing, c.Path }), false) });
 
-                Assert.Equal(new[] { a.Path }, Tabs(form).Select(t => t.Text));
+                Assert.Equal(new[] { a.Path, b.Path, c.Path }, Tabs(form).Select(t => t.Text));
+                Assert.Equal(new[] { "Error Opening Dalterex Database" }, answerer.Captions);
             }
         }
 

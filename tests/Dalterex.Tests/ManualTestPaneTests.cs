@@ -11,7 +11,7 @@ using ZedGraph;
 
 namespace Dalterex.Tests {
     // ManualTestPane on the sample job's manual tests (two of each kind), where test 1 is left without
-    // data on pair 7-8 and test 2's VDC (and so its VAC) is out of range on pair 1-5.
+    // data on pair 7-8 (for DMM: its VDC and R) and test 2's VDC is out of range on pair 1-5.
     public class ManualTestPaneTests : IDisposable {
         readonly SampleJobFile job = new SampleJobFile();
 
@@ -119,6 +119,7 @@ namespace Dalterex.Tests {
                 Func<ManualTest, double[]>[] values = graphValues(kind);
                 List<ZedGraphPanel> panels = graphs(multi);
                 Assert.Equal(values.Length, panels.Count);
+                Assert.All(panels, p => Assert.StartsWith(kind == "RFLevel" ? "RF Level" : kind, p.Graph.GraphPane.Title.Text));
                 for (int g = 0; g < panels.Count; g++) {
                     List<BarItem> series = bars(panels[g]);
                     Assert.Equal(new[] { Color.Red, Color.Blue }, series.Select(b => b.Color));

@@ -296,6 +296,47 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void DmmVac_IsJudgedByItsOwnFlags()
+        {
+            // Pair 1-2: VAC untested; pair 1-3: VDC out of range, VAC good.
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                foreach (string table in new[] { "T_DMM_SEQUENCE_VCR_DATA", "T_DMM_MANUAL_VCR_DATA" })
+                    job.Exec("UPDATE " + table + " SET FLAGS_VAC = ? WHERE PRI = ? AND SEC = ?", 0x40, 1, 2)
+                       .Exec("UPDATE " + table + " SET FLAGS_VDC = ? WHERE PRI = ? AND SEC = ?", 0x10, 1, 3);
+                Assert.Equal(new[] { double.NaN, 2.01 }, job.Desk().Sequences[0].OnHookStage.DMM.getVACData().Take(2));
+                Assert.Equal(new[] { double.NaN, 1.01 }, ManualDMMTest.GetList(job.Conn)[0].getVACData().Take(2));
+            }
+        }
+
+        [Fact]
+        public void ManualDmmPairOrWireWithoutRow_HasNoReading()
+        {
+            using (SampleJobFile job = new SampleJobFile()
+                .Exec("DELETE FROM T_DMM_MANUAL_VCR_DATA WHERE PRI = ? AND SEC = ?", 7, 8)
+                .Exec("DELETE FROM T_DMM_MANUAL_I_DATA WHERE PRI = ?", 8))
+            {
+                ManualDMMTest t = ManualDMMTest.GetList(job.Conn)[0];
+                Assert.All(new[] { t.getVDCData()[27], t.getVACData()[27], t.getRData()[27], t.getCData()[27], t.getIDCData()[7], t.getIACData()[7] },
+                    v => Assert.True(double.IsNaN(v)));
+                Assert.Equal(0.05, t.getVDCData()[0]);
+            }
+        }
+
+        [Fact]
+        public void FdrStageWithOnePairWithoutCurve_StillHasData()
+        {
+            using (SampleJobFile job = new SampleJobFile()
+                .Exec("UPDATE T_FDR_SEQUENCE_DATA SET FFTED_DATA = NULL WHERE RIID = ? AND PRI = ? AND SEC = ?", 1, 7, 8))
+            {
+                SequenceFDRTest fdr = job.Desk().Sequences[0].DisconnectedStage.FDR;
+                Assert.True(fdr.HasData);
+                Assert.Null(fdr.GetShortRangeData(27));
+                Assert.NotNull(fdr.GetShortRangeData(26));
+            }
+        }
+
+        [Fact]
         public void StageWithoutTestOrDataRows_HasNoData()
         {
             using (SampleJobFile job = new SampleJobFile()

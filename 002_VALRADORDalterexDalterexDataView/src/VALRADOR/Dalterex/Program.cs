@@ -57,15 +57,12 @@ namespace VALRADOR.Dalterex {
         }
 
         protected override void OnStartupNextInstance(StartupNextInstanceEventArgs e) {
-            // offset counts the arguments after the first entry that are not switches (a switch
-            // starts with "/" and names no existing file, as an absolute path does here), and
-            // the last offset arguments are passed on, so switches are expected before the file
-            // names; for "x", "/debug", "a.tal" offset is 1 and only "a.tal" is forwarded.
+            // offset counts the arguments after the first entry, less a leading "/debug" switch, and
+            // the last offset arguments are passed on, as a first launch takes them; for "x",
+            // "/debug", "a.tal" offset is 1 and only "a.tal" is forwarded.
             int offset = e.CommandLine.Count - 1;
-            for (int i = 1; i < e.CommandLine.Count; i++) {
-                if (e.CommandLine[i].StartsWith("/") && !File.Exists(e.CommandLine[i]))
-                    offset--;
-            }
+            if (offset > 0 && e.CommandLine[1].Equals("/debug"))
+                offset--;
 
             string[] cl = new string[offset];
 
