@@ -31,6 +31,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         private ComboBox cboStage;
         private Label lblView;
         private ComboBox cboView;
+        private DalterexJobPane jobPane;
         private Sequence seq1;
         private Sequence seq2;
         private SequenceSummaryView summaryView = null;
@@ -39,19 +40,26 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         // The stages in the order of every stage combo box.
         private static readonly Sequence.Stage[] stages = new Sequence.Stage[] { Sequence.Stage.OnHook, Sequence.Stage.OffHook, Sequence.Stage.Disconnected, Sequence.Stage.OpenCircuit, Sequence.Stage.Eol };
 
-        public DalterexJobPane JobPane { get; set; }
+        public DalterexJobPane JobPane
+        {
+            get { return this.jobPane; }
+            set { this.jobPane = value; }
+        }
 
         protected override void Dispose(bool disposing)
         {
-            this.pnlRightSide.Controls.Clear();
-            foreach (Dictionary<string, UserControl> views in stageViews.Values)
-                foreach (Control con in views.Values)
-                    con.Dispose();
-            stageViews.Clear();
-            if (summaryView != null)
-                summaryView.Dispose();
-            if (disposing && (this.components != null))
-                this.components.Dispose();
+            if (disposing)
+            {
+                this.pnlRightSide.Controls.Clear();
+                foreach (Dictionary<string, UserControl> views in stageViews.Values)
+                    foreach (Control con in views.Values)
+                        con.Dispose();
+                stageViews.Clear();
+                if (summaryView != null)
+                    summaryView.Dispose();
+                if (this.components != null)
+                    this.components.Dispose();
+            }
             base.Dispose(disposing);
         }
 

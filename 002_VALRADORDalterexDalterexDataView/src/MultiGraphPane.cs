@@ -42,11 +42,14 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
         protected override void Dispose(bool disposing)
         {
-            foreach (GraphInfo info in this.graphs.Keys)
-                info.Changed -= new EventHandler(this.graphInfo_Changed);
-            this.graphs.Clear();
-            if (disposing && (this.components != null))
-                this.components.Dispose();
+            if (disposing)
+            {
+                foreach (GraphInfo info in this.graphs.Keys)
+                    info.Changed -= new EventHandler(this.graphInfo_Changed);
+                this.graphs.Clear();
+                if (this.components != null)
+                    this.components.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -375,8 +378,6 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
             public void AddTest(TestInfo test)
             {
-                if (test == null)
-                    return;
                 this.tests.Add(test);
                 test.Changed += new EventHandler(this.test_Changed);
                 this.onChanged();

@@ -25,7 +25,6 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             this.lblName.Location = new Point(12, 15);
             this.txtName.Location = new Point(60, 12);
             this.txtName.Size = new Size(220, 20);
-            this.txtName.MaxLength = 255;
             this.btnOK.Text = "OK";
             this.btnOK.DialogResult = DialogResult.OK;
             this.btnOK.Location = new Point(124, 45);
@@ -51,11 +50,11 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         }
 
         /// <summary>
-        /// The name typed, without leading or trailing spaces.
+        /// The name typed.
         /// </summary>
         public string ObjectName
         {
-            get { return this.txtName.Text.Trim(); }
+            get { return this.txtName.Text; }
             set { this.txtName.Text = value; }
         }
     }

@@ -10,6 +10,7 @@ using Microsoft.VisualBasic.ApplicationServices;
 using VALRADOR.Dalterex;
 using VALRADOR.Dalterex.DalterexDataViewer;
 using Xunit;
+using static Dalterex.Tests.ViewTests;
 
 namespace Dalterex.Tests
 {
@@ -35,7 +36,7 @@ namespace Dalterex.Tests
                     f.BeginInvoke((Action)delegate
                     {
                         if (answer == null || !answer(f))
-                            ViewTests.All<Button>(f).First(b => b.Text == "OK" || b.Text == "Yes" || b.Text == "Save").PerformClick();
+                            All<Button>(f).First(b => b.Text == "OK" || b.Text == "Yes" || b.Text == "Save").PerformClick();
                     });
                 }
             };
@@ -50,11 +51,6 @@ namespace Dalterex.Tests
 
     public class JobPaneTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
         private static object Scalar(string path, string sql, params object[] values)
         {
             using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + path))
@@ -91,7 +87,7 @@ namespace Dalterex.Tests
 
         private static TabPage[] Tabs(frmDalterexDataViewer form)
         {
-            return ViewTests.All<TabControl>(form).First().TabPages.Cast<TabPage>().ToArray();
+            return All<TabControl>(form).First().TabPages.Cast<TabPage>().ToArray();
         }
 
         [Fact]
@@ -170,7 +166,7 @@ namespace Dalterex.Tests
             Func<Form, bool> saveAs = f =>
             {
                 if (f.Text != "Create Job file") return false;
-                ViewTests.All<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                All<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 return false;
             };
             using (frmDalterexDataViewer form = MainWindow())
@@ -275,7 +271,7 @@ namespace Dalterex.Tests
 
                 tree.SelectedNode = tree.SelectedNode.Parent;
                 click("btnDelete", null);
-                Assert.Equal(0L, Scalar(job.Path, "SELECT COUNT(*) FROM T_LOCATIONS WHERE NAME = 'Annex';"));
+                Assert.Equal(0L, Scalar(job.Path, "SELECT COUNT(*) FROM T_LOCATIONS WHERE NAME = ?;", "Annex"));
                 Assert.Equal(0L, Scalar(job.Path, "SELECT COUNT(*) FROM T_TARGETS WHERE P_LOCATION = ?;", annex));
 
                 TreeNode desk = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Head Office").Nodes[0].Nodes[0].Nodes[0];
@@ -285,7 +281,7 @@ namespace Dalterex.Tests
                     Field<Button>(pane, "btnDelete").PerformClick();
                     Assert.Equal(new[] { "Delete?", "Cannot Delete Target" }, answerer.Captions);
                 }
-                Assert.Equal(1L, Scalar(job.Path, "SELECT COUNT(*) FROM T_TARGETS WHERE NAME = 'Desk 1';"));
+                Assert.Equal(1L, Scalar(job.Path, "SELECT COUNT(*) FROM T_TARGETS WHERE NAME = ?;", "Desk 1"));
                 Assert.Same(desk, tree.SelectedNode);
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -8,26 +9,35 @@ using VALRADOR.Dalterex;
 using VALRADOR.Dalterex.DalterexDataViewer;
 using Xunit;
 using ZedGraph;
+using static Dalterex.Tests.ViewTests;
 
-namespace Dalterex.Tests {
-    // ManualTestPane on the sample job's manual tests (two of each kind), where test 1 is left without
-    // data on pair 7-8 (for DMM: its VDC and R) and test 2's VDC is out of range on pair 1-5.
-    public class ManualTestPaneTests : IDisposable {
-        readonly SampleJobFile job = new SampleJobFile();
+namespace Dalterex.Tests
+{
+    /// <summary>
+    /// ManualTestPane on the sample job's manual tests (two of each kind), where test 1 is left without
+    /// data on pair 7-8 (for DMM: its VDC and R) and test 2's VDC is out of range on pair 1-5.
+    /// </summary>
+    public class ManualTestPaneTests : IDisposable
+    {
+        private readonly SampleJobFile job = new SampleJobFile();
 
-        public ManualTestPaneTests() {
+        public ManualTestPaneTests()
+        {
             foreach (string kind in new[] { "AUDIO", "RF_LEVEL", "NLJD" })
                 job.Exec("DELETE FROM T_" + kind + "_MANUAL_DATA WHERE PRI = ? AND SEC = ? AND RIID = (SELECT rowid FROM T_" + kind + "_MANUAL WHERE NAME LIKE ?)", 7, 8, "% 1");
             job.Exec("UPDATE T_DMM_MANUAL_VCR_DATA SET FLAGS_VDC = ?, FLAGS_R = ? WHERE PRI = ? AND SEC = ? AND RIID = (SELECT rowid FROM T_DMM_MANUAL WHERE NAME LIKE ?)", 0x40, 0x40, 7, 8, "% 1")
                .Exec("UPDATE T_DMM_MANUAL_VCR_DATA SET FLAGS_VDC = ? WHERE PRI = ? AND SEC = ? AND RIID = (SELECT rowid FROM T_DMM_MANUAL WHERE NAME LIKE ?)", 0x10, 1, 5, "% 2");
         }
 
-        public void Dispose() {
+        public void Dispose()
+        {
             job.Dispose();
         }
 
-        List<ManualTest> load(string kind) {
-            switch (kind) {
+        private List<ManualTest> Load(string kind)
+        {
+            switch (kind)
+            {
                 case "DMM": return ManualDMMTest.GetList(job.Conn).Cast<ManualTest>().ToList();
                 case "Audio": return ManualAudioTest.GetList(job.Conn).Cast<ManualTest>().ToList();
                 case "RFLevel": return ManualRFLevelTest.GetList(job.Conn).Cast<ManualTest>().ToList();
@@ -35,33 +45,47 @@ namespace Dalterex.Tests {
             }
         }
 
-        static double[] pct(double[] v) { return v.Select(x => x * 100).ToArray(); }
+        private static double[] Percent(double[] values)
+        {
+            return values.Select(v => v * 100).ToArray();
+        }
 
-        // The values each graph of a kind's comparison should carry, in the order ManualTestPane adds them.
-        static Func<ManualTest, double[]>[] graphValues(string kind) {
-            switch (kind) {
+        /// <summary>
+        /// The values each graph of a kind's comparison should carry, in the order ManualTestPane adds them.
+        /// </summary>
+        private static Func<ManualTest, double[]>[] GraphValues(string kind)
+        {
+            switch (kind)
+            {
                 case "DMM": return new Func<ManualTest, double[]>[] { t => ((ManualDMMTest)t).getVDCData(), t => ((ManualDMMTest)t).getVACData(),
                     t => ((ManualDMMTest)t).getRData(), t => ((ManualDMMTest)t).getCData(), t => ((ManualDMMTest)t).getIDCData(), t => ((ManualDMMTest)t).getIACData() };
                 case "Audio": return new Func<ManualTest, double[]>[] { t => ((ManualAudioTest)t).GetAudioData().Select(v => v < 0 ? double.NaN : v / 1.28).ToArray() };
-                case "RFLevel": return new Func<ManualTest, double[]>[] { t => pct(((ManualRFLevelTest)t).GetRFLevelPercentages()) };
-                default: return new Func<ManualTest, double[]>[] { t => pct(((ManualNLJDTest)t).GetSecondHarmonicPercentages()), t => pct(((ManualNLJDTest)t).GetThirdHarmonicPercentages()) };
+                case "RFLevel": return new Func<ManualTest, double[]>[] { t => Percent(((ManualRFLevelTest)t).GetRFLevelPercentages()) };
+                default: return new Func<ManualTest, double[]>[] { t => Percent(((ManualNLJDTest)t).GetSecondHarmonicPercentages()), t => Percent(((ManualNLJDTest)t).GetThirdHarmonicPercentages()) };
             }
         }
 
-        static T field<T>(object o, string name) {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        private static Control Shown(ManualTestPane pane)
+        {
+            return Field<Panel>(pane, "pnlRightSide").Controls[0];
         }
 
-        static Control shown(ManualTestPane pane) { return field<Panel>(pane, "pnlRightSide").Controls[0]; }
+        private static List<ZedGraphPanel> Graphs(Control multi)
+        {
+            return multi.Controls[0].Controls.OfType<ZedGraphPanel>().ToList();
+        }
 
-        static List<ZedGraphPanel> graphs(Control multi) { return multi.Controls[0].Controls.OfType<ZedGraphPanel>().ToList(); }
+        private static List<BarItem> Bars(ZedGraphPanel panel)
+        {
+            return panel.Graph.GraphPane.CurveList.OfType<BarItem>().ToList();
+        }
 
-        static List<BarItem> bars(ZedGraphPanel p) { return p.Graph.GraphPane.CurveList.OfType<BarItem>().ToList(); }
-
-        static void assertBars(BarItem bar, double[] values, bool[] active) {
+        private static void AssertBars(BarItem bar, double[] values, bool[] active)
+        {
             int[] items = Enumerable.Range(0, values.Length).Where(i => active[i]).ToArray();
             Assert.Equal(items.Length, bar.Points.Count);
-            for (int j = 0; j < items.Length; j++) {
+            for (int j = 0; j < items.Length; j++)
+            {
                 double v = values[items[j]];
                 if (double.IsNaN(v) || double.IsInfinity(v))
                     Assert.True(bar.Points[j].IsInvalid);
@@ -70,31 +94,56 @@ namespace Dalterex.Tests {
             }
         }
 
+        /// <summary>
+        /// A pane holding the kind's tests in a window of the viewer's default size.
+        /// </summary>
+        private ManualTestPane ShowPane(Form form, string kind)
+        {
+            ManualTestPane pane = new ManualTestPane();
+            pane.Dock = DockStyle.Fill;
+            form.ClientSize = new Size(1208, 710);
+            form.Controls.Add(pane);
+            form.Show();
+            pane.AddTests(Load(kind));
+            return pane;
+        }
+
         [Theory]
         [InlineData("DMM", typeof(DMMTabularView), "colVDC")]
         [InlineData("Audio", typeof(AudioView), "colLevels")]
         [InlineData("RFLevel", typeof(RFLevelView), "colLevels")]
         [InlineData("NLJD", typeof(NLJDView), "colLevels")]
-        public void ShowTest_ShowsTheKindsViewWithTheTestsValues(string kind, Type viewType, string column) {
-            List<ManualTest> tests = load(kind);
+        public void ShowTest_ShowsTheKindsViewWithTheTestsValues(string kind, Type viewType, string column)
+        {
+            List<ManualTest> tests = Load(kind);
             Assert.Equal(2, tests.Count);
-            using (var pane = new ManualTestPane()) {
+            using (ManualTestPane pane = new ManualTestPane())
+            {
                 pane.AddTests(tests);
-                foreach (ManualTest test in tests) {
+                foreach (ManualTest test in tests)
+                {
                     pane.ShowTest(test);
-                    Control view = shown(pane);
+                    Control view = Shown(pane);
                     Assert.IsType(viewType, view);
                     Assert.Contains(test.Name, view.Text);
-                    DataGridView grid = field<DataGridView>(view, "grdPairData");
-                    for (int i = 0; i < 28; i++) {
+                    DataGridView grid = Field<DataGridView>(view, "grdPairData");
+                    for (int i = 0; i < 28; i++)
+                    {
                         string tip = grid[column, i].ToolTipText, expected;
-                        if (kind == "DMM") {
+                        if (kind == "DMM")
+                        {
+                            // Three figures, in millivolts below 0.1 V.
                             double v = ((ManualDMMTest)test).getVDCData()[i];
-                            expected = double.IsNaN(v) ? "Not Tested" : double.IsPositiveInfinity(v) ? "Out of Range" : "Voltage (DC)";
-                        } else if (kind == "Audio") {
+                            expected = double.IsNaN(v) ? "Not Tested" : double.IsPositiveInfinity(v) ? "Out of Range"
+                                : "Voltage (DC): " + (v < 0.1 ? (v * 1000).ToString(" 0.0###") + " mV" : v.ToString(" 0.00##") + "  V");
+                        }
+                        else if (kind == "Audio")
+                        {
                             int v = ((ManualAudioTest)test).GetAudioData()[i];
                             expected = v < 0 ? "Not Tested" : (v / 1.28).ToString("0") + "%";
-                        } else {
+                        }
+                        else
+                        {
                             double v = kind == "RFLevel" ? ((ManualRFLevelTest)test).GetRFLevelPercentages()[i] : ((ManualNLJDTest)test).GetSecondHarmonicPercentages()[i];
                             expected = double.IsNaN(v) ? "Not Tested" : (v * 100).ToString("0") + "%";
                         }
@@ -109,61 +158,72 @@ namespace Dalterex.Tests {
         [InlineData("Audio")]
         [InlineData("RFLevel")]
         [InlineData("NLJD")]
-        public void ShowCompare_DrawsABarSeriesPerTestWithItsValues(string kind) {
-            List<ManualTest> tests = load(kind);
-            using (var pane = new ManualTestPane()) {
+        public void ShowCompare_DrawsABarSeriesPerTestWithItsValues(string kind)
+        {
+            List<ManualTest> tests = Load(kind);
+            using (ManualTestPane pane = new ManualTestPane())
+            {
                 pane.AddTests(tests);
                 pane.ShowCompare();
-                MultiGraphPane multi = Assert.IsType<MultiGraphPane>(shown(pane));
+                MultiGraphPane multi = Assert.IsType<MultiGraphPane>(Shown(pane));
                 Assert.EndsWith("Graphical Comparison", multi.Title);
-                Func<ManualTest, double[]>[] values = graphValues(kind);
-                List<ZedGraphPanel> panels = graphs(multi);
+                Func<ManualTest, double[]>[] values = GraphValues(kind);
+                List<ZedGraphPanel> panels = Graphs(multi);
                 Assert.Equal(values.Length, panels.Count);
                 Assert.All(panels, p => Assert.StartsWith(kind == "RFLevel" ? "RF Level" : kind, p.Graph.GraphPane.Title.Text));
-                for (int g = 0; g < panels.Count; g++) {
-                    List<BarItem> series = bars(panels[g]);
+                for (int g = 0; g < panels.Count; g++)
+                {
+                    List<BarItem> series = Bars(panels[g]);
                     Assert.Equal(new[] { Color.Red, Color.Blue }, series.Select(b => b.Color));
-                    for (int t = 0; t < tests.Count; t++) {
+                    for (int t = 0; t < tests.Count; t++)
+                    {
                         double[] v = values[g](tests[t]);
-                        assertBars(series[t], v, Enumerable.Repeat(true, v.Length).ToArray());
+                        AssertBars(series[t], v, Enumerable.Repeat(true, v.Length).ToArray());
                     }
                 }
             }
         }
 
         [Fact]
-        public void HidingRecolouringAndNarrowing_ReachTheGraphs() {
-            List<ManualTest> tests = load("DMM");
-            using (var pane = new ManualTestPane()) {
-                pane.AddTests(tests);
+        public void HidingRecolouringAndNarrowing_ReachTheGraphs()
+        {
+            List<ManualTest> tests = Load("DMM");
+            using (Form form = new Form())
+            {
+                ManualTestPane pane = ShowPane(form, "DMM");
                 pane.ShowCompare();
-                List<ZedGraphPanel> panels = graphs(shown(pane));
-                var infos = field<List<MultiGraphPane.GraphInfo>>(pane, "graphInfo");
+                List<ZedGraphPanel> panels = Graphs(Shown(pane));
                 MethodInfo click = typeof(ManualTestPane).GetMethod("grdManualTests_CellClick", BindingFlags.NonPublic | BindingFlags.Instance);
 
                 // The first test's check box hides its bars in every graph and shows them again.
                 click.Invoke(pane, new object[] { null, new DataGridViewCellEventArgs(0, 0) });
-                Assert.All(panels, p => Assert.Equal(new[] { Color.Blue }, bars(p).Select(b => b.Color)));
+                Assert.All(panels, p => Assert.Equal(new[] { Color.Blue }, Bars(p).Select(b => b.Color)));
                 click.Invoke(pane, new object[] { null, new DataGridViewCellEventArgs(0, 0) });
-                Assert.All(panels, p => Assert.Equal(new[] { Color.Red, Color.Blue }, bars(p).Select(b => b.Color)));
+                Assert.All(panels, p => Assert.Equal(new[] { Color.Red, Color.Blue }, Bars(p).Select(b => b.Color)));
 
-                foreach (MultiGraphPane.GraphInfo info in infos)
-                    info.Tests[1].Color = Color.Green;
-                Assert.All(panels, p => Assert.Equal(new[] { Color.Red, Color.Green }, bars(p).Select(b => b.Color)));
+                // The second test's colour box: the colour the dialog gives (black, as it opens).
+                using (new DialogAnswerer())
+                    click.Invoke(pane, new object[] { null, new DataGridViewCellEventArgs(1, 1) });
+                Assert.All(panels, p => Assert.Equal(new[] { Color.Red, Color.Black }, Bars(p).Select(b => b.Color)));
 
                 // Narrowed pairs and wires leave only those clusters, with their values.
                 bool[] pairs = new bool[28], wires = new bool[8];
                 pairs[3] = pairs[27] = wires[6] = true;
-                foreach (MultiGraphPane.GraphInfo info in infos) {
-                    info.ActivePairs = pairs;
-                    info.ActiveWires = wires;
-                }
-                Func<ManualTest, double[]>[] values = graphValues("DMM");
-                for (int g = 0; g < panels.Count; g++) {
-                    bool[] active = g < 4 ? pairs : wires;
+                Func<Form, bool> narrow = f =>
+                {
+                    PairQuery query = (PairQuery)f;
+                    query.SelectedPairs = pairs;
+                    query.SelectedWires = wires;
+                    return false;
+                };
+                using (new DialogAnswerer(narrow))
+                    Field<Button>(pane, "btnCompareSelectPairs").PerformClick();
+                Func<ManualTest, double[]>[] values = GraphValues("DMM");
+                for (int g = 0; g < panels.Count; g++)
+                {
                     Assert.Equal(g < 4 ? new[] { "1-5", "7-8" } : new[] { "7" }, panels[g].Graph.GraphPane.XAxis.Scale.TextLabels);
                     for (int t = 0; t < tests.Count; t++)
-                        assertBars(bars(panels[g])[t], values[g](tests[t]), active);
+                        AssertBars(Bars(panels[g])[t], values[g](tests[t]), g < 4 ? pairs : wires);
                 }
             }
         }
@@ -183,9 +243,9 @@ namespace Dalterex.Tests {
                     .Invoke(jobPane, new object[] { test.TreeView, new TreeNodeMouseClickEventArgs(test, MouseButtons.Left, 2, 1, 1) });
                 Application.DoEvents();
 
-                ManualTestPane pane = (ManualTestPane)field<TabControl>(jobPane, "tabsData").TabPages[0].Controls[0];
-                Panel scroll = field<Panel>(pane, "pnlScrollPanel");
-                DataGridView grid = field<DataGridView>(shown(pane), "grdPairData");
+                ManualTestPane pane = (ManualTestPane)Field<TabControl>(jobPane, "tabsData").TabPages[0].Controls[0];
+                Panel scroll = Field<Panel>(pane, "pnlScrollPanel");
+                DataGridView grid = Field<DataGridView>(Shown(pane), "grdPairData");
                 foreach (DataGridViewColumn column in grid.Columns)
                 {
                     Rectangle shownAt = scroll.RectangleToClient(grid.RectangleToScreen(grid.GetColumnDisplayRectangle(column.Index, false)));
@@ -197,23 +257,18 @@ namespace Dalterex.Tests {
         [Fact]
         public void SaveImage_SavesTheComparisonAsShown()
         {
-            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
             using (Form form = new Form())
             {
-                ManualTestPane pane = new ManualTestPane();
-                pane.Dock = DockStyle.Fill;
-                form.ClientSize = new Size(1208, 710);
-                form.Controls.Add(pane);
-                form.Show();
-                pane.AddTests(load("DMM"));
+                ManualTestPane pane = ShowPane(form, "DMM");
                 pane.ShowCompare();
                 Func<Form, bool> typePath = f =>
                 {
-                    ViewTests.All<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                    All<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                     return false;
                 };
                 using (new DialogAnswerer(typePath))
-                    field<Button>(pane, "btnSaveImage").PerformClick();
+                    Field<Button>(pane, "btnSaveImage").PerformClick();
             }
             using (Bitmap image = new Bitmap(path))
             {
@@ -225,14 +280,16 @@ namespace Dalterex.Tests {
                 Assert.Contains(pixels, c => c.R > 200 && c.G < 60 && c.B < 60);
                 Assert.Contains(pixels, c => c.B > 200 && c.R < 60 && c.G < 60);
             }
-            System.IO.File.Delete(path);
+            File.Delete(path);
         }
 
         [Fact]
-        public void AddTests_OfASecondKind_Throws() {
-            using (var pane = new ManualTestPane()) {
-                pane.AddTests(load("Audio"));
-                Assert.Throws<InvalidOperationException>(() => pane.AddTests(load("NLJD")));
+        public void AddTests_OfASecondKind_Throws()
+        {
+            using (ManualTestPane pane = new ManualTestPane())
+            {
+                pane.AddTests(Load("Audio"));
+                Assert.Throws<InvalidOperationException>(() => pane.AddTests(Load("NLJD")));
             }
         }
     }

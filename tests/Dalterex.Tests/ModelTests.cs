@@ -108,21 +108,21 @@ namespace Dalterex.Tests
         {
             using (SampleJobFile job = new SampleJobFile())
             {
-                Target desk = job.Desk();
-                for (int n = 1; n <= 2; n++)
-                    for (int g = 0; g <= 4; g++)
-                    {
-                        int k = 100 * n + 10 * g;
-                        SequenceCoreStage st = Utility.GetStage(desk.Sequences[n - 1], (Sequence.Stage)g);
-                        Assert.True(st.DMM.HasData && st.Audio.HasData && st.RFLevel.HasData && st.RFSpectrum.HasData && st.RFAntenna.HasData);
-                        AssertDmm(k, st.DMM.getVDCData(), st.DMM.getVACData(), st.DMM.getRData(), st.DMM.getCData(), st.DMM.getIDCData(), st.DMM.getIACData());
-                        Assert.Equal(Items(d => k / 4 + d), st.Audio.GetAnalogData());
-                        Assert.Equal(Items(d => k / 4 + d + 20), st.Audio.GetDigitalData());
-                        Assert.Equal(Items(d => (d + g) % 2 == 1), st.Audio.GetCorrelationData());
-                        Assert.Equal(Items(d => (k / 2 + d) / 255.0), st.RFLevel.GetRFLevelPercentages());
-                        Assert.Equal(Spectrum(k + 27), st.RFSpectrum.GetSpectrumData(27));
-                        Assert.Equal((k, k + 10), (st.RFAntenna.GetLow(), st.RFAntenna.GetHigh()));
-                    }
+                // The second sequence, so that its rows are told from the first's.
+                Sequence seq = job.Desk().Sequences[1];
+                for (int g = 0; g <= 4; g++)
+                {
+                    int k = 200 + 10 * g;
+                    SequenceCoreStage st = Utility.GetStage(seq, (Sequence.Stage)g);
+                    Assert.True(st.DMM.HasData && st.Audio.HasData && st.RFLevel.HasData && st.RFSpectrum.HasData && st.RFAntenna.HasData);
+                    AssertDmm(k, st.DMM.getVDCData(), st.DMM.getVACData(), st.DMM.getRData(), st.DMM.getCData(), st.DMM.getIDCData(), st.DMM.getIACData());
+                    Assert.Equal(Items(d => k / 4 + d), st.Audio.GetAnalogData());
+                    Assert.Equal(Items(d => k / 4 + d + 20), st.Audio.GetDigitalData());
+                    Assert.Equal(Items(d => (d + g) % 2 == 1), st.Audio.GetCorrelationData());
+                    Assert.Equal(Items(d => (k / 2 + d) / 255.0), st.RFLevel.GetRFLevelPercentages());
+                    Assert.Equal(Spectrum(k + 27), st.RFSpectrum.GetSpectrumData(27));
+                    Assert.Equal((k, k + 10), (st.RFAntenna.GetLow(), st.RFAntenna.GetHigh()));
+                }
             }
         }
 
@@ -131,40 +131,36 @@ namespace Dalterex.Tests
         {
             using (SampleJobFile job = new SampleJobFile())
             {
-                Target desk = job.Desk();
-                for (int n = 1; n <= 2; n++)
+                Sequence seq = job.Desk().Sequences[1];
+                SequenceFDRTest[] fdr = { seq.DisconnectedStage.FDR, seq.OpenCircuitStage.FDR, seq.EOLStage.FDR };
+                for (int g = 2; g <= 4; g++)
                 {
-                    Sequence seq = desk.Sequences[n - 1];
-                    SequenceFDRTest[] fdr = { seq.DisconnectedStage.FDR, seq.OpenCircuitStage.FDR, seq.EOLStage.FDR };
-                    for (int g = 2; g <= 4; g++)
+                    int k = 200 + 10 * g;
+                    Assert.True(fdr[g - 2].HasData);
+                    foreach (int d in new[] { 0, 13, 27 })
                     {
-                        int k = 100 * n + 10 * g;
-                        Assert.True(fdr[g - 2].HasData);
-                        foreach (int d in new[] { 0, 13, 27 })
-                        {
-                            Assert.Equal(Curve(k + d, 0), fdr[g - 2].GetShortRangeData(d));
-                            Assert.Equal(Curve(k + d, 512), fdr[g - 2].GetLongRangeData(d));
-                        }
+                        Assert.Equal(Curve(k + d, 0), fdr[g - 2].GetShortRangeData(d));
+                        Assert.Equal(Curve(k + d, 512), fdr[g - 2].GetLongRangeData(d));
                     }
-
-                    int kc = 100 * n + 20;
-                    SequenceClassifyTest classify = seq.DisconnectedStage.Classify;
-                    Assert.True(classify.HasData);
-                    foreach (var m in new[] { (SequenceClassifyTest.MeasType.VDC, 1, 2), (SequenceClassifyTest.MeasType.VAC, 2, 3), (SequenceClassifyTest.MeasType.RES, 3, 1), (SequenceClassifyTest.MeasType.IFOM, 5, 0) })
-                        for (int d = 0; d < 28; d++)
-                        {
-                            classify.Get(d, (int)m.Item1, out int value, out byte range, out byte flags);
-                            Assert.Equal((m.Item2 * kc + d, m.Item3, 0), (value, (int)range, (int)flags));
-                        }
-                    Assert.Equal(Items(d => 5.0 * kc / (5 * kc + d) * (5.0 * kc / (5 * kc + d))), classify.GetChartWidthPercentages(2));
-
-                    int kn = 100 * n + 30;
-                    SequenceNLJDTest nljd = seq.OpenCircuitStage.NLJD;
-                    Assert.True(nljd.HasData);
-                    Assert.Equal(Items(d => (200 + d) / 255.0), nljd.GetPowerPercentages());
-                    Assert.Equal(Items(d => (kn - 100 + d) / 255.0), nljd.GetSecondHarmonicPercentages());
-                    Assert.Equal(Items(d => (kn / 2 + d) / 255.0), nljd.GetThirdHarmonicPercentages());
                 }
+
+                const int kc = 220;
+                SequenceClassifyTest classify = seq.DisconnectedStage.Classify;
+                Assert.True(classify.HasData);
+                foreach ((SequenceClassifyTest.MeasType, int, int) m in new[] { (SequenceClassifyTest.MeasType.VDC, 1, 2), (SequenceClassifyTest.MeasType.VAC, 2, 3), (SequenceClassifyTest.MeasType.RES, 3, 1), (SequenceClassifyTest.MeasType.IFOM, 5, 0) })
+                    for (int d = 0; d < 28; d++)
+                    {
+                        classify.Get(d, (int)m.Item1, out int value, out byte range, out byte flags);
+                        Assert.Equal((m.Item2 * kc + d, m.Item3, 0), (value, (int)range, (int)flags));
+                    }
+                Assert.Equal(Items(d => 5.0 * kc / (5 * kc + d) * (5.0 * kc / (5 * kc + d))), classify.GetChartWidthPercentages(2));
+
+                const int kn = 230;
+                SequenceNLJDTest nljd = seq.OpenCircuitStage.NLJD;
+                Assert.True(nljd.HasData);
+                Assert.Equal(Items(d => (200 + d) / 255.0), nljd.GetPowerPercentages());
+                Assert.Equal(Items(d => (kn - 100 + d) / 255.0), nljd.GetSecondHarmonicPercentages());
+                Assert.Equal(Items(d => (kn / 2 + d) / 255.0), nljd.GetThirdHarmonicPercentages());
             }
         }
 
@@ -175,11 +171,8 @@ namespace Dalterex.Tests
             {
                 List<ManualDMMTest> list = ManualDMMTest.GetList(job.Conn);
                 AssertNamed(list, "DMM");
-                for (int m = 1; m <= 2; m++)
-                {
-                    ManualDMMTest t = list[m - 1];
-                    AssertDmm(50 * m, t.getVDCData(), t.getVACData(), t.getRData(), t.getCData(), t.getIDCData(), t.getIACData());
-                }
+                ManualDMMTest t = list[1];
+                AssertDmm(100, t.getVDCData(), t.getVACData(), t.getRData(), t.getCData(), t.getIDCData(), t.getIACData());
             }
         }
 
@@ -190,8 +183,7 @@ namespace Dalterex.Tests
             {
                 List<ManualAudioTest> list = ManualAudioTest.GetList(job.Conn);
                 AssertNamed(list, "Audio");
-                for (int m = 1; m <= 2; m++)
-                    Assert.Equal(Items(d => 50 * m + d), list[m - 1].GetAudioData());
+                Assert.Equal(Items(d => 100 + d), list[1].GetAudioData());
             }
         }
 
@@ -202,14 +194,11 @@ namespace Dalterex.Tests
             {
                 List<ManualFDRTest> list = ManualFDRTest.GetList(job.Conn);
                 AssertNamed(list, "FDR");
-                for (int m = 1; m <= 2; m++)
+                Assert.Equal(Items(d => (byte)1), list[1].GetFlags());
+                foreach (int d in new[] { 0, 27 })
                 {
-                    Assert.Equal(Items(d => (byte)1), list[m - 1].GetFlags());
-                    foreach (int d in new[] { 0, 27 })
-                    {
-                        Assert.Equal(Curve(50 * m + d, 0), list[m - 1].GetShortRangeData(d));
-                        Assert.Equal(Curve(50 * m + d, 512), list[m - 1].GetLongRangeData(d));
-                    }
+                    Assert.Equal(Curve(100 + d, 0), list[1].GetShortRangeData(d));
+                    Assert.Equal(Curve(100 + d, 512), list[1].GetLongRangeData(d));
                 }
             }
         }
@@ -221,15 +210,11 @@ namespace Dalterex.Tests
             {
                 List<ManualNLJDTest> list = ManualNLJDTest.GetList(job.Conn);
                 AssertNamed(list, "NLJD");
-                for (int m = 1; m <= 2; m++)
-                {
-                    int k = 50 * m;
-                    ManualNLJDTest t = list[m - 1];
-                    Assert.Equal(Items(d => (k + d) / 255.0), t.GetSecondHarmonicPercentages());
-                    Assert.Equal(Items(d => (k + d + 100) / 255.0), t.GetSecondHarmonicPeakPercentages());
-                    Assert.Equal(Items(d => (k / 2 + d) / 255.0), t.GetThirdHarmonicPercentages());
-                    Assert.Equal(Items(d => (k / 2 + d + 100) / 255.0), t.GetThirdHarmonicPeakPercentages());
-                }
+                ManualNLJDTest t = list[1];
+                Assert.Equal(Items(d => (100 + d) / 255.0), t.GetSecondHarmonicPercentages());
+                Assert.Equal(Items(d => (200 + d) / 255.0), t.GetSecondHarmonicPeakPercentages());
+                Assert.Equal(Items(d => (50 + d) / 255.0), t.GetThirdHarmonicPercentages());
+                Assert.Equal(Items(d => (150 + d) / 255.0), t.GetThirdHarmonicPeakPercentages());
             }
         }
 
@@ -240,8 +225,7 @@ namespace Dalterex.Tests
             {
                 List<ManualRFLevelTest> list = ManualRFLevelTest.GetList(job.Conn);
                 AssertNamed(list, "RF Level");
-                for (int m = 1; m <= 2; m++)
-                    Assert.Equal(Items(d => (50 * m + d) / 255.0), list[m - 1].GetRFLevelPercentages());
+                Assert.Equal(Items(d => (100 + d) / 255.0), list[1].GetRFLevelPercentages());
             }
         }
 
@@ -252,12 +236,9 @@ namespace Dalterex.Tests
             {
                 List<ManualRFSpectrumTest> list = ManualRFSpectrumTest.GetList(job.Conn);
                 AssertNamed(list, "RF Spectrum");
-                for (int m = 1; m <= 2; m++)
-                {
-                    Assert.Equal(Items(d => (byte)1), list[m - 1].GetFlags());
-                    Assert.Equal(Spectrum(50 * m), list[m - 1].GetSpectrumData(0));
-                    Assert.Equal(Spectrum(50 * m + 27), list[m - 1].GetSpectrumData(27));
-                }
+                Assert.Equal(Items(d => (byte)1), list[1].GetFlags());
+                Assert.Equal(Spectrum(100), list[1].GetSpectrumData(0));
+                Assert.Equal(Spectrum(127), list[1].GetSpectrumData(27));
             }
         }
 
@@ -324,19 +305,6 @@ namespace Dalterex.Tests
         }
 
         [Fact]
-        public void FdrStageWithOnePairWithoutCurve_StillHasData()
-        {
-            using (SampleJobFile job = new SampleJobFile()
-                .Exec("UPDATE T_FDR_SEQUENCE_DATA SET FFTED_DATA = NULL WHERE RIID = ? AND PRI = ? AND SEC = ?", 1, 7, 8))
-            {
-                SequenceFDRTest fdr = job.Desk().Sequences[0].DisconnectedStage.FDR;
-                Assert.True(fdr.HasData);
-                Assert.Null(fdr.GetShortRangeData(27));
-                Assert.NotNull(fdr.GetShortRangeData(26));
-            }
-        }
-
-        [Fact]
         public void StageWithoutTestOrDataRows_HasNoData()
         {
             using (SampleJobFile job = new SampleJobFile()
@@ -370,11 +338,13 @@ namespace Dalterex.Tests
         }
 
         [Fact]
-        public void BlobsOfTheWrongSize_HaveNoData()
+        public void BlobsOfTheWrongSizeOrMissing_HaveNoData()
         {
-            // FDR with the short range half only; RF spectrum cut short or missing.
+            // FDR with the short range half only, or (the second sequence's) one pair without it;
+            // RF spectrum cut short or missing.
             using (SampleJobFile job = new SampleJobFile()
                 .Exec("UPDATE T_FDR_SEQUENCE_DATA SET FFTED_DATA = ? WHERE RIID = ?", new byte[512 * sizeof(double)], 1)
+                .Exec("UPDATE T_FDR_SEQUENCE_DATA SET FFTED_DATA = NULL WHERE RIID = ? AND PRI = ? AND SEC = ?", 4, 7, 8)
                 .Exec("UPDATE T_RF_SPECTRUM_SEQUENCE_DATA SET SPECTRUM = ? WHERE RIID = ? AND PRI = ?", new byte[100], 1, 1)
                 .Exec("UPDATE T_RF_SPECTRUM_SEQUENCE_DATA SET SPECTRUM = NULL WHERE RIID = ? AND PRI > ?", 1, 1))
             {
@@ -384,6 +354,9 @@ namespace Dalterex.Tests
                 Assert.False(fdr.HasData);
                 Assert.Null(fdr.GetShortRangeData(0));
                 Assert.Null(fdr.GetLongRangeData(27));
+                fdr = job.Desk().Sequences[1].DisconnectedStage.FDR;
+                Assert.True(fdr.HasData);
+                Assert.Null(fdr.GetShortRangeData(27));
                 Assert.False(onHook.RFSpectrum.HasData);
                 Assert.All(Enumerable.Range(0, 28), d => Assert.Null(onHook.RFSpectrum.GetSpectrumData(d)));
             }

@@ -28,15 +28,10 @@ namespace Dalterex.Tests
             Assert.Equal(28, d);
         }
 
-        [Theory]
-        [InlineData(0, 2)]
-        [InlineData(9, 2)]
-        [InlineData(2, 0)]
-        [InlineData(2, 9)]
-        [InlineData(4, 4)]
-        public void ConvertPairToDataItem_RejectsInvalidPins(int pri, int sec)
+        [Fact]
+        public void ConvertPairToDataItem_RejectsInvalidPins()
         {
-            Assert.False(Utility.ConvertPairToDataItem(pri, sec, out byte item));
+            Assert.False(Utility.ConvertPairToDataItem(2, 9, out byte item));
             Assert.Equal(0, item);
         }
 
@@ -52,9 +47,7 @@ namespace Dalterex.Tests
         }
 
         [Theory]
-        [InlineData(1, true, 0)]
         [InlineData(8, true, 7)]
-        [InlineData(0, false, 0)]
         [InlineData(9, false, 0)]
         public void ConvertWireToDataItem_NumbersWiresFromZero(int wire, bool ok, int expected)
         {

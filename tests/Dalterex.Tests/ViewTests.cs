@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using VALRADOR.Dalterex;
 using VALRADOR.Dalterex.DalterexDataViewer;
@@ -22,6 +23,11 @@ namespace Dalterex.Tests
                 if (c is T) yield return (T)c;
                 foreach (T t in All<T>(c)) yield return t;
             }
+        }
+
+        internal static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
         private static DataGridView Grid(Control view)
@@ -171,36 +177,32 @@ namespace Dalterex.Tests
         }
 
         [Fact]
-        public void ZedGraphPanel_ZoomsTheXScaleBetweenOneAndTheMaximum()
+        public void FdrView2_ZoomsTheXScaleBetweenOneAndItsMaximum()
         {
-            Form form = new Form();
-            ZedGraphPanel panel = new ZedGraphPanel();
-            panel.Dock = DockStyle.Fill;
-            panel.DisplayControls = true;
-            form.Controls.Add(panel);
-            form.Show();
-            panel.DataXMin = 0;
-            panel.DataXMax = 100;
-            panel.MaxHorizontalZoomFactor = 4;
-            panel.Graph.GraphPane.XAxis.Scale.Min = 0;
-            panel.Graph.GraphPane.XAxis.Scale.Max = 100;
-            int changes = 0;
-            panel.ZoomChangedEvent += delegate { changes++; };
-            Button[] buttons = All<Button>(panel).ToArray();
+            using (SampleJobFile job = new SampleJobFile())
+            using (Form form = new Form())
+            {
+                FDRView2 view = new FDRView2();
+                FDRView2.FDRGraphInfo info = new FDRView2.FDRGraphInfo("FDR", FDRView2.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
+                info.AddTest(new FDRView2.FDRTestInfo(ManualFDRTest.GetList(job.Conn)[0], Color.Gray));
+                view.OpenGraph(info);
+                form.Controls.Add(view);
+                form.Show();
+                ZedGraphPanel panel = All<ZedGraphPanel>(view).Single();
+                Scale scale = panel.Graph.GraphPane.XAxis.Scale;
+                double max = panel.DataXMax;
+                Button[] buttons = All<Button>(panel).ToArray();
 
-            buttons[0].PerformClick();
-            Scale scale = panel.Graph.GraphPane.XAxis.Scale;
-            Assert.Equal(new[] { 25d, 75d }, new[] { scale.Min, scale.Max });
-            buttons[0].PerformClick();
-            buttons[0].PerformClick();
-            Assert.Equal(4, panel.HorizontalZoomFactor);
-            Assert.Equal(2, changes);
-            Assert.Equal(25, scale.Max - scale.Min);
+                buttons[0].PerformClick();
+                Assert.Equal(new[] { max / 4, max * 3 / 4 }, new[] { scale.Min, scale.Max });
+                // A fourth zoom in stops at the maximum, eight times.
+                for (int i = 0; i < 3; i++)
+                    buttons[0].PerformClick();
+                Assert.Equal(max / 8, scale.Max - scale.Min, 6);
 
-            buttons[2].PerformClick();
-            Assert.Equal(new[] { 0d, 100d }, new[] { scale.Min, scale.Max });
-            Assert.Equal(3, changes);
-            form.Dispose();
+                buttons[2].PerformClick();
+                Assert.Equal(new[] { 0d, max }, new[] { scale.Min, scale.Max });
+            }
         }
     }
 }
