@@ -95,16 +95,16 @@ namespace Dalterex.Tests
         }
 
         /// <summary>
-        /// A pane holding the kind's tests in a window of the viewer's default size.
+        /// A pane holding the tests in a window of the viewer's default size.
         /// </summary>
-        private ManualTestPane ShowPane(Form form, string kind)
+        private static ManualTestPane ShowPane(Form form, List<ManualTest> tests)
         {
             ManualTestPane pane = new ManualTestPane();
             pane.Dock = DockStyle.Fill;
             form.ClientSize = new Size(1208, 710);
             form.Controls.Add(pane);
             form.Show();
-            pane.AddTests(Load(kind));
+            pane.AddTests(tests);
             return pane;
         }
 
@@ -190,7 +190,7 @@ namespace Dalterex.Tests
             List<ManualTest> tests = Load("DMM");
             using (Form form = new Form())
             {
-                ManualTestPane pane = ShowPane(form, "DMM");
+                ManualTestPane pane = ShowPane(form, tests);
                 pane.ShowCompare();
                 List<ZedGraphPanel> panels = Graphs(Shown(pane));
                 MethodInfo click = typeof(ManualTestPane).GetMethod("grdManualTests_CellClick", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -260,7 +260,7 @@ namespace Dalterex.Tests
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
             using (Form form = new Form())
             {
-                ManualTestPane pane = ShowPane(form, "DMM");
+                ManualTestPane pane = ShowPane(form, Load("DMM"));
                 pane.ShowCompare();
                 Func<Form, bool> typePath = f =>
                 {

@@ -30,6 +30,15 @@ namespace Dalterex.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
+        private static FDRView2 OpenFdrView2(ManualFDRTest test)
+        {
+            FDRView2 view = new FDRView2();
+            FDRView2.FDRGraphInfo info = new FDRView2.FDRGraphInfo("FDR", FDRView2.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
+            info.AddTest(new FDRView2.FDRTestInfo(test, Color.Gray));
+            view.OpenGraph(info);
+            return view;
+        }
+
         private static DataGridView Grid(Control view)
         {
             return All<DataGridView>(view).First(g => g.Columns.Contains("colLevels") || g.Columns.Contains("colVDC"));
@@ -113,10 +122,7 @@ namespace Dalterex.Tests
                 Assert.Equal(withData, All<ZedGraphControl>(view).Single().GraphPane.CurveList.Count);
 
                 ManualFDRTest manual = ManualFDRTest.GetList(job.Conn)[0];
-                FDRView2 view2 = new FDRView2();
-                FDRView2.FDRGraphInfo info2 = new FDRView2.FDRGraphInfo("FDR", FDRView2.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
-                info2.AddTest(new FDRView2.FDRTestInfo(manual, Color.Gray));
-                view2.OpenGraph(info2);
+                FDRView2 view2 = OpenFdrView2(manual);
                 withData = Enumerable.Range(0, 28).Count(i => manual.GetShortRangeData(i) != null);
                 Assert.Equal(withData, All<ZedGraphControl>(view2).Single().GraphPane.CurveList.Count);
             }
@@ -182,10 +188,7 @@ namespace Dalterex.Tests
             using (SampleJobFile job = new SampleJobFile())
             using (Form form = new Form())
             {
-                FDRView2 view = new FDRView2();
-                FDRView2.FDRGraphInfo info = new FDRView2.FDRGraphInfo("FDR", FDRView2.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
-                info.AddTest(new FDRView2.FDRTestInfo(ManualFDRTest.GetList(job.Conn)[0], Color.Gray));
-                view.OpenGraph(info);
+                FDRView2 view = OpenFdrView2(ManualFDRTest.GetList(job.Conn)[0]);
                 form.Controls.Add(view);
                 form.Show();
                 ZedGraphPanel panel = All<ZedGraphPanel>(view).Single();
