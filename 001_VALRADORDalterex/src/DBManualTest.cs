@@ -84,37 +84,38 @@ namespace VALRADOR.Dalterex
 			if (db.State != ConnectionState.Open) {
 				db.Open();
 			}
-			IDataReader rdr = cmd.ExecuteReader();
-			while (rdr.Read()) {
-				int pri = rdr.GetInt32(0);
-				int sec = rdr.GetInt32(1);
-				byte item;
-				if (Utility.ConvertPairToDataItem(pri, sec, out item)) {
-					int flags_vdc = rdr.GetInt32(2);
-					int range_vdc = rdr.GetInt32(3);
-					int value_vdc = rdr.GetInt32(4);
-					int flags_vac = rdr.GetInt32(5);
-					int range_vac = rdr.GetInt32(6);
-					int value_vac = rdr.GetInt32(7);
-					int flags_r = rdr.GetInt32(8);
-					int range_r = rdr.GetInt32(9);
-					int value_r = rdr.GetInt32(10);
-					int flags_c = rdr.GetInt32(11);
-					int range_c = rdr.GetInt32(12);
-					int value_c = rdr.GetInt32(13);
-					int flags_afom = rdr.GetInt32(14);
-					int range_afom = rdr.GetInt32(15);
-					int value_afom = rdr.GetInt32(16);
+			using (IDataReader rdr = cmd.ExecuteReader()) {
+				while (rdr.Read()) {
+					int pri = rdr.GetInt32(0);
+					int sec = rdr.GetInt32(1);
+					byte item;
+					if (Utility.ConvertPairToDataItem(pri, sec, out item)) {
+						int flags_vdc = rdr.GetInt32(2);
+						int range_vdc = rdr.GetInt32(3);
+						int value_vdc = rdr.GetInt32(4);
+						int flags_vac = rdr.GetInt32(5);
+						int range_vac = rdr.GetInt32(6);
+						int value_vac = rdr.GetInt32(7);
+						int flags_r = rdr.GetInt32(8);
+						int range_r = rdr.GetInt32(9);
+						int value_r = rdr.GetInt32(10);
+						int flags_c = rdr.GetInt32(11);
+						int range_c = rdr.GetInt32(12);
+						int value_c = rdr.GetInt32(13);
+						int flags_afom = rdr.GetInt32(14);
+						int range_afom = rdr.GetInt32(15);
+						int value_afom = rdr.GetInt32(16);
 
-					test.SetPairData(item, 0, value_vdc, (byte)range_vdc, (byte)flags_vdc);
-					test.SetPairData(item, 1, value_vac, (byte)range_vac, (byte)flags_vac);
-					test.SetPairData(item, 2, value_r, (byte)range_r, (byte)flags_r);
-					test.SetPairData(item, 3, value_c, (byte)range_c, (byte)flags_c);
-					test.SetPairData(item, 4, value_afom, (byte)range_afom, (byte)flags_afom);
+						test.SetPairData(item, 0, value_vdc, (byte)range_vdc, (byte)flags_vdc);
+						test.SetPairData(item, 1, value_vac, (byte)range_vac, (byte)flags_vac);
+						test.SetPairData(item, 2, value_r, (byte)range_r, (byte)flags_r);
+						test.SetPairData(item, 3, value_c, (byte)range_c, (byte)flags_c);
+						test.SetPairData(item, 4, value_afom, (byte)range_afom, (byte)flags_afom);
+					}
 				}
+				retval = true;
+				rdr.Close();
 			}
-			retval = true;
-			rdr.Close();
 			return retval;
 		}
 
@@ -139,25 +140,26 @@ namespace VALRADOR.Dalterex
 			if (db.State == ConnectionState.Closed) {
 				db.Open();
 			}
-			IDataReader rdr = cmd.ExecuteReader();
-			while (rdr.Read()) {
-				int wire = rdr.GetInt32(0);
-				rdr.GetInt32(1);
-				byte item;
-				if (Utility.ConvertWireToDataItem(wire, out item)) {
-					int flags_idc = rdr.GetInt32(1);
-					int range_idc = rdr.GetInt32(2);
-					int value_idc = rdr.GetInt32(3);
-					int flags_iac = rdr.GetInt32(4);
-					int range_iac = rdr.GetInt32(5);
-					int value_iac = rdr.GetInt32(6);
+			using (IDataReader rdr = cmd.ExecuteReader()) {
+				while (rdr.Read()) {
+					int wire = rdr.GetInt32(0);
+					rdr.GetInt32(1);
+					byte item;
+					if (Utility.ConvertWireToDataItem(wire, out item)) {
+						int flags_idc = rdr.GetInt32(1);
+						int range_idc = rdr.GetInt32(2);
+						int value_idc = rdr.GetInt32(3);
+						int flags_iac = rdr.GetInt32(4);
+						int range_iac = rdr.GetInt32(5);
+						int value_iac = rdr.GetInt32(6);
 
-					test.SetWireData(item, 5, value_idc, (byte)range_idc, (byte)flags_idc);
-					test.SetWireData(item, 6, value_iac, (byte)range_iac, (byte)flags_iac);
+						test.SetWireData(item, 5, value_idc, (byte)range_idc, (byte)flags_idc);
+						test.SetWireData(item, 6, value_iac, (byte)range_iac, (byte)flags_iac);
+					}
 				}
+				retval = true;
+				rdr.Close();
 			}
-			retval = true;
-			rdr.Close();
 			return retval;
 		}
 	}

@@ -60,19 +60,20 @@ namespace VALRADOR.Dalterex
 							if (db.State != ConnectionState.Open) {
 								db.Open();
 							}
-							IDataReader rdr = cmd.ExecuteReader();
-							while (rdr.Read()) {
-								int pri = rdr.GetInt32(0);
-								int sec = rdr.GetInt32(1);
-								byte item;
-								if (Utility.ConvertPairToDataItem(pri, sec, out item)) {
-									int level = rdr.GetInt32(2);
-									int correlation = rdr.GetInt32(3);
-									rFSpectrum.Set(item, level, correlation);
+							using (IDataReader rdr = cmd.ExecuteReader()) {
+								while (rdr.Read()) {
+									int pri = rdr.GetInt32(0);
+									int sec = rdr.GetInt32(1);
+									byte item;
+									if (Utility.ConvertPairToDataItem(pri, sec, out item)) {
+										int level = rdr.GetInt32(2);
+										int correlation = rdr.GetInt32(3);
+										rFSpectrum.Set(item, level, correlation);
+									}
 								}
+								retval = true;
+								rdr.Close();
 							}
-							retval = true;
-							rdr.Close();
 						}
 						break;
 				}

@@ -68,77 +68,79 @@ namespace VALRADOR.Dalterex
                     if (db.State != ConnectionState.Open)
                         db.Open();
 
-                    reader = command.ExecuteReader();
-
-                    while (reader.Read())
+                    using (reader = command.ExecuteReader())
                     {
-                        byte wire;
-                        int pri;
-                        int sec;
-                        int flags_vdc;
-                        int range_vdc;
-                        int value_vdc;
-                        int flags_vac;
-                        int range_vac;
-                        int value_vac;
-                        int flags_r;
-                        int range_r;
-                        int value_r;
-                        int flags_ifom;
-                        int range_ifom;
-                        int value_ifom;
 
-                        pri = reader.GetInt32(0);
-                        sec = reader.GetInt32(1);
-
-                        if (Utility.ConvertPairToDataItem(pri, sec, out wire))
+                        while (reader.Read())
                         {
-                            flags_vdc = reader.GetInt32(2);
-                            range_vdc = reader.GetInt32(3);
-                            value_vdc = reader.GetInt32(4);
+                            byte wire;
+                            int pri;
+                            int sec;
+                            int flags_vdc;
+                            int range_vdc;
+                            int value_vdc;
+                            int flags_vac;
+                            int range_vac;
+                            int value_vac;
+                            int flags_r;
+                            int range_r;
+                            int value_r;
+                            int flags_ifom;
+                            int range_ifom;
+                            int value_ifom;
 
-                            flags_vac = reader.GetInt32(5);
-                            range_vac = reader.GetInt32(6);
-                            value_vac = reader.GetInt32(7);
+                            pri = reader.GetInt32(0);
+                            sec = reader.GetInt32(1);
+
+                            if (Utility.ConvertPairToDataItem(pri, sec, out wire))
+                            {
+                                flags_vdc = reader.GetInt32(2);
+                                range_vdc = reader.GetInt32(3);
+                                value_vdc = reader.GetInt32(4);
+
+                                flags_vac = reader.GetInt32(5);
+                                range_vac = reader.GetInt32(6);
+                                value_vac = reader.GetInt32(7);
                             
-                            flags_r = reader.GetInt32(8);
-                            range_r = reader.GetInt32(9);
-                            value_r = reader.GetInt32(10);
+                                flags_r = reader.GetInt32(8);
+                                range_r = reader.GetInt32(9);
+                                value_r = reader.GetInt32(10);
 
-                            flags_ifom = reader.GetInt32(11);
-                            range_ifom = reader.GetInt32(12);
-                            value_ifom = reader.GetInt32(13);
+                                flags_ifom = reader.GetInt32(11);
+                                range_ifom = reader.GetInt32(12);
+                                value_ifom = reader.GetInt32(13);
 
-                            test.Set(
-                                wire, 
-                                (int)SequenceClassifyTest.MeasType.VDC, 
-                                value_vdc, (byte)range_vdc, (byte)flags_vdc
-                                );
+                                test.Set(
+                                    wire, 
+                                    (int)SequenceClassifyTest.MeasType.VDC, 
+                                    value_vdc, (byte)range_vdc, (byte)flags_vdc
+                                    );
 
-                            test.Set(
-                                wire,
-                                (int)SequenceClassifyTest.MeasType.VAC,
-                                value_vac, (byte)range_vac, (byte)flags_vac
-                                );
+                                test.Set(
+                                    wire,
+                                    (int)SequenceClassifyTest.MeasType.VAC,
+                                    value_vac, (byte)range_vac, (byte)flags_vac
+                                    );
 
-                            test.Set(
-                                wire,
-                                (int)SequenceClassifyTest.MeasType.RES,
-                                value_r, (byte)range_r, (byte)flags_r
-                                );
+                                test.Set(
+                                    wire,
+                                    (int)SequenceClassifyTest.MeasType.RES,
+                                    value_r, (byte)range_r, (byte)flags_r
+                                    );
 
-                            test.Set(
-                                wire,
-                                (int)SequenceClassifyTest.MeasType.IFOM,
-                                value_ifom, (byte)range_ifom, (byte)flags_ifom
-                                );
+                                test.Set(
+                                    wire,
+                                    (int)SequenceClassifyTest.MeasType.IFOM,
+                                    value_ifom, (byte)range_ifom, (byte)flags_ifom
+                                    );
 
 
+                            }
                         }
-                    }
 
-                    retVal = true;
-                    reader.Close();
+                        retVal = true;
+                        reader.Close();
+                    }
                 }
             }
 

@@ -69,88 +69,90 @@ namespace VALRADOR.Dalterex
                     if (db.State != ConnectionState.Open)
                         db.Open();
 
-                    reader = command.ExecuteReader();
-                    rows = 0;
-
-                    while (reader.Read())
+                    using (reader = command.ExecuteReader())
                     {
-                        byte wire;
-                        int pri;
-                        int sec;
+                        rows = 0;
 
-                        rows++;
-                        pri = reader.GetInt32(0);
-                        sec = reader.GetInt32(1);
-
-                        if (Utility.ConvertPairToDataItem(pri, sec, out wire))
+                        while (reader.Read())
                         {
-                            byte fft_resolution;
-                            object datum;
+                            byte wire;
+                            int pri;
+                            int sec;
 
-                            fft_resolution = (byte)reader.GetInt32(2);
-                            datum = reader.GetValue(3);
+                            rows++;
+                            pri = reader.GetInt32(0);
+                            sec = reader.GetInt32(1);
 
-                            byte[] rvalue;
+                            if (Utility.ConvertPairToDataItem(pri, sec, out wire))
+                            {
+                                byte fft_resolution;
+                                object datum;
+
+                                fft_resolution = (byte)reader.GetInt32(2);
+                                datum = reader.GetValue(3);
+
+                                byte[] rvalue;
                       
-                            if (!(datum is DBNull))
-                            {
-                                rvalue = (byte[])reader.GetValue(3);
-                            }
-                            else
-                            {
-                                // Sometimes we get a DBNull?
-                                rvalue = new byte[0];
-                            }
+                                if (!(datum is DBNull))
+                                {
+                                    rvalue = (byte[])reader.GetValue(3);
+                                }
+                                else
+                                {
+                                    // Sometimes we get a DBNull?
+                                    rvalue = new byte[0];
+                                }
 
-                            int back_count = Globals.FDR_COMPUTED_SIZE * sizeof(double);
+                                int back_count = Globals.FDR_COMPUTED_SIZE * sizeof(double);
 
-                            if (rvalue.Length == back_count)
-                            {
-                                // We have back frequencies only
-                                fft_resolution = (byte)1;
-                            }
-                            else if (rvalue.Length == (back_count * 2))
-                            {
-                                // We have back and fore frequencies
-                                fft_resolution = (byte)3;
-                            }
-                            else
-                            {
-                                // We have no frequency data.
-                                fft_resolution = (byte)255;
-                            }
+                                if (rvalue.Length == back_count)
+                                {
+                                    // We have back frequencies only
+                                    fft_resolution = (byte)1;
+                                }
+                                else if (rvalue.Length == (back_count * 2))
+                                {
+                                    // We have back and fore frequencies
+                                    fft_resolution = (byte)3;
+                                }
+                                else
+                                {
+                                    // We have no frequency data.
+                                    fft_resolution = (byte)255;
+                                }
 
                              
-                            double[] all = null;
-                            double[] back = null;
-                            double[] fore = null;
+                                double[] all = null;
+                                double[] back = null;
+                                double[] fore = null;
 
-                            if (fft_resolution != 255)
-                            {
-                                all = new double[rvalue.Length / sizeof(double)];
-
-                                for (int i = 0; i < rvalue.Length; i += sizeof(double))
+                                if (fft_resolution != 255)
                                 {
-                                    all[i / sizeof(double)] = BitConverter.ToDouble(rvalue, i);
+                                    all = new double[rvalue.Length / sizeof(double)];
+
+                                    for (int i = 0; i < rvalue.Length; i += sizeof(double))
+                                    {
+                                        all[i / sizeof(double)] = BitConverter.ToDouble(rvalue, i);
+                                    }
+
+                                    back = new double[Globals.FDR_COMPUTED_SIZE];
+                                    Array.Copy(all, back, Globals.FDR_COMPUTED_SIZE);
+
+                                    if (fft_resolution == (byte)3)
+                                    {
+                                        fore = new double[Globals.FDR_COMPUTED_SIZE];
+                                        Array.Copy(all, Globals.FDR_COMPUTED_SIZE,
+                                            fore, 0, Globals.FDR_COMPUTED_SIZE);
+                                    }
                                 }
 
-                                back = new double[Globals.FDR_COMPUTED_SIZE];
-                                Array.Copy(all, back, Globals.FDR_COMPUTED_SIZE);
-
-                                if (fft_resolution == (byte)3)
-                                {
-                                    fore = new double[Globals.FDR_COMPUTED_SIZE];
-                                    Array.Copy(all, Globals.FDR_COMPUTED_SIZE,
-                                        fore, 0, Globals.FDR_COMPUTED_SIZE);
-                                }
+                                test.Set(wire, fft_resolution, back, fore);
                             }
-
-                            test.Set(wire, fft_resolution, back, fore);
                         }
-                    }
 
-                    retVal = true;
-                    reader.Close();
+                        retVal = true;
+                        reader.Close();
+                    }
                 }
             }
 

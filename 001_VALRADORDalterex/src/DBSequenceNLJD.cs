@@ -63,25 +63,27 @@ namespace VALRADOR.Dalterex
 				{
 					db.Open();
 				}
-				IDataReader reader = command.ExecuteReader();
-
-				while (reader.Read())
+				using (IDataReader reader = command.ExecuteReader())
 				{
-					int priIndex = reader.GetInt32(0);
-					int secIndex = reader.GetInt32(1);
 
-					byte flag;
-					if (Utility.ConvertPairToDataItem(priIndex, secIndex, out flag))
+					while (reader.Read())
 					{
-						byte power = reader.GetByte(2);
-						int second = reader.GetInt32(3);
-						int third = reader.GetInt32(4);
+						int priIndex = reader.GetInt32(0);
+						int secIndex = reader.GetInt32(1);
 
-						nljd.Set(flag, power, second, third);
+						byte flag;
+						if (Utility.ConvertPairToDataItem(priIndex, secIndex, out flag))
+						{
+							byte power = reader.GetByte(2);
+							int second = reader.GetInt32(3);
+							int third = reader.GetInt32(4);
+
+							nljd.Set(flag, power, second, third);
+						}
 					}
-				}
 
-				reader.Close();
+					reader.Close();
+				}
 
 				retval = true;
 			}

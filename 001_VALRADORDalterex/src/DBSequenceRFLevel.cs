@@ -68,31 +68,33 @@ namespace VALRADOR.Dalterex
                     if (db.State != ConnectionState.Open)
                         db.Open();
 
-                    reader = command.ExecuteReader();
-
-                    while (reader.Read())
+                    using (reader = command.ExecuteReader())
                     {
-                        byte wire;
-                        int pri;
-                        int sec;
-                        int value;
 
-                        pri = reader.GetInt32(0);
-                        sec = reader.GetInt32(1);
-
-                        if (Utility.ConvertPairToDataItem(pri, sec, out wire))
+                        while (reader.Read())
                         {
-                            value = reader.GetInt32(2);
+                            byte wire;
+                            int pri;
+                            int sec;
+                            int value;
 
-                            if ((value == 65535) ||
-                                ((value >= 0) &&
-                                 (value <= 255)))
+                            pri = reader.GetInt32(0);
+                            sec = reader.GetInt32(1);
+
+                            if (Utility.ConvertPairToDataItem(pri, sec, out wire))
                             {
-                                test.Set(wire, value);
+                                value = reader.GetInt32(2);
+
+                                if ((value == 65535) ||
+                                    ((value >= 0) &&
+                                     (value <= 255)))
+                                {
+                                    test.Set(wire, value);
+                                }
                             }
                         }
+                        reader.Close();
                     }
-                    reader.Close();
 
                     retVal = true;
                 }

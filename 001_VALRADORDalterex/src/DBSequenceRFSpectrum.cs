@@ -60,28 +60,29 @@ namespace VALRADOR.Dalterex
 							if (db.State != ConnectionState.Open) {
 								db.Open();
 							}
-							IDataReader rdr = cmd.ExecuteReader();
-							while (rdr.Read()) {
-								int pri = rdr.GetInt32(0);
-								int sec = rdr.GetInt32(1);
-								byte item;
-								if (Utility.ConvertPairToDataItem(pri, sec, out item)) {
-									int flags = rdr.GetInt32(2);
-									byte[] val = new byte[Globals.AnalogRFSpectrumFullSweepSize];
-									long read = 0;
-									if (!rdr.IsDBNull(3)) {
-										read = rdr.GetBytes(3, 0, val, 0, val.Length);
-									}
-									if (read != val.Length) {
-										flags = 255;
-									}
+							using (IDataReader rdr = cmd.ExecuteReader()) {
+								while (rdr.Read()) {
+									int pri = rdr.GetInt32(0);
+									int sec = rdr.GetInt32(1);
+									byte item;
+									if (Utility.ConvertPairToDataItem(pri, sec, out item)) {
+										int flags = rdr.GetInt32(2);
+										byte[] val = new byte[Globals.AnalogRFSpectrumFullSweepSize];
+										long read = 0;
+										if (!rdr.IsDBNull(3)) {
+											read = rdr.GetBytes(3, 0, val, 0, val.Length);
+										}
+										if (read != val.Length) {
+											flags = 255;
+										}
 									
 
-									rFSpectrum.Set(item, (byte)flags, flags == 255 ? null : val);
+										rFSpectrum.Set(item, (byte)flags, flags == 255 ? null : val);
+									}
 								}
+								retval = true;
+								rdr.Close();
 							}
-							retval = true;
-							rdr.Close();
 						}
 						break;
 				}

@@ -96,15 +96,16 @@ namespace VALRADOR.Dalterex
 					db.Open();
 				}
 				try {
-					IDataReader reader = readIidCmd.ExecuteReader();
-					b = reader.Read();
-					if (b) {
-						seqtestiid = reader.GetInt64(0);
-					} else {
-						seqtestiid = 0;
+					using (IDataReader reader = readIidCmd.ExecuteReader()) {
+						b = reader.Read();
+						if (b) {
+							seqtestiid = reader.GetInt64(0);
+						} else {
+							seqtestiid = 0;
+						}
+						retval = true;
+						reader.Close();
 					}
-					retval = true;
-					reader.Close();
 				} catch (System.Exception) {
 				}
 			}

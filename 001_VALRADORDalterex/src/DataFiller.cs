@@ -12,8 +12,7 @@ namespace VALRADOR.Dalterex
 				SequenceTest seqTest = test as SequenceTest;
 				DBSequenceTest dbSeqTest = CreateDBSequenceTest(seqTest);
 				if (dbSeqTest != null) {
-					dbSeqTest.Get(dbConn, seqTest.Sequence.SeqIID, seqTest.Stage);
-					retval = true;
+					retval = dbSeqTest.Get(dbConn, seqTest.Sequence.SeqIID, seqTest.Stage);
 				}
 			}
 

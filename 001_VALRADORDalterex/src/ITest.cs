@@ -125,7 +125,7 @@ namespace VALRADOR.Dalterex
 		{
 			bool changed = false;
 			if (data_item >= 0 && data_item < PAIR_COUNT) {
-				if (flags == 255 && data != null) {
+				if (flags == 255 && data == null) {
 					//Clear the old data
 					Array.Clear(rssi, data_item * Globals.AnalogRFSpectrumFullSweepSize, Globals.AnalogRFSpectrumFullSweepSize);
 				}

@@ -44,19 +44,21 @@ namespace VALRADOR.Dalterex
             List<ManualAudioTest> results = new List<ManualAudioTest>();
             try
             {
-                IDbCommand command = dbConn.CreateCommand();
-                command.CommandText = "SELECT rowid, name, date FROM T_AUDIO_MANUAL ORDER BY DATE;";
-                using (IDataReader reader = command.ExecuteReader())
+                using (IDbCommand command = dbConn.CreateCommand())
                 {
-                    while (reader.Read())
+                    command.CommandText = "SELECT rowid, name, date FROM T_AUDIO_MANUAL ORDER BY DATE;";
+                    using (IDataReader reader = command.ExecuteReader())
                     {
-                        DateTime date = DateTime.ParseExact(reader.GetString(2),
-                            "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
-                        ManualAudioTest man = new ManualAudioTest(reader.GetString(1), date,
-                            reader.GetInt32(0));
-                        DBManualAudio db = new DBManualAudio(man);
-                        db.GetData(dbConn);
-                        results.Add(man);
+                        while (reader.Read())
+                        {
+                            DateTime date = DateTime.ParseExact(reader.GetString(2),
+                                "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
+                            ManualAudioTest man = new ManualAudioTest(reader.GetString(1), date,
+                                reader.GetInt32(0));
+                            DBManualAudio db = new DBManualAudio(man);
+                            db.GetData(dbConn);
+                            results.Add(man);
+                        }
                     }
                 }
             }

@@ -53,17 +53,19 @@ namespace VALRADOR.Dalterex
 
 			try
 			{
-				IDbCommand dbCmd = dbConn.CreateCommand();
-				dbCmd.CommandText = "SELECT rowid, name, date FROM T_DMM_MANUAL ORDER BY DATE;";
-				using (IDataReader dataReader = dbCmd.ExecuteReader())
+				using (IDbCommand dbCmd = dbConn.CreateCommand())
 				{
-					while (dataReader.Read())
+					dbCmd.CommandText = "SELECT rowid, name, date FROM T_DMM_MANUAL ORDER BY DATE;";
+					using (IDataReader dataReader = dbCmd.ExecuteReader())
 					{
-						DateTime dt = DateTime.ParseExact(dataReader.GetString(2), "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
-						ManualDMMTest mdt = new ManualDMMTest(dataReader.GetString(1), dt, dataReader.GetInt32(0));
-						DBManualDMM dbdmm = new DBManualDMM(mdt);
-						dbdmm.GetData(dbConn);
-						list.Add(mdt);
+						while (dataReader.Read())
+						{
+							DateTime dt = DateTime.ParseExact(dataReader.GetString(2), "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
+							ManualDMMTest mdt = new ManualDMMTest(dataReader.GetString(1), dt, dataReader.GetInt32(0));
+							DBManualDMM dbdmm = new DBManualDMM(mdt);
+							dbdmm.GetData(dbConn);
+							list.Add(mdt);
+						}
 					}
 				}
 

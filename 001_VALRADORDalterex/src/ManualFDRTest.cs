@@ -38,16 +38,17 @@ namespace VALRADOR.Dalterex
 		{
 			List<ManualFDRTest> retval = new List<ManualFDRTest>();
 			try {
-				IDbCommand cmd = dbConn.CreateCommand();
-				cmd.CommandText = "SELECT rowid, name, date FROM T_FDR_MANUAL ORDER BY DATE;";
-				using (IDataReader rdr = cmd.ExecuteReader()) {
-					while (rdr.Read()) {
-						DateTime date = DateTime.ParseExact(rdr.GetString(2), "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
-						ManualFDRTest test = new ManualFDRTest(rdr.GetString(1), date, rdr.GetInt32(0));
-						DBManualFDR db = new DBManualFDR(test);
-						db.GetData(dbConn);
+				using (IDbCommand cmd = dbConn.CreateCommand()) {
+					cmd.CommandText = "SELECT rowid, name, date FROM T_FDR_MANUAL ORDER BY DATE;";
+					using (IDataReader rdr = cmd.ExecuteReader()) {
+						while (rdr.Read()) {
+							DateTime date = DateTime.ParseExact(rdr.GetString(2), "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
+							ManualFDRTest test = new ManualFDRTest(rdr.GetString(1), date, rdr.GetInt32(0));
+							DBManualFDR db = new DBManualFDR(test);
+							db.GetData(dbConn);
 
-						retval.Add(test);
+							retval.Add(test);
+						}
 					}
 				}
 			} catch (System.Exception) {
@@ -221,48 +222,49 @@ namespace VALRADOR.Dalterex
 			if (db.State != ConnectionState.Open) {
 				db.Open();
 			}
-			IDataReader rdr = cmd.ExecuteReader();
-			while (rdr.Read()) {
-				int pri = rdr.GetInt32(0);
-				int sec = rdr.GetInt32(1);
-				byte item;
-				if (Utility.ConvertPairToDataItem(pri, sec, out item)) {
-					int flags = rdr.GetInt32(2);
-					byte[] val = null;
+			using (IDataReader rdr = cmd.ExecuteReader()) {
+				while (rdr.Read()) {
+					int pri = rdr.GetInt32(0);
+					int sec = rdr.GetInt32(1);
+					byte item;
+					if (Utility.ConvertPairToDataItem(pri, sec, out item)) {
+						int flags = rdr.GetInt32(2);
+						byte[] val = null;
 
 
-					if (!(rdr[3] is DBNull)) {
-						val = (byte[])rdr[3];
-					} else {
-						val = new byte[0];
-					}
-
-					int expected_length = Globals.FDR_COMPUTED_SIZE * 2 * sizeof(double);
-					if (val.Length != expected_length) {
-						flags = 255;
-					}
-
-					double[] all1024 = null;
-					double[] sec80k_data1024 = null, sec20k_data1024 = null;
-					
-					if (flags != 255) {
-						all1024 = new double[val.Length / sizeof(double)];
-						for (int i = 0; i < val.Length; i += sizeof(double)) {
-							all1024[i / sizeof(double)] = BitConverter.ToDouble(val, i);
+						if (!(rdr[3] is DBNull)) {
+							val = (byte[])rdr[3];
+						} else {
+							val = new byte[0];
 						}
 
-						sec80k_data1024 = new double[Globals.FDR_COMPUTED_SIZE];
-						Array.Copy(all1024, sec80k_data1024, Globals.FDR_COMPUTED_SIZE);
+						int expected_length = Globals.FDR_COMPUTED_SIZE * 2 * sizeof(double);
+						if (val.Length != expected_length) {
+							flags = 255;
+						}
 
-						sec20k_data1024 = new double[Globals.FDR_COMPUTED_SIZE];
-						Array.Copy(all1024, Globals.FDR_COMPUTED_SIZE, sec20k_data1024, 0, Globals.FDR_COMPUTED_SIZE);
+						double[] all1024 = null;
+						double[] sec80k_data1024 = null, sec20k_data1024 = null;
+					
+						if (flags != 255) {
+							all1024 = new double[val.Length / sizeof(double)];
+							for (int i = 0; i < val.Length; i += sizeof(double)) {
+								all1024[i / sizeof(double)] = BitConverter.ToDouble(val, i);
+							}
+
+							sec80k_data1024 = new double[Globals.FDR_COMPUTED_SIZE];
+							Array.Copy(all1024, sec80k_data1024, Globals.FDR_COMPUTED_SIZE);
+
+							sec20k_data1024 = new double[Globals.FDR_COMPUTED_SIZE];
+							Array.Copy(all1024, Globals.FDR_COMPUTED_SIZE, sec20k_data1024, 0, Globals.FDR_COMPUTED_SIZE);
+						}
+
+						test.Set(item, (byte)flags, sec80k_data1024, sec20k_data1024);
 					}
-
-					test.Set(item, (byte)flags, sec80k_data1024, sec20k_data1024);
 				}
+				retval = true;
+				rdr.Close();
 			}
-			retval = true;
-			rdr.Close();
 			return retval;
 		}
 		

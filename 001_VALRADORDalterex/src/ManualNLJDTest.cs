@@ -138,19 +138,21 @@ namespace VALRADOR.Dalterex
             List<ManualNLJDTest> results = new List<ManualNLJDTest>();
             try
             {
-                IDbCommand command = dbConn.CreateCommand();
-                command.CommandText = "SELECT rowid, name, date FROM T_NLJD_MANUAL ORDER BY DATE;";
-                using (IDataReader reader = command.ExecuteReader())
+                using (IDbCommand command = dbConn.CreateCommand())
                 {
-                    while (reader.Read())
+                    command.CommandText = "SELECT rowid, name, date FROM T_NLJD_MANUAL ORDER BY DATE;";
+                    using (IDataReader reader = command.ExecuteReader())
                     {
-                        DateTime date = DateTime.ParseExact(reader.GetString(2),
-                            "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
-                        ManualNLJDTest man = new ManualNLJDTest(reader.GetString(1), date,
-                            reader.GetInt32(0));
-                        DBManualNLJD db = new DBManualNLJD(man);
-                        db.GetData(dbConn);
-                        results.Add(man);
+                        while (reader.Read())
+                        {
+                            DateTime date = DateTime.ParseExact(reader.GetString(2),
+                                "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
+                            ManualNLJDTest man = new ManualNLJDTest(reader.GetString(1), date,
+                                reader.GetInt32(0));
+                            DBManualNLJD db = new DBManualNLJD(man);
+                            db.GetData(dbConn);
+                            results.Add(man);
+                        }
                     }
                 }
             }

@@ -46,19 +46,21 @@ namespace VALRADOR.Dalterex
             List<ManualRFLevelTest> results = new List<ManualRFLevelTest>();
             try
             {
-                IDbCommand command = dbConn.CreateCommand();
-                command.CommandText = "SELECT rowid, name, date FROM T_RF_LEVEL_MANUAL ORDER BY DATE;";
-                using (IDataReader reader = command.ExecuteReader())
+                using (IDbCommand command = dbConn.CreateCommand())
                 {
-                    while (reader.Read())
+                    command.CommandText = "SELECT rowid, name, date FROM T_RF_LEVEL_MANUAL ORDER BY DATE;";
+                    using (IDataReader reader = command.ExecuteReader())
                     {
-                        DateTime date = DateTime.ParseExact(reader.GetString(2),
-                            "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
-                        ManualRFLevelTest man = new ManualRFLevelTest(reader.GetString(1), date,
-                            reader.GetInt32(0));
-                        DBManualRFLevel db = new DBManualRFLevel(man);
-                        db.GetData(dbConn);
-                        results.Add(man);
+                        while (reader.Read())
+                        {
+                            DateTime date = DateTime.ParseExact(reader.GetString(2),
+                                "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
+                            ManualRFLevelTest man = new ManualRFLevelTest(reader.GetString(1), date,
+                                reader.GetInt32(0));
+                            DBManualRFLevel db = new DBManualRFLevel(man);
+                            db.GetData(dbConn);
+                            results.Add(man);
+                        }
                     }
                 }
             }

@@ -66,19 +66,21 @@ namespace VALRADOR.Dalterex
             List<ManualRFSpectrumTest> results = new List<ManualRFSpectrumTest>();
             try
             {
-                IDbCommand command = dbConn.CreateCommand();
-                command.CommandText = "SELECT rowid, name, date FROM T_RF_SPECTRUM_MANUAL ORDER BY DATE;";
-                using (IDataReader reader = command.ExecuteReader())
+                using (IDbCommand command = dbConn.CreateCommand())
                 {
-                    while (reader.Read())
+                    command.CommandText = "SELECT rowid, name, date FROM T_RF_SPECTRUM_MANUAL ORDER BY DATE;";
+                    using (IDataReader reader = command.ExecuteReader())
                     {
-                        DateTime date = DateTime.ParseExact(reader.GetString(2),
-                            "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
-                        ManualRFSpectrumTest man = new ManualRFSpectrumTest(reader.GetString(1), date,
-                            reader.GetInt32(0));
-                        DBManualRFSpectrum db = new DBManualRFSpectrum(man);
-                        db.GetData(dbConn);
-                        results.Add(man);
+                        while (reader.Read())
+                        {
+                            DateTime date = DateTime.ParseExact(reader.GetString(2),
+                                "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
+                            ManualRFSpectrumTest man = new ManualRFSpectrumTest(reader.GetString(1), date,
+                                reader.GetInt32(0));
+                            DBManualRFSpectrum db = new DBManualRFSpectrum(man);
+                            db.GetData(dbConn);
+                            results.Add(man);
+                        }
                     }
                 }
             }
@@ -120,7 +122,7 @@ namespace VALRADOR.Dalterex
 
 			if (data_item >= 0 && data_item < PAIR_COUNT)
 			{
-                if (flags == 0xff && data != null)
+                if (flags == 0xff && data == null)
                 {
                     Array.Clear(rssi, data_item * Globals.AnalogRFSpectrumFullSweepSize, Globals.AnalogRFSpectrumFullSweepSize);
                 }

@@ -103,13 +103,13 @@ namespace VALRADOR.Dalterex
 
 				if (data_80k != null && data_80k.Length >= max) {
 					Array.Copy(data_80k, ffted_data_both[data_item], max);
+					retval = true;
 				}
 
 				if (data_20k != null && data_20k.Length >= max) {
 					Array.Copy(data_20k, 0, ffted_data_both[data_item], Globals.FDR_COMPUTED_SIZE, max);
+					retval = true;
 				}
-
-				retval = true;
 
 				if (flags == (FILLED_80K | FILLED_20K)) {
 					hasData = true;

@@ -50,24 +50,26 @@ namespace VALRADOR.Dalterex
 		{
 			List<Target> results = new List<Target>();
 			
-			IDbCommand commandMktUser = dbConn.CreateCommand();
-			commandMktUser.CommandText = "SELECT rowid, NAME, TYPE, AVAIL_WIRES FROM " + TARGET_TABLE + 
-                " WHERE P_LOCATION = @location ORDER BY NAME;";
-			IDbDataParameter locationParam = commandMktUser.CreateParameter();
-			locationParam.ParameterName = "@location";
-			locationParam.Value = loc.IID;
-			commandMktUser.Parameters.Add(locationParam);
-
-			using (IDataReader readerMktUser = commandMktUser.ExecuteReader())
+			using (IDbCommand commandMktUser = dbConn.CreateCommand())
 			{
-				while (readerMktUser.Read())
+				commandMktUser.CommandText = "SELECT rowid, NAME, TYPE, AVAIL_WIRES FROM " + TARGET_TABLE + 
+					" WHERE P_LOCATION = @location ORDER BY NAME;";
+				IDbDataParameter locationParam = commandMktUser.CreateParameter();
+				locationParam.ParameterName = "@location";
+				locationParam.Value = loc.IID;
+				commandMktUser.Parameters.Add(locationParam);
+
+				using (IDataReader readerMktUser = commandMktUser.ExecuteReader())
 				{
-					Target curr = new Target(readerMktUser.GetInt32(0),
-						readerMktUser.GetString(1), readerMktUser.GetInt32(2), readerMktUser.GetInt32(3), loc);
-					results.Add(curr);
+					while (readerMktUser.Read())
+					{
+						Target curr = new Target(readerMktUser.GetInt32(0),
+							readerMktUser.GetString(1), readerMktUser.GetInt32(2), readerMktUser.GetInt32(3), loc);
+						results.Add(curr);
 					
-					/* add sequences */
-                    curr.Sequences.AddRange(Sequence.getList(dbConn, curr));
+						/* add sequences */
+						curr.Sequences.AddRange(Sequence.getList(dbConn, curr));
+					}
 				}
 			}
 			return results;

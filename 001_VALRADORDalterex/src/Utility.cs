@@ -386,14 +386,15 @@ namespace VALRADOR.Dalterex {
                     dbcmd.Connection = db;
 
                     if( db.State != ConnectionState.Open ) db.Open();
-                    IDataReader reader = dbcmd.ExecuteReader();
-                    while( reader.Read() ) {
-                        int low = reader.GetInt32( 0 );
-                        int high = reader.GetInt32( 1 );
+                    using( IDataReader reader = dbcmd.ExecuteReader() ) {
+                        while( reader.Read() ) {
+                            int low = reader.GetInt32( 0 );
+                            int high = reader.GetInt32( 1 );
 
-                        abstest.Set( low, high );
+                            abstest.Set( low, high );
+                        }
+                        reader.Close();
                     }
-                    reader.Close();
                     filled = true;
                 }
             }
@@ -470,40 +471,41 @@ namespace VALRADOR.Dalterex {
                     dbcmd.CommandText = queryString;
                     dbcmd.Connection = db;
                     if( db.State != ConnectionState.Open ) db.Open();
-                    IDataReader reader = dbcmd.ExecuteReader();
-                    while( reader.Read() ) {
-                        int primary = reader.GetInt32( 0 );
-                        int secondary = reader.GetInt32( 1 );
+                    using( IDataReader reader = dbcmd.ExecuteReader() ) {
+                        while( reader.Read() ) {
+                            int primary = reader.GetInt32( 0 );
+                            int secondary = reader.GetInt32( 1 );
 
-                        byte data_item;
-                        if( Utility.ConvertPairToDataItem( primary, secondary, out data_item ) ) {
-                            int vdc_range, vdc_value, vac_range, vac_value, r_range, r_value, c_range, c_value, afom_range, afom_value;
-                            int vdc_flags, vac_flags, r_flags, c_flags, afom_flags;
-                            vdc_flags = reader.GetInt32( 2 );
-                            vdc_range = reader.GetInt32( 3 );
-                            vdc_value = reader.GetInt32( 4 );
-                            vac_flags = reader.GetInt32( 5 );
-                            vac_range = reader.GetInt32( 6 );
-                            vac_value = reader.GetInt32( 7 );
-                            r_flags = reader.GetInt32( 8 );
-                            r_range = reader.GetInt32( 9 );
-                            r_value = reader.GetInt32( 10 );
-                            c_flags = reader.GetInt32( 11 );
-                            c_range = reader.GetInt32( 12 );
-                            c_value = reader.GetInt32( 13 );
-                            afom_flags = reader.GetInt32( 14 );
-                            afom_range = reader.GetInt32( 15 );
-                            afom_value = reader.GetInt32( 16 );
+                            byte data_item;
+                            if( Utility.ConvertPairToDataItem( primary, secondary, out data_item ) ) {
+                                int vdc_range, vdc_value, vac_range, vac_value, r_range, r_value, c_range, c_value, afom_range, afom_value;
+                                int vdc_flags, vac_flags, r_flags, c_flags, afom_flags;
+                                vdc_flags = reader.GetInt32( 2 );
+                                vdc_range = reader.GetInt32( 3 );
+                                vdc_value = reader.GetInt32( 4 );
+                                vac_flags = reader.GetInt32( 5 );
+                                vac_range = reader.GetInt32( 6 );
+                                vac_value = reader.GetInt32( 7 );
+                                r_flags = reader.GetInt32( 8 );
+                                r_range = reader.GetInt32( 9 );
+                                r_value = reader.GetInt32( 10 );
+                                c_flags = reader.GetInt32( 11 );
+                                c_range = reader.GetInt32( 12 );
+                                c_value = reader.GetInt32( 13 );
+                                afom_flags = reader.GetInt32( 14 );
+                                afom_range = reader.GetInt32( 15 );
+                                afom_value = reader.GetInt32( 16 );
 
-                            abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_VDC, vdc_value, (byte)vdc_range, (byte)vdc_flags );
-                            abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_VAC, vac_value, (byte)vac_range, (byte)vac_flags );
-                            abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_R, r_value, (byte)r_range, (byte)r_flags );
-                            abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_C, c_value, (byte)c_range, (byte)c_flags );
-                            abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_AFOM, afom_value, (byte)afom_range, (byte)afom_flags );
+                                abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_VDC, vdc_value, (byte)vdc_range, (byte)vdc_flags );
+                                abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_VAC, vac_value, (byte)vac_range, (byte)vac_flags );
+                                abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_R, r_value, (byte)r_range, (byte)r_flags );
+                                abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_C, c_value, (byte)c_range, (byte)c_flags );
+                                abstest.SetPairData( data_item, SequenceDMMTest.DMM_TEST_AFOM, afom_value, (byte)afom_range, (byte)afom_flags );
+                            }
                         }
+                        filled = true;
+                        reader.Close();
                     }
-                    filled = true;
-                    reader.Close();
                 }
             }
 
@@ -527,29 +529,30 @@ namespace VALRADOR.Dalterex {
                     dbcmd.CommandText = queryString;
                     dbcmd.Connection = db;
                     if( db.State == ConnectionState.Closed ) db.Open();
-                    IDataReader reader = dbcmd.ExecuteReader();
-                    while( reader.Read() ) {
-                        int primary = reader.GetInt32( 0 );
-                        int secondary = reader.GetInt32( 1 );
+                    using( IDataReader reader = dbcmd.ExecuteReader() ) {
+                        while( reader.Read() ) {
+                            int primary = reader.GetInt32( 0 );
+                            int secondary = reader.GetInt32( 1 );
 
-                        byte data_item;
-                        if( Utility.ConvertWireToDataItem( primary, out data_item ) ) {
-                            int idc_range, idc_value, iac_range, iac_value;
-                            int idc_flags, iac_flags;
+                            byte data_item;
+                            if( Utility.ConvertWireToDataItem( primary, out data_item ) ) {
+                                int idc_range, idc_value, iac_range, iac_value;
+                                int idc_flags, iac_flags;
 
-                            idc_flags = reader.GetInt32( 1 );
-                            idc_range = reader.GetInt32( 2 );
-                            idc_value = reader.GetInt32( 3 );
-                            iac_flags = reader.GetInt32( 4 );
-                            iac_range = reader.GetInt32( 5 );
-                            iac_value = reader.GetInt32( 6 );
+                                idc_flags = reader.GetInt32( 1 );
+                                idc_range = reader.GetInt32( 2 );
+                                idc_value = reader.GetInt32( 3 );
+                                iac_flags = reader.GetInt32( 4 );
+                                iac_range = reader.GetInt32( 5 );
+                                iac_value = reader.GetInt32( 6 );
 
-                            abstest.SetWireData( data_item, SequenceDMMTest.DMM_TEST_IDC, idc_value, (byte)idc_range, (byte)idc_flags );
-                            abstest.SetWireData( data_item, SequenceDMMTest.DMM_TEST_IAC, iac_value, (byte)iac_range, (byte)iac_flags );
+                                abstest.SetWireData( data_item, SequenceDMMTest.DMM_TEST_IDC, idc_value, (byte)idc_range, (byte)idc_flags );
+                                abstest.SetWireData( data_item, SequenceDMMTest.DMM_TEST_IAC, iac_value, (byte)iac_range, (byte)iac_flags );
+                            }
                         }
+                        filled = true;
+                        reader.Close();
                     }
-                    filled = true;
-                    reader.Close();
                 }
             }
 
