@@ -538,13 +538,17 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         private double max(double[] data)
         {
             // Returns the largest absolute value, so {2, -5, 3} gives 5. found stays false when
-            // the array is empty or holds only zeros or NaN, and then -1 is returned, which
-            // formatData treats as no bar. NaN elements are skipped because both comparisons with
-            // NaN are false.
+            // the array is empty or holds only zeros, NaN or infinities, and then -1 is returned,
+            // which formatData treats as no bar. NaN elements are skipped because both comparisons
+            // with NaN are false; infinities (out of range or untested) are skipped explicitly.
             bool found = false;
             double max = 0;
             for (int i = 0; i < data.Length; i++)
             {
+                if (double.IsInfinity(data[i]))
+                {
+                    continue;
+                }
                 if (data[i] > max)
                 {
                     max = data[i];

@@ -66,6 +66,26 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void DmmTable_ScalesAColumnWithAnOutOfRangeReadingToItsOtherValues()
+        {
+            using (SampleJobFile job = new SampleJobFile()
+                .Exec("UPDATE T_DMM_SEQUENCE_VCR_DATA SET FLAGS_VDC = ? WHERE PRI = ? AND SEC = ? AND RIID = (SELECT rowid FROM T_DMM_SEQUENCE WHERE SEQIID = ? AND STAGE = ?)", 0x10, 1, 3, 1, (int)Sequence.Stage.OnHook))
+            {
+                Sequence seq = job.Desk().Sequences[0];
+                DMMTabularView view = new DMMTabularView();
+                view.OpenSequence(seq, Sequence.Stage.OnHook);
+
+                double[] vdc = seq.OnHookStage.DMM.getVDCData();
+                Assert.True(double.IsPositiveInfinity(vdc[1]));
+                double max = vdc.Where(v => !double.IsInfinity(v)).Max();
+                DataGridView grid = Grid(view);
+                Assert.Equal("0.00", grid["colVDC", 1].Tag);
+                for (int i = 2; i < 28; i++)
+                    Assert.Equal((vdc[i] / max).ToString(), grid["colVDC", i].Tag);
+            }
+        }
+
+        [Fact]
         public void PairViews_FillEachPairWithTheModelsLevels()
         {
             using (SampleJobFile job = new SampleJobFile())
