@@ -856,14 +856,18 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 
 				if(!Columns.Contains("colShow")) return;
 
-				// To avoid unwanted changes to the value
+				// An unavailable pair shows unchecked; the check it had is kept in the Tag and
+				// given back when the pair is available again
 				if(this["colShow", pair].ReadOnly)
 				{
 					if(value)
-						this["colShow", pair].Value = true;
+						this["colShow", pair].Value = this["colShow", pair].Tag;
 				}
 				if(!this["colShow", pair].ReadOnly && !value)
+				{
+					this["colShow", pair].Tag = this["colShow", pair].Value;
 					this["colShow", pair].Value = false;
+				}
 				this["colShow", pair].ReadOnly = !value;
 
 				if(drawingEnabled)

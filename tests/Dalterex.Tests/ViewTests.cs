@@ -203,6 +203,24 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void FdrView2_KeepsAHiddenPairHiddenWhenTheGainChanges()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                FDRView2 view = OpenFdrView2(ManualFDRTest.GetList(job.Conn)[0]);
+                DataGridView pairs = Field<DataGridView>(view, "grdPairs");
+                pairs["colShow", 1].Value = false;
+                Field<TrackBar>(view, "trkGain").Value = 5;
+
+                Assert.Equal(false, pairs["colShow", 1].Value);
+                Assert.Equal(true, pairs["colShow", 2].Value);
+                CurveList curves = All<ZedGraphControl>(view).Single().GraphPane.CurveList;
+                Assert.False(curves["1-3"].IsVisible);
+                Assert.True(curves["1-4"].IsVisible);
+            }
+        }
+
+        [Fact]
         public void FdrView2_ZoomsTheXScaleBetweenOneAndItsMaximum()
         {
             using (SampleJobFile job = new SampleJobFile())
