@@ -626,7 +626,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             graphInfo.Panel = this.graph;
 
             // Set up display limits.
-            double feetPerPoint = Double.Parse(cboVelocityCoeff.SelectedItem.ToString()) * 983571000d; // Feet/Second * Constant
+            double feetPerPoint = Double.Parse(cboVelocityCoeff.SelectedItem.ToString(), System.Globalization.CultureInfo.InvariantCulture) * 983571000d; // Feet/Second * Constant
             if (rdoDistanceLong.Checked)
             {
                 feetPerPoint /= 40960000d;

@@ -1032,7 +1032,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 			// For coloring purposes
 			graphInfo.Panel = graph;
 
-			double distance = double.Parse(cboVelocityCoeff.SelectedItem.ToString()) * 983571000 / 1000;
+			double distance = double.Parse(cboVelocityCoeff.SelectedItem.ToString(), System.Globalization.CultureInfo.InvariantCulture) * 983571000 / 1000;
 			if(rdoDistanceLong.Checked)
 				distance /= 64*64*10; // 40960
 			else

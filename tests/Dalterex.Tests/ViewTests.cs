@@ -149,6 +149,36 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void FdrViews_MeasureTheSameDistancesUnderACommaDecimalCulture()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                SequenceFDRTest stageTest = job.Desk().Sequences[0].EOLStage.FDR;
+                ManualFDRTest manual = ManualFDRTest.GetList(job.Conn)[0];
+                Func<double[]> ends = () =>
+                {
+                    FDRView view = new FDRView();
+                    FDRView.FDRGraphInfo info = new FDRView.FDRGraphInfo("FDR", FDRView.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
+                    info.AddTest(new FDRView.FDRTestInfo(stageTest, Color.Gray));
+                    view.OpenGraph(info);
+                    return new[] { All<ZedGraphControl>(view).Single().GraphPane.XAxis.Scale.Max, All<ZedGraphPanel>(OpenFdrView2(manual)).Single().DataXMax };
+                };
+                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                try
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+                    double[] expected = ends();
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    Assert.Equal(expected, ends());
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+            }
+        }
+
+        [Fact]
         public void RFSpectrumView_PlotsOneSpectrumPerPair()
         {
             using (SampleJobFile job = new SampleJobFile())
