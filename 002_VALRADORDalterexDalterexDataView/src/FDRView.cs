@@ -667,7 +667,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             }
             // Loop through each test that is to be displayed.
             for (int i = 0; (graphInfo.Type == FDRGraphInfo.FDRGraphType.FDR_COMPARE_TESTS && i < graphInfo.Tests.Length)
-                || (graphInfo.Type == FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST && i == 0); i++)
+                || (graphInfo.Type == FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST && i == 0 && i < graphInfo.Tests.Length); i++)
             {
                 if (graphInfo.Tests[i] != null && graphInfo.Tests[i].Test != null && graphInfo.Tests[i].Visible)
                 {

@@ -149,6 +149,24 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void FdrViews_ShowAnEmptyGraphWhenOpenedWithoutATestOrItsOnlyTestIsRemoved()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                FDRView view = new FDRView();
+                FDRView.FDRGraphInfo info = new FDRView.FDRGraphInfo("FDR", FDRView.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
+                info.AddTest(new FDRView.FDRTestInfo(job.Desk().Sequences[0].EOLStage.FDR, Color.Gray));
+                view.OpenGraph(info);
+                info.RemoveTest(0);
+                Assert.Empty(All<ZedGraphControl>(view).Single().GraphPane.CurveList);
+
+                FDRView2 view2 = new FDRView2();
+                view2.OpenGraph(new FDRView2.FDRGraphInfo("FDR", FDRView2.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST));
+                Assert.Empty(All<ZedGraphControl>(view2).Single().GraphPane.CurveList);
+            }
+        }
+
+        [Fact]
         public void FdrViews_MeasureTheSameDistancesUnderACommaDecimalCulture()
         {
             using (SampleJobFile job = new SampleJobFile())
