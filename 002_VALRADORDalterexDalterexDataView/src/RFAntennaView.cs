@@ -47,13 +47,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
             public double Power
             {
-                set { power = value; }
+                set { power = value; Invalidate(); }
                 get { return power; }
             }
 
             public bool ValidData
             {
-                set { validData = value; }
+                set { validData = value; Invalidate(); }
                 get { return validData; }
             }
 

@@ -129,6 +129,26 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void RFAntennaView_RedrawsItsBarsWhenOpenedOnAnotherStageWhileShown()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            using (Form form = new Form())
+            {
+                Sequence seq = job.Desk().Sequences[0];
+                RFAntennaView view = new RFAntennaView();
+                view.OpenSequence(seq, Sequence.Stage.OnHook);
+                form.Controls.Add(view);
+                form.Show();
+                Application.DoEvents();
+                int redraws = 0;
+                Field<Control>(view, "picLow").Invalidated += delegate { redraws++; };
+
+                view.OpenSequence(seq, Sequence.Stage.OffHook);
+                Assert.NotEqual(0, redraws);
+            }
+        }
+
+        [Fact]
         public void FdrViews_PlotOneCurvePerPairWithData()
         {
             using (SampleJobFile job = new SampleJobFile())
