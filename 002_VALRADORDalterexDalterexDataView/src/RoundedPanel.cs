@@ -2,9 +2,10 @@
  * Paints a panel background in which the chosen corners appear rounded. OnPaintBackground first
  * floods the whole area with the parent's colour. It then covers it with the panel's own colour: a
  * central rectangle shrunk by the radius on each edge whose two corners are both rounded, strips
- * along those edges between the corners, and a quarter-disc wedge at each rounded corner. The
- * corner flags and the radius are plain fields that are read only while painting, so a change
- * shows on the next paint.
+ * along those edges between the corners, and a quarter-disc wedge at each rounded corner, whose
+ * square is first given back the parent's colour (the rectangle covers it when a neighbouring
+ * corner is square). The corner flags and the radius are plain fields that are read only while
+ * painting, so a change shows on the next paint.
  */
 using System;
 using System.ComponentModel;
@@ -109,7 +110,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
             // Relies on Parent being set when painting; whatever the later fills leave uncovered
             // shows the parent's colour.
-            g.FillRectangle(new SolidBrush(this.Parent.BackColor), new Rectangle(0, 0, Width, Height));
+            Brush parentBrush = new SolidBrush(this.Parent.BackColor);
+            g.FillRectangle(parentBrush, new Rectangle(0, 0, Width, Height));
 
             Brush b = new SolidBrush(this.BackColor);
 
@@ -182,9 +184,11 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 gp.AddLine(0, radius, radius, radius);
                 gp.AddLine(radius, radius, radius, 0);
 
+                g.FillRectangle(parentBrush, new Rectangle(0, 0, radius, radius));
                 // Outlining in the same colour as the fill also covers the wedge's edge pixels.
-                g.DrawPath(new Pen(b), gp);
+                using (Pen pen = new Pen(b)) g.DrawPath(pen, gp);
                 g.FillPath(b, gp);
+                gp.Dispose();
             }
 
             // Top right corner
@@ -197,8 +201,10 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 gp.AddLine(Width - radius, 0, Width - radius, radius);
                 gp.AddLine(Width - radius, radius, Width, radius);
 
-                g.DrawPath(new Pen(b), gp);
+                g.FillRectangle(parentBrush, new Rectangle(Width - radius, 0, radius, radius));
+                using (Pen pen = new Pen(b)) g.DrawPath(pen, gp);
                 g.FillPath(b, gp);
+                gp.Dispose();
             }
 
             // Bottom left corner
@@ -210,8 +216,10 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 gp.AddLine(0, Height - radius, radius, Height - radius);
                 gp.AddLine(radius, Height - radius, radius, Height);
 
-                g.DrawPath(new Pen(b), gp);
+                g.FillRectangle(parentBrush, new Rectangle(0, Height - radius, radius, radius));
+                using (Pen pen = new Pen(b)) g.DrawPath(pen, gp);
                 g.FillPath(b, gp);
+                gp.Dispose();
             }
 
             // Bottom right corner
@@ -224,9 +232,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 gp.AddLine(Width - radius, Height, Width - radius, Height - radius);
                 gp.AddLine(Width - radius, Height - radius, Width, Height - radius);
 
-                g.DrawPath(new Pen(b), gp);
+                g.FillRectangle(parentBrush, new Rectangle(Width - radius, Height - radius, radius, radius));
+                using (Pen pen = new Pen(b)) g.DrawPath(pen, gp);
                 g.FillPath(b, gp);
+                gp.Dispose();
             }
+            parentBrush.Dispose();
+            b.Dispose();
         }
 
         #endregion

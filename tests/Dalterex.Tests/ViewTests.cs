@@ -289,6 +289,22 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void RoundedPanel_RoundsOnlyTheChosenDiagonalCorners()
+        {
+            using (Form form = new Form { BackColor = Color.Red })
+            using (Bitmap image = new Bitmap(40, 40))
+            {
+                RoundedPanel panel = new RoundedPanel { BackColor = Color.Blue, Size = new Size(40, 40), RoundTopLeft = true, RoundBottomRight = true };
+                form.Controls.Add(panel);
+                form.Show();
+                panel.DrawToBitmap(image, new Rectangle(0, 0, 40, 40));
+
+                Assert.Equal(new[] { Color.Red, Color.Red, Color.Blue, Color.Blue, Color.Blue }.Select(c => c.ToArgb()),
+                    new[] { image.GetPixel(0, 0), image.GetPixel(39, 39), image.GetPixel(39, 0), image.GetPixel(0, 39), image.GetPixel(20, 20) }.Select(c => c.ToArgb()));
+            }
+        }
+
+        [Fact]
         public void FdrView2_ZoomsTheXScaleBetweenOneAndItsMaximum()
         {
             using (SampleJobFile job = new SampleJobFile())
