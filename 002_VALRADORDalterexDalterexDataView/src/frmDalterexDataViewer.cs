@@ -470,6 +470,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                         tempTab.Dispose();
                         GC.Collect();
                         GC.Collect();
+                        // The tabs after it have moved left; one of them may now hold the point.
+                        break;
                     }
                 }
             }

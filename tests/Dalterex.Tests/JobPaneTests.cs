@@ -160,6 +160,29 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void MiddleClickNearALongTabsRightEdge_ClosesOnlyThatTab()
+        {
+            using (SampleJobFile a = new SampleJobFile())
+            using (SampleJobFile c = new SampleJobFile())
+            using (frmDalterexDataViewer form = MainWindow())
+            {
+                string shortPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N").Substring(0, 4) + ".tal");
+                File.Copy(a.Path, shortPath);
+                form.NewProcessStarted(new[] { a.Path, shortPath, c.Path });
+                form.Show();
+                Application.DoEvents();
+
+                TabControl tabs = All<TabControl>(form).First();
+                System.Drawing.Rectangle first = tabs.GetTabRect(0);
+                typeof(frmDalterexDataViewer).GetMethod("tabsJobs_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { tabs, new MouseEventArgs(MouseButtons.Middle, 1, first.Right - 3, first.Top + first.Height / 2, 0) });
+                File.Delete(shortPath);
+
+                Assert.Equal(new[] { shortPath, c.Path }, Tabs(form).Select(t => t.Text));
+            }
+        }
+
+        [Fact]
         public void NewJobFile_CreatesAVersion2002JobThatOpensAgain_AndRefusesAnExistingOne()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".tal");
