@@ -539,10 +539,11 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         /// <summary>
         /// Creates the progress dialog once and reuses it while waitDlg is set. It disables the
         /// main form so no menu or tab can be used during a load. Every call must be matched by
-        /// closeWaitDlg.
+        /// closeWaitDlg; a load started inside another (from a message box's loop) shares its dialog.
         /// </summary>
         private void showWaitDlg()
         {
+            waitDlgUsers++;
             if (waitDlg == null)
             {
                 waitDlg = new frmWaiting();
@@ -565,11 +566,16 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             waitDlg.Update();
         }
         /// <summary>
-        /// Requires waitDlg to be set by showWaitDlg. It disposes the dialog and clears the field,
-        /// so the next showWaitDlg builds a fresh one, and it re-enables and refocuses the form.
+        /// Requires waitDlg to be set by showWaitDlg. The last open load disposes the dialog and
+        /// clears the field, so the next showWaitDlg builds a fresh one, and it re-enables and
+        /// refocuses the form.
         /// </summary>
         private void closeWaitDlg()
         {
+            if (--waitDlgUsers > 0)
+            {
+                return;
+            }
             waitDlg.CloseDialog();
             waitDlg.Dispose();
             waitDlg = null;
@@ -850,6 +856,11 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         /// Null except between showWaitDlg and closeWaitDlg.
         /// </summary>
         private frmWaiting waitDlg;
+
+        /// <summary>
+        /// The loads between showWaitDlg and closeWaitDlg that share waitDlg.
+        /// </summary>
+        private int waitDlgUsers;
         
         /// <summary>
         /// Backing field for Resizing, shared by all instances.

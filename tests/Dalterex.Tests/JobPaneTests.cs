@@ -110,6 +110,30 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void FilesHandedOverWhileALoadShowsAnError_OpenAndTheLoadCarriesOn()
+        {
+            using (SampleJobFile a = new SampleJobFile())
+            using (SampleJobFile b = new SampleJobFile())
+            using (frmDalterexDataViewer form = MainWindow())
+            {
+                string bad = Path.GetTempFileName();
+                File.WriteAllText(bad, "not a job file");
+                // A second launch's files arrive while the error for the bad file is shown.
+                Func<Form, bool> handOver = f =>
+                {
+                    form.NewProcessStarted(new[] { b.Path });
+                    return false;
+                };
+                using (new DialogAnswerer(handOver))
+                    form.NewProcessStarted(new[] { bad, a.Path });
+                File.Delete(bad);
+
+                Assert.Equal(new[] { b.Path, a.Path }, Tabs(form).Select(t => t.Text));
+                Assert.True(form.Enabled);
+            }
+        }
+
+        [Fact]
         public void Start_OpensTheFilesNamed_AndASecondLaunchHandsItsFilesOverAndExits()
         {
             using (SampleJobFile a = new SampleJobFile())
