@@ -284,6 +284,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
         protected override void Dispose(bool disposing)
         {
+            frmDalterexDataViewer.StaticResizeEnd -= graph_ZoomChangedEvent;
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -234,6 +234,22 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void RFSpectrumView_Disposed_NoLongerFollowsTheMainWindowsResizes()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                RFSpectrumView view = new RFSpectrumView();
+                RFSpectrumView.RFSpectrumGraphInfo info = new RFSpectrumView.RFSpectrumGraphInfo("RF", RFSpectrumView.RFSpectrumGraphInfo.RFSpectrumGraphType.RF_SPECTRUM_SINGLE_TEST);
+                info.AddTest(new RFSpectrumView.RFSpectrumTestInfo(job.Desk().Sequences[0].OnHookStage.RFSpectrum, Color.Gray));
+                view.OpenGraph(info);
+                view.Dispose();
+
+                EventHandler resizeEnd = (EventHandler)typeof(frmDalterexDataViewer).GetField("StaticResizeEnd", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Assert.DoesNotContain(view, resizeEnd == null ? new object[0] : resizeEnd.GetInvocationList().Select(d => d.Target));
+            }
+        }
+
+        [Fact]
         public void SequenceSummary_GraphsBothStagesInTheirColours()
         {
             using (SampleJobFile job = new SampleJobFile())
