@@ -856,14 +856,18 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 
 				if(!Columns.Contains("colShow")) return;
 
-				// To avoid unwanted changes to the value
+				// An unavailable pair shows unchecked; the check it had is kept in the Tag and
+				// given back when the pair is available again
 				if(this["colShow", pair].ReadOnly)
 				{
 					if(value)
-						this["colShow", pair].Value = true;
+						this["colShow", pair].Value = this["colShow", pair].Tag;
 				}
 				if(!this["colShow", pair].ReadOnly && !value)
+				{
+					this["colShow", pair].Tag = this["colShow", pair].Value;
 					this["colShow", pair].Value = false;
+				}
 				this["colShow", pair].ReadOnly = !value;
 
 				if(drawingEnabled)
@@ -1028,7 +1032,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 			// For coloring purposes
 			graphInfo.Panel = graph;
 
-			double distance = double.Parse(cboVelocityCoeff.SelectedItem.ToString()) * 983571000 / 1000;
+			double distance = double.Parse(cboVelocityCoeff.SelectedItem.ToString(), System.Globalization.CultureInfo.InvariantCulture) * 983571000 / 1000;
 			if(rdoDistanceLong.Checked)
 				distance /= 64*64*10; // 40960
 			else
@@ -1065,7 +1069,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 			}
 
 			for(int i = 0; (graphInfo.Type == FDRGraphInfo.FDRGraphType.FDR_COMPARE_TESTS && i < graphInfo.Tests.Length)
-				|| (graphInfo.Type == FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST && i == 0); i++)
+				|| (graphInfo.Type == FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST && i == 0 && i < graphInfo.Tests.Length); i++)
 			{
 				if(graphInfo.Tests[i] != null && graphInfo.Tests[i].Test != null
 					&& graphInfo.Tests[i].Visible)

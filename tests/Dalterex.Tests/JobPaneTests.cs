@@ -110,6 +110,30 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void FilesHandedOverWhileALoadShowsAnError_OpenAndTheLoadCarriesOn()
+        {
+            using (SampleJobFile a = new SampleJobFile())
+            using (SampleJobFile b = new SampleJobFile())
+            using (frmDalterexDataViewer form = MainWindow())
+            {
+                string bad = Path.GetTempFileName();
+                File.WriteAllText(bad, "not a job file");
+                // A second launch's files arrive while the error for the bad file is shown.
+                Func<Form, bool> handOver = f =>
+                {
+                    form.NewProcessStarted(new[] { b.Path });
+                    return false;
+                };
+                using (new DialogAnswerer(handOver))
+                    form.NewProcessStarted(new[] { bad, a.Path });
+                File.Delete(bad);
+
+                Assert.Equal(new[] { b.Path, a.Path }, Tabs(form).Select(t => t.Text));
+                Assert.True(form.Enabled);
+            }
+        }
+
+        [Fact]
         public void Start_OpensTheFilesNamed_AndASecondLaunchHandsItsFilesOverAndExits()
         {
             using (SampleJobFile a = new SampleJobFile())
@@ -156,6 +180,29 @@ namespace Dalterex.Tests
 
                 Assert.Equal(new[] { a.Path, b.Path, c.Path }, Tabs(form).Select(t => t.Text));
                 Assert.Equal(new[] { "Error Opening Dalterex Database" }, answerer.Captions);
+            }
+        }
+
+        [Fact]
+        public void MiddleClickNearALongTabsRightEdge_ClosesOnlyThatTab()
+        {
+            using (SampleJobFile a = new SampleJobFile())
+            using (SampleJobFile c = new SampleJobFile())
+            using (frmDalterexDataViewer form = MainWindow())
+            {
+                string shortPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N").Substring(0, 4) + ".tal");
+                File.Copy(a.Path, shortPath);
+                form.NewProcessStarted(new[] { a.Path, shortPath, c.Path });
+                form.Show();
+                Application.DoEvents();
+
+                TabControl tabs = All<TabControl>(form).First();
+                System.Drawing.Rectangle first = tabs.GetTabRect(0);
+                typeof(frmDalterexDataViewer).GetMethod("tabsJobs_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { tabs, new MouseEventArgs(MouseButtons.Middle, 1, first.Right - 3, first.Top + first.Height / 2, 0) });
+                File.Delete(shortPath);
+
+                Assert.Equal(new[] { shortPath, c.Path }, Tabs(form).Select(t => t.Text));
             }
         }
 

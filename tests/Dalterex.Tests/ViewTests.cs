@@ -66,6 +66,26 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void DmmTable_ScalesAColumnWithAnOutOfRangeReadingToItsOtherValues()
+        {
+            using (SampleJobFile job = new SampleJobFile()
+                .Exec("UPDATE T_DMM_SEQUENCE_VCR_DATA SET FLAGS_VDC = ? WHERE PRI = ? AND SEC = ? AND RIID = (SELECT rowid FROM T_DMM_SEQUENCE WHERE SEQIID = ? AND STAGE = ?)", 0x10, 1, 3, 1, (int)Sequence.Stage.OnHook))
+            {
+                Sequence seq = job.Desk().Sequences[0];
+                DMMTabularView view = new DMMTabularView();
+                view.OpenSequence(seq, Sequence.Stage.OnHook);
+
+                double[] vdc = seq.OnHookStage.DMM.getVDCData();
+                Assert.True(double.IsPositiveInfinity(vdc[1]));
+                double max = vdc.Where(v => !double.IsInfinity(v)).Max();
+                DataGridView grid = Grid(view);
+                Assert.Equal("0.00", grid["colVDC", 1].Tag);
+                for (int i = 2; i < 28; i++)
+                    Assert.Equal((vdc[i] / max).ToString(), grid["colVDC", i].Tag);
+            }
+        }
+
+        [Fact]
         public void PairViews_FillEachPairWithTheModelsLevels()
         {
             using (SampleJobFile job = new SampleJobFile())
@@ -109,6 +129,26 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void RFAntennaView_RedrawsItsBarsWhenOpenedOnAnotherStageWhileShown()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            using (Form form = new Form())
+            {
+                Sequence seq = job.Desk().Sequences[0];
+                RFAntennaView view = new RFAntennaView();
+                view.OpenSequence(seq, Sequence.Stage.OnHook);
+                form.Controls.Add(view);
+                form.Show();
+                Application.DoEvents();
+                int redraws = 0;
+                Field<Control>(view, "picLow").Invalidated += delegate { redraws++; };
+
+                view.OpenSequence(seq, Sequence.Stage.OffHook);
+                Assert.NotEqual(0, redraws);
+            }
+        }
+
+        [Fact]
         public void FdrViews_PlotOneCurvePerPairWithData()
         {
             using (SampleJobFile job = new SampleJobFile())
@@ -129,6 +169,54 @@ namespace Dalterex.Tests
         }
 
         [Fact]
+        public void FdrViews_ShowAnEmptyGraphWhenOpenedWithoutATestOrItsOnlyTestIsRemoved()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                FDRView view = new FDRView();
+                FDRView.FDRGraphInfo info = new FDRView.FDRGraphInfo("FDR", FDRView.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
+                info.AddTest(new FDRView.FDRTestInfo(job.Desk().Sequences[0].EOLStage.FDR, Color.Gray));
+                view.OpenGraph(info);
+                info.RemoveTest(0);
+                Assert.Empty(All<ZedGraphControl>(view).Single().GraphPane.CurveList);
+
+                FDRView2 view2 = new FDRView2();
+                view2.OpenGraph(new FDRView2.FDRGraphInfo("FDR", FDRView2.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST));
+                Assert.Empty(All<ZedGraphControl>(view2).Single().GraphPane.CurveList);
+            }
+        }
+
+        [Fact]
+        public void FdrViews_MeasureTheSameDistancesUnderACommaDecimalCulture()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                SequenceFDRTest stageTest = job.Desk().Sequences[0].EOLStage.FDR;
+                ManualFDRTest manual = ManualFDRTest.GetList(job.Conn)[0];
+                Func<double[]> ends = () =>
+                {
+                    FDRView view = new FDRView();
+                    FDRView.FDRGraphInfo info = new FDRView.FDRGraphInfo("FDR", FDRView.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
+                    info.AddTest(new FDRView.FDRTestInfo(stageTest, Color.Gray));
+                    view.OpenGraph(info);
+                    return new[] { All<ZedGraphControl>(view).Single().GraphPane.XAxis.Scale.Max, All<ZedGraphPanel>(OpenFdrView2(manual)).Single().DataXMax };
+                };
+                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                try
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+                    double[] expected = ends();
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    Assert.Equal(expected, ends());
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+            }
+        }
+
+        [Fact]
         public void RFSpectrumView_PlotsOneSpectrumPerPair()
         {
             using (SampleJobFile job = new SampleJobFile())
@@ -142,6 +230,22 @@ namespace Dalterex.Tests
                 CurveList curves = All<ZedGraphControl>(view).Single().GraphPane.CurveList;
                 Assert.Equal(Enumerable.Range(0, 28).Count(i => test.GetSpectrumData(i) != null), curves.Count);
                 Assert.Equal(test.GetSpectrumData(0).Max(), Enumerable.Range(0, curves[0].Points.Count).Max(i => curves[0].Points[i].Y), 6);
+            }
+        }
+
+        [Fact]
+        public void RFSpectrumView_Disposed_NoLongerFollowsTheMainWindowsResizes()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                RFSpectrumView view = new RFSpectrumView();
+                RFSpectrumView.RFSpectrumGraphInfo info = new RFSpectrumView.RFSpectrumGraphInfo("RF", RFSpectrumView.RFSpectrumGraphInfo.RFSpectrumGraphType.RF_SPECTRUM_SINGLE_TEST);
+                info.AddTest(new RFSpectrumView.RFSpectrumTestInfo(job.Desk().Sequences[0].OnHookStage.RFSpectrum, Color.Gray));
+                view.OpenGraph(info);
+                view.Dispose();
+
+                EventHandler resizeEnd = (EventHandler)typeof(frmDalterexDataViewer).GetField("StaticResizeEnd", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Assert.DoesNotContain(view, resizeEnd == null ? new object[0] : resizeEnd.GetInvocationList().Select(d => d.Target));
             }
         }
 
@@ -179,6 +283,40 @@ namespace Dalterex.Tests
                 {
                     Assert.Contains(Color.Green.ToArgb(), Enumerable.Range(0, image.Width * image.Height).Select(i => image.GetPixel(i % image.Width, i / image.Width).ToArgb()));
                 }
+            }
+        }
+
+        [Fact]
+        public void FdrView2_KeepsAHiddenPairHiddenWhenTheGainChanges()
+        {
+            using (SampleJobFile job = new SampleJobFile())
+            {
+                FDRView2 view = OpenFdrView2(ManualFDRTest.GetList(job.Conn)[0]);
+                DataGridView pairs = Field<DataGridView>(view, "grdPairs");
+                pairs["colShow", 1].Value = false;
+                Field<TrackBar>(view, "trkGain").Value = 5;
+
+                Assert.Equal(false, pairs["colShow", 1].Value);
+                Assert.Equal(true, pairs["colShow", 2].Value);
+                CurveList curves = All<ZedGraphControl>(view).Single().GraphPane.CurveList;
+                Assert.False(curves["1-3"].IsVisible);
+                Assert.True(curves["1-4"].IsVisible);
+            }
+        }
+
+        [Fact]
+        public void RoundedPanel_RoundsOnlyTheChosenDiagonalCorners()
+        {
+            using (Form form = new Form { BackColor = Color.Red })
+            using (Bitmap image = new Bitmap(40, 40))
+            {
+                RoundedPanel panel = new RoundedPanel { BackColor = Color.Blue, Size = new Size(40, 40), RoundTopLeft = true, RoundBottomRight = true };
+                form.Controls.Add(panel);
+                form.Show();
+                panel.DrawToBitmap(image, new Rectangle(0, 0, 40, 40));
+
+                Assert.Equal(new[] { Color.Red, Color.Red, Color.Blue, Color.Blue, Color.Blue }.Select(c => c.ToArgb()),
+                    new[] { image.GetPixel(0, 0), image.GetPixel(39, 39), image.GetPixel(39, 0), image.GetPixel(0, 39), image.GetPixel(20, 20) }.Select(c => c.ToArgb()));
             }
         }
 
