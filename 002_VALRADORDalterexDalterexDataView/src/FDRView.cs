@@ -641,7 +641,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             }
             double interval = feetPerPoint / 2;
 
-            graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
+            if (!graphInfo.Panel.Font.Bold)
+                graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
             c.ZoomStepFraction = 0;
             p.IsFontsScaled = false;
 

@@ -1039,7 +1039,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 
 			double pointDistance = distance / 2;
 
-			graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
+			if(!graphInfo.Panel.Font.Bold)
+				graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
 
 			graphControl.ZoomStepFraction = 0;
 			graphControl.GraphPane.IsFontsScaled = false;

@@ -533,7 +533,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             double startBoardFreq = 30000; //In Hz
             double channelSpace = 5000; //In Hz
 
-            graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
+            if (!graphInfo.Panel.Font.Bold)
+                graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
 
             zed.ZoomStepFraction = 0;
 
