@@ -456,6 +456,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                             e.Graphics.DrawPath(Pens.LightGray, roundedRectangle);
                             TextRenderer.DrawText(e.Graphics, e.Value.ToString(), this.Font, e.CellBounds, SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                         }
+                        roundedRectangle.Dispose();
                         e.Handled = true;
                     }
                 }

@@ -993,6 +993,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 								TextFormatFlags.HorizontalCenter |
 								TextFormatFlags.VerticalCenter);
 						}
+						path.Dispose();
 						e.Handled = true;
 					}
 				}
