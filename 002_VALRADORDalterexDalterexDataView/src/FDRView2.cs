@@ -1369,6 +1369,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 					if(grdPairs.IsPairAvailable(i))
 					{
 						grdPairs.Rows[i].Selected = true;
+						grdPairs.DrawingEnabled = true;
 						return;
 					}
 				}
