@@ -118,7 +118,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 
 			// A pen width of 0 draws one-pixel lines at any scale.
-			pen_available = new Pen(new SolidBrush(Color.FromArgb(64, 96, 128)), 0); 
+			pen_available = new Pen(Color.FromArgb(64, 96, 128), 0); 
 			brush_unavailable = Brushes.LightGray;
 			brush_selected = Brushes.CornflowerBlue;
 
@@ -290,9 +290,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 					components.Dispose();
 				}
 
-			// The tooltip is created in the constructor and not added to components, so it is
-			// disposed here.
-			toolTip.Dispose();
+			// The tooltip and the pen are created in the constructor and not added to components, so
+			// they are disposed here.
+			if( disposing )
+			{
+				toolTip.Dispose();
+				pen_available.Dispose();
+			}
 
 			base.Dispose( disposing );
 		}
