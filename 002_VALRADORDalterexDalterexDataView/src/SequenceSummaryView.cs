@@ -392,12 +392,15 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             tblSequenceSummaryMain.Controls.Clear();
             foreach (Control c in oldControls) 
             {
+                Font font = c.Font;
                 c.Dispose();
+                font.Dispose();
             }
             foreach(Brush b in currentBrushes)
             {
                 b.Dispose();
             }
+            currentBrushes.Clear();
             tblSequenceSummaryMain.RowStyles.Clear();
             this.updateRowStyles();
               
@@ -699,7 +702,12 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             NoDataCurve.IsX2Axis = true;
             NoDataCurve.IsY2Axis = true;
             NoDataCurve.Symbol.IsAntiAlias = false;
-            NoDataCurve.Symbol.Fill = new Fill(new TextureBrush(m1));
+            using (TextureBrush texture = new TextureBrush(m1))
+            {
+                NoDataCurve.Symbol.Fill = new Fill(texture);
+            }
+            this.currentBrushes.Add(NoDataCurve.Symbol.Fill.Brush);
+            m1.Dispose();
             NoDataCurve.Symbol.Fill.IsVisible = true;
             NoDataCurve.Symbol.Size = 35;
             NoDataCurve.Line.IsVisible = false;
@@ -725,7 +733,12 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             NoDataCurve.IsX2Axis = true;
             NoDataCurve.IsY2Axis = true;
             NoDataCurve.Symbol.IsAntiAlias = false;
-            NoDataCurve.Symbol.Fill = new Fill(new TextureBrush(m2));
+            using (TextureBrush texture = new TextureBrush(m2))
+            {
+                NoDataCurve.Symbol.Fill = new Fill(texture);
+            }
+            this.currentBrushes.Add(NoDataCurve.Symbol.Fill.Brush);
+            m2.Dispose();
             NoDataCurve.Symbol.Fill.IsVisible = true;
             NoDataCurve.Symbol.Size = 35;
             NoDataCurve.Line.IsVisible = false;
