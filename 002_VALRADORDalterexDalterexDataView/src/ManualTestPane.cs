@@ -694,11 +694,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                         MessageBox.Show(this.TopLevelControl, "The following error occurred while trying to save the image file:" + Environment.NewLine + x.Message,
                             "Image Save Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
+                    bitmap.Dispose();
                 }
                 // If a MultiGraphPane is showing, unhide its controls
                 if (this.pnlRightSide.Controls.Count > 0 && this.pnlRightSide.Controls[0] as MultiGraphPane != null)
                     ((MultiGraphPane)this.pnlRightSide.Controls[0]).ShowControls = true;
             }
+            dialog.Dispose();
         }
 
         // Draws the control and then each visible child at its place: under Mono, DrawToBitmap
