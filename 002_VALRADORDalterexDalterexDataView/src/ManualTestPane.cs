@@ -641,7 +641,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                     location.Y -= (query.Height - this.pnlRightSide.Height) / 2;
                 // reposition it if it ends up appearing off the bottom of the screen
                 Rectangle screen = Screen.FromPoint(location).WorkingArea;
-                if (query.Height + location.Y > screen.Height)
+                if (query.Height + location.Y > screen.Bottom)
                     location.Y = screen.Y + (screen.Height - query.Height);
                 // Move this PairQuery window to its new location
                 query.Location = location;
