@@ -593,7 +593,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 #region Attempt to open the database
                 try
                 {
-                    using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + files[i]))
+                    using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + files[i] + ";FailIfMissing=True"))
                     {
                         conn.Open();
                         using (SQLiteCommand select = new SQLiteCommand("SELECT * FROM T_VERSION;", conn))
