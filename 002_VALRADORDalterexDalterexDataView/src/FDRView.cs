@@ -456,6 +456,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                             e.Graphics.DrawPath(Pens.LightGray, roundedRectangle);
                             TextRenderer.DrawText(e.Graphics, e.Value.ToString(), this.Font, e.CellBounds, SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                         }
+                        roundedRectangle.Dispose();
                         e.Handled = true;
                     }
                 }
@@ -641,7 +642,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             }
             double interval = feetPerPoint / 2;
 
-            graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
+            if (!graphInfo.Panel.Font.Bold)
+                graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
             c.ZoomStepFraction = 0;
             p.IsFontsScaled = false;
 

@@ -997,6 +997,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 								TextFormatFlags.HorizontalCenter |
 								TextFormatFlags.VerticalCenter);
 						}
+						path.Dispose();
 						e.Handled = true;
 					}
 				}
@@ -1043,7 +1044,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 
 			double pointDistance = distance / 2;
 
-			graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
+			if(!graphInfo.Panel.Font.Bold)
+				graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
 
 			graphControl.ZoomStepFraction = 0;
 			graphControl.GraphPane.IsFontsScaled = false;
@@ -1371,6 +1373,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 					if(grdPairs.IsPairAvailable(i))
 					{
 						grdPairs.Rows[i].Selected = true;
+						grdPairs.DrawingEnabled = true;
 						return;
 					}
 				}

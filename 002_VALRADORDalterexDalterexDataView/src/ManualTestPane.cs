@@ -641,7 +641,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                     location.Y -= (query.Height - this.pnlRightSide.Height) / 2;
                 // reposition it if it ends up appearing off the bottom of the screen
                 Rectangle screen = Screen.FromPoint(location).WorkingArea;
-                if (query.Height + location.Y > screen.Height)
+                if (query.Height + location.Y > screen.Bottom)
                     location.Y = screen.Y + (screen.Height - query.Height);
                 // Move this PairQuery window to its new location
                 query.Location = location;
@@ -694,11 +694,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                         MessageBox.Show(this.TopLevelControl, "The following error occurred while trying to save the image file:" + Environment.NewLine + x.Message,
                             "Image Save Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
+                    bitmap.Dispose();
                 }
                 // If a MultiGraphPane is showing, unhide its controls
                 if (this.pnlRightSide.Controls.Count > 0 && this.pnlRightSide.Controls[0] as MultiGraphPane != null)
                     ((MultiGraphPane)this.pnlRightSide.Controls[0]).ShowControls = true;
             }
+            dialog.Dispose();
         }
 
         // Draws the control and then each visible child at its place: under Mono, DrawToBitmap
