@@ -73,8 +73,8 @@ namespace VALRADOR.Dalterex
 						int priIndex = reader.GetInt32(0);
 						int secIndex = reader.GetInt32(1);
 
-						byte flag;
-						if (Utility.ConvertPairToDataItem(priIndex, secIndex, out flag))
+						byte data_item;
+						if (Utility.ConvertPairToDataItem(priIndex, secIndex, out data_item))
 						{
 							ManualNLJDTest.Item second;
 							second.flags = reader.GetInt32(2);
@@ -86,7 +86,7 @@ namespace VALRADOR.Dalterex
 							third.value = reader.GetInt32(6);
 							third.peak = reader.GetInt32(7);
 
-							test.Set(flag, second, third);
+							test.Set(data_item, second, third);
 						}
 					}
 				}

@@ -72,13 +72,13 @@ namespace VALRADOR.Dalterex
 						int priIndex = reader.GetInt32(0);
 						int secIndex = reader.GetInt32(1);
 
-						byte flag;
-						if (Utility.ConvertPairToDataItem(priIndex, secIndex, out flag))
+						byte data_item;
+						if (Utility.ConvertPairToDataItem(priIndex, secIndex, out data_item))
 						{
                             int flags = reader.GetInt32(2);
                             int value = reader.GetInt32(3);
 	
-							test.Set(flag, flags, value);
+							test.Set(data_item, flags, value);
 						}
 					}
 				}

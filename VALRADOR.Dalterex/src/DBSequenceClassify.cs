@@ -73,7 +73,7 @@ namespace VALRADOR.Dalterex
 
                         while (reader.Read())
                         {
-                            byte wire;
+                            byte data_item;
                             int pri;
                             int sec;
                             int flags_vdc;
@@ -92,7 +92,7 @@ namespace VALRADOR.Dalterex
                             pri = reader.GetInt32(0);
                             sec = reader.GetInt32(1);
 
-                            if (Utility.ConvertPairToDataItem(pri, sec, out wire))
+                            if (Utility.ConvertPairToDataItem(pri, sec, out data_item))
                             {
                                 flags_vdc = reader.GetInt32(2);
                                 range_vdc = reader.GetInt32(3);
@@ -111,25 +111,25 @@ namespace VALRADOR.Dalterex
                                 value_ifom = reader.GetInt32(13);
 
                                 test.Set(
-                                    wire, 
+                                    data_item, 
                                     (int)SequenceClassifyTest.MeasType.VDC, 
                                     value_vdc, (byte)range_vdc, (byte)flags_vdc
                                     );
 
                                 test.Set(
-                                    wire,
+                                    data_item,
                                     (int)SequenceClassifyTest.MeasType.VAC,
                                     value_vac, (byte)range_vac, (byte)flags_vac
                                     );
 
                                 test.Set(
-                                    wire,
+                                    data_item,
                                     (int)SequenceClassifyTest.MeasType.RES,
                                     value_r, (byte)range_r, (byte)flags_r
                                     );
 
                                 test.Set(
-                                    wire,
+                                    data_item,
                                     (int)SequenceClassifyTest.MeasType.IFOM,
                                     value_ifom, (byte)range_ifom, (byte)flags_ifom
                                     );

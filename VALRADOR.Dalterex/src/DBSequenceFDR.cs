@@ -75,7 +75,7 @@ namespace VALRADOR.Dalterex
 
                         while (reader.Read())
                         {
-                            byte wire;
+                            byte data_item;
                             int pri;
                             int sec;
 
@@ -83,7 +83,7 @@ namespace VALRADOR.Dalterex
                             pri = reader.GetInt32(0);
                             sec = reader.GetInt32(1);
 
-                            if (Utility.ConvertPairToDataItem(pri, sec, out wire))
+                            if (Utility.ConvertPairToDataItem(pri, sec, out data_item))
                             {
                                 byte fft_resolution;
                                 object datum;
@@ -146,7 +146,7 @@ namespace VALRADOR.Dalterex
                                     }
                                 }
 
-                                test.Set(wire, fft_resolution, back, fore);
+                                test.Set(data_item, fft_resolution, back, fore);
                             }
                         }
 

@@ -71,14 +71,14 @@ namespace VALRADOR.Dalterex
 						int priIndex = reader.GetInt32(0);
 						int secIndex = reader.GetInt32(1);
 
-						byte flag;
-						if (Utility.ConvertPairToDataItem(priIndex, secIndex, out flag))
+						byte data_item;
+						if (Utility.ConvertPairToDataItem(priIndex, secIndex, out data_item))
 						{
 							byte power = reader.GetByte(2);
 							int second = reader.GetInt32(3);
 							int third = reader.GetInt32(4);
 
-							nljd.Set(flag, power, second, third);
+							nljd.Set(data_item, power, second, third);
 						}
 					}
 

@@ -73,7 +73,7 @@ namespace VALRADOR.Dalterex
 
                         while (reader.Read())
                         {
-                            byte wire;
+                            byte data_item;
                             int pri;
                             int sec;
                             int value;
@@ -81,7 +81,7 @@ namespace VALRADOR.Dalterex
                             pri = reader.GetInt32(0);
                             sec = reader.GetInt32(1);
 
-                            if (Utility.ConvertPairToDataItem(pri, sec, out wire))
+                            if (Utility.ConvertPairToDataItem(pri, sec, out data_item))
                             {
                                 value = reader.GetInt32(2);
 
@@ -89,7 +89,7 @@ namespace VALRADOR.Dalterex
                                     ((value >= 0) &&
                                      (value <= 255)))
                                 {
-                                    test.Set(wire, value);
+                                    test.Set(data_item, value);
                                 }
                             }
                         }
