@@ -47,7 +47,7 @@ namespace VALRADOR.Dalterex
 					case Sequence.Stage.OpenCircuit:
 					case Sequence.Stage.Eol:
 						{
-							SequenceAudioTest rFSpectrum = (SequenceAudioTest)getTest(stage);
+							SequenceAudioTest audio = (SequenceAudioTest)getTest(stage);
 							string query = string.Format("select pri,sec, level_value, correl_value from {0} where riid=@riid",
 								NM_AUDIO_SEQUENCE_DATA);
 							IDbCommand cmd = db.CreateCommand();
@@ -68,7 +68,7 @@ namespace VALRADOR.Dalterex
 									if (Utility.ConvertPairToDataItem(pri, sec, out item)) {
 										int level = rdr.GetInt32(2);
 										int correlation = rdr.GetInt32(3);
-										rFSpectrum.Set(item, level, correlation);
+										audio.Set(item, level, correlation);
 									}
 								}
 								retval = true;

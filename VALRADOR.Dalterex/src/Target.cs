@@ -50,21 +50,21 @@ namespace VALRADOR.Dalterex
 		{
 			List<Target> results = new List<Target>();
 			
-			using (IDbCommand commandMktUser = dbConn.CreateCommand())
+			using (IDbCommand command = dbConn.CreateCommand())
 			{
-				commandMktUser.CommandText = "SELECT rowid, NAME, TYPE, AVAIL_WIRES FROM " + TARGET_TABLE + 
+				command.CommandText = "SELECT rowid, NAME, TYPE, AVAIL_WIRES FROM " + TARGET_TABLE + 
 					" WHERE P_LOCATION = @location ORDER BY NAME;";
-				IDbDataParameter locationParam = commandMktUser.CreateParameter();
+				IDbDataParameter locationParam = command.CreateParameter();
 				locationParam.ParameterName = "@location";
 				locationParam.Value = loc.IID;
-				commandMktUser.Parameters.Add(locationParam);
+				command.Parameters.Add(locationParam);
 
-				using (IDataReader readerMktUser = commandMktUser.ExecuteReader())
+				using (IDataReader reader = command.ExecuteReader())
 				{
-					while (readerMktUser.Read())
+					while (reader.Read())
 					{
-						Target curr = new Target(readerMktUser.GetInt32(0),
-							readerMktUser.GetString(1), readerMktUser.GetInt32(2), readerMktUser.GetInt32(3), loc);
+						Target curr = new Target(reader.GetInt32(0),
+							reader.GetString(1), reader.GetInt32(2), reader.GetInt32(3), loc);
 						results.Add(curr);
 					
 						/* add sequences */
