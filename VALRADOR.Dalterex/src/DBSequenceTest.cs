@@ -77,7 +77,7 @@ namespace VALRADOR.Dalterex
 			bool retval = false;
 			seqtestiid = 0;
 			if (db != null) {
-				bool b;
+				bool found;
 				string table_name = getTableName();
 				IDbCommand readIidCmd = db.CreateCommand();
 				string query = string.Format("select rowid from {0} where seqiid=@seqiid and stage=@stage",
@@ -97,8 +97,8 @@ namespace VALRADOR.Dalterex
 				}
 				try {
 					using (IDataReader reader = readIidCmd.ExecuteReader()) {
-						b = reader.Read();
-						if (b) {
+						found = reader.Read();
+						if (found) {
 							seqtestiid = reader.GetInt64(0);
 						} else {
 							seqtestiid = 0;

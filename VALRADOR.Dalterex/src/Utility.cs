@@ -403,26 +403,26 @@ namespace VALRADOR.Dalterex {
         }
 
         private SequenceTest getTest( Sequence.Stage stage ) {
-            SequenceTest target;
+            SequenceTest test;
             switch( stage ) {
                 case Sequence.Stage.OnHook:
-                    target = sequence.OnHookStage.RFAntenna;
+                    test = sequence.OnHookStage.RFAntenna;
                     break;
                 case Sequence.Stage.OffHook:
-                    target = sequence.OffHookStage.RFAntenna;
+                    test = sequence.OffHookStage.RFAntenna;
                     break;
                 case Sequence.Stage.Disconnected:
-                    target = sequence.DisconnectedStage.RFAntenna;
+                    test = sequence.DisconnectedStage.RFAntenna;
                     break;
                 case Sequence.Stage.OpenCircuit:
-                    target = sequence.OpenCircuitStage.RFAntenna;
+                    test = sequence.OpenCircuitStage.RFAntenna;
                     break;
                 default:
-                    target = sequence.EOLStage.RFAntenna;
+                    test = sequence.EOLStage.RFAntenna;
                     break;
             }
 
-            return target;
+            return test;
         }
 
         #endregion
@@ -560,26 +560,26 @@ namespace VALRADOR.Dalterex {
         }
 
         private SequenceTest getTest( Sequence.Stage stage ) {
-            SequenceTest target;
+            SequenceTest test;
             switch( stage ) {
                 case Sequence.Stage.OnHook:
-                    target = sequence.OnHookStage.DMM;
+                    test = sequence.OnHookStage.DMM;
                     break;
                 case Sequence.Stage.OffHook:
-                    target = sequence.OffHookStage.DMM;
+                    test = sequence.OffHookStage.DMM;
                     break;
                 case Sequence.Stage.Disconnected:
-                    target = sequence.DisconnectedStage.DMM;
+                    test = sequence.DisconnectedStage.DMM;
                     break;
                 case Sequence.Stage.OpenCircuit:
-                    target = sequence.OpenCircuitStage.DMM;
+                    test = sequence.OpenCircuitStage.DMM;
                     break;
                 default:
-                    target = sequence.EOLStage.DMM;
+                    test = sequence.EOLStage.DMM;
                     break;
             }
 
-            return target;
+            return test;
         }
 
         #endregion
@@ -650,27 +650,27 @@ namespace VALRADOR.Dalterex {
         }
 
         public bool Set( int data_item, byte power, int second, int third ) {
-            bool issuccess = false;
+            bool changed = false;
             if( data_item >= 0 ) {
                 if( data_item < PAIR_COUNT ) {
                     if( this.power[data_item] != power ) {
                         this.power[data_item] = power;
-                        issuccess = true;
+                        changed = true;
                     }
                     if( this.second[data_item] != second ) {
                         this.second[data_item] = second;
-                        issuccess = true;
+                        changed = true;
                     }
                     if( this.third[data_item] != third ) {
                         this.third[data_item] = third;
-                        issuccess = true;
+                        changed = true;
                     }
                     if( second >= 0 && second <= 255 && third >= 0 && third <= 255 ) {
                         hasData = true;
                     } 
                 }
             }
-            return issuccess;
+            return changed;
         }
 
         #endregion
@@ -913,9 +913,9 @@ namespace VALRADOR.Dalterex {
                     result++;
                     int iid = Convert.ToInt32( dbreader["rowid"] );
                     int plocation = Convert.ToInt32( dbreader["p_location"] );
-                    string pname = Convert.ToString( dbreader["name"] );
+                    string name = Convert.ToString( dbreader["name"] );
 
-                    Location ownlocation = new Location( iid, pname );
+                    Location ownlocation = new Location( iid, name );
                     ownlocation.child_targets.AddRange( Target.getList( dbConn, ownlocation ) );
 
                     int i = 0;
@@ -953,8 +953,7 @@ namespace VALRADOR.Dalterex {
 
         public int InsertChildLocation( string name, long iid, int idx ) {
             Location l = new Location( iid, name );
-            int returnedidx = InsertChildLocation( l, idx );
-            return returnedidx;
+            return InsertChildLocation( l, idx );
         }
 
         public int InsertChildLocation( Location location, int idx ) {
