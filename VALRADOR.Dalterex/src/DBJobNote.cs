@@ -18,7 +18,7 @@ namespace VALRADOR.Dalterex
 		public static string GetJobNote(IDbConnection conn)
 		{
 			try {
-				if ((int)conn.State == (int)ConnectionState.Closed) {
+				if (conn.State == ConnectionState.Closed) {
 					conn.Open();
 				}
 				IDbCommand cmd = conn.CreateCommand();

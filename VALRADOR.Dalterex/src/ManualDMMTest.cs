@@ -98,11 +98,11 @@ namespace VALRADOR.Dalterex
 				{
 					if ((flags[(int)MeasType.CAP, i] & (byte)DMM_FLAGS.NEGATIVE) > 0)
 					{
-						result[i] = (double)(-values[(int)MeasType.CAP, i]);
+						result[i] = -values[(int)MeasType.CAP, i];
 					}
 					else
 					{
-						result[i] = (double)values[(int)MeasType.CAP, i];
+						result[i] = values[(int)MeasType.CAP, i];
 					}
 
 					switch (ranges[(int)MeasType.CAP, i])
@@ -213,11 +213,11 @@ namespace VALRADOR.Dalterex
 				{
 					if ((flags[(int)MeasType.VDC, i] & (byte)DMM_FLAGS.NEGATIVE) > 0)
 					{
-						result[i] = (double)(-values[(int)MeasType.VDC, i]);
+						result[i] = -values[(int)MeasType.VDC, i];
 					}
 					else
 					{
-						result[i] = (double)values[(int)MeasType.VDC, i];
+						result[i] = values[(int)MeasType.VDC, i];
 					}
 
 					switch (ranges[(int)MeasType.VDC, i])
@@ -263,11 +263,11 @@ namespace VALRADOR.Dalterex
 				{
 					if ((flags[(int)MeasType.VAC, i] & (byte)DMM_FLAGS.NEGATIVE) > 0)
 					{
-						result[i] = (double)(values[(int)MeasType.VAC, i]);
+						result[i] = values[(int)MeasType.VAC, i];
 					}
 					else
 					{
-						result[i] = (double)values[(int)MeasType.VAC, i];
+						result[i] = values[(int)MeasType.VAC, i];
 					}
 
 					switch (ranges[(int)MeasType.VAC, i])
@@ -313,11 +313,11 @@ namespace VALRADOR.Dalterex
 				{
 					if ((flags[(int)MeasType.RES, i] & (byte)DMM_FLAGS.NEGATIVE) > 0)
 					{
-						result[i] = (double)(-values[(int)MeasType.RES, i]);
+						result[i] = -values[(int)MeasType.RES, i];
 					}
 					else
 					{
-						result[i] = (double)values[(int)MeasType.RES, i];
+						result[i] = values[(int)MeasType.RES, i];
 					}
 
 					switch (ranges[(int)MeasType.RES, i])
@@ -370,11 +370,11 @@ namespace VALRADOR.Dalterex
 				{
 					if ((flags[(int)MeasType.IAC, i] & (byte)DMM_FLAGS.NEGATIVE) > 0)
 					{
-						result[i] = (double)(values[(int)MeasType.IAC, i]);
+						result[i] = values[(int)MeasType.IAC, i];
 					}
 					else
 					{
-						result[i] = (double)values[(int)MeasType.IAC, i];
+						result[i] = values[(int)MeasType.IAC, i];
 					}
 
 					switch (ranges[(int)MeasType.IAC, i])
@@ -419,11 +419,11 @@ namespace VALRADOR.Dalterex
 				{
 					if ((flags[(int)MeasType.IDC, i] & (byte)DMM_FLAGS.NEGATIVE) > 0)
 					{
-						result[i] = (double)(-values[(int)MeasType.IDC, i]);
+						result[i] = -values[(int)MeasType.IDC, i];
 					}
 					else
 					{
-						result[i] = (double)values[(int)MeasType.IDC, i];
+						result[i] = values[(int)MeasType.IDC, i];
 					}
 
 					switch (ranges[(int)MeasType.IDC, i])

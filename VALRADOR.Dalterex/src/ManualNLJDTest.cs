@@ -62,7 +62,7 @@ namespace VALRADOR.Dalterex
                 }
                 else
                 {
-                    myretval[i] = ((double)second[i].value) / 255.0d;
+                    myretval[i] = second[i].value / 255.0d;
                 }
             }
 
@@ -81,7 +81,7 @@ namespace VALRADOR.Dalterex
                 }
                 else
                 {
-                    myretval[i] = ((double)third[i].value) / 255.0d;
+                    myretval[i] = third[i].value / 255.0d;
                 }
             }
 
@@ -100,7 +100,7 @@ namespace VALRADOR.Dalterex
                 }
                 else
                 {
-                    myretval[i] = ((double)second[i].peak) / 255.0d;
+                    myretval[i] = second[i].peak / 255.0d;
                 }
             }
 
@@ -119,7 +119,7 @@ namespace VALRADOR.Dalterex
                 }
                 else
                 {
-                    myretval[i] = ((double)third[i].peak) / 255.0d;
+                    myretval[i] = third[i].peak / 255.0d;
                 }
             }
 

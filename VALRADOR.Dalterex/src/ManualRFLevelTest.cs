@@ -86,7 +86,7 @@ namespace VALRADOR.Dalterex
                 }
                 else
                 {
-                    myretval[i] = ((double)values[i]) / 255.0d;
+                    myretval[i] = values[i] / 255.0d;
                 }
             }
 

@@ -42,7 +42,7 @@ namespace VALRADOR.Dalterex
                 myretval = new double[Globals.AnalogRFSpectrumFullSweepSize];
                 for (int i = 0; i < Globals.AnalogRFSpectrumFullSweepSize; i++)
                 {
-                    myretval[i] = (double)rssi[data_item, i] / 255.0d;
+                    myretval[i] = rssi[data_item, i] / 255.0d;
                 }
             }
             return myretval;

@@ -40,7 +40,7 @@ namespace VALRADOR.Dalterex
                 }
                 else
                 {
-                    myretval[i] = ((double)levels[i]) / 255.0d;
+                    myretval[i] = levels[i] / 255.0d;
                 }
             }
 

@@ -618,7 +618,7 @@ namespace VALRADOR.Dalterex {
                 if( second[i] > 255 || second[i] < 0 ) {
                     percent[i] = double.NaN;
                 } else {
-                    percent[i] = (double)second[i] / 255.0d;
+                    percent[i] = second[i] / 255.0d;
                 }
             }
 
@@ -631,7 +631,7 @@ namespace VALRADOR.Dalterex {
                 if( third[i] > 255 || third[i] < 0 ) {
                     percent[i] = double.NaN;
                 } else {
-                    percent[i] = (double)third[i] / 255.0d;
+                    percent[i] = third[i] / 255.0d;
                 }
             }
             return percent;
