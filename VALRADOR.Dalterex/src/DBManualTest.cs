@@ -106,11 +106,11 @@ namespace VALRADOR.Dalterex
 						int range_afom = rdr.GetInt32(15);
 						int value_afom = rdr.GetInt32(16);
 
-						test.SetPairData(item, 0, value_vdc, (byte)range_vdc, (byte)flags_vdc);
-						test.SetPairData(item, 1, value_vac, (byte)range_vac, (byte)flags_vac);
-						test.SetPairData(item, 2, value_r, (byte)range_r, (byte)flags_r);
-						test.SetPairData(item, 3, value_c, (byte)range_c, (byte)flags_c);
-						test.SetPairData(item, 4, value_afom, (byte)range_afom, (byte)flags_afom);
+						test.SetPairData(item, (int)ManualDMMTest.MeasType.VDC, value_vdc, (byte)range_vdc, (byte)flags_vdc);
+						test.SetPairData(item, (int)ManualDMMTest.MeasType.VAC, value_vac, (byte)range_vac, (byte)flags_vac);
+						test.SetPairData(item, (int)ManualDMMTest.MeasType.RES, value_r, (byte)range_r, (byte)flags_r);
+						test.SetPairData(item, (int)ManualDMMTest.MeasType.CAP, value_c, (byte)range_c, (byte)flags_c);
+						test.SetPairData(item, (int)ManualDMMTest.MeasType.AFOM, value_afom, (byte)range_afom, (byte)flags_afom);
 					}
 				}
 				retval = true;
@@ -153,8 +153,8 @@ namespace VALRADOR.Dalterex
 						int range_iac = rdr.GetInt32(5);
 						int value_iac = rdr.GetInt32(6);
 
-						test.SetWireData(item, 5, value_idc, (byte)range_idc, (byte)flags_idc);
-						test.SetWireData(item, 6, value_iac, (byte)range_iac, (byte)flags_iac);
+						test.SetWireData(item, (int)ManualDMMTest.MeasType.IDC, value_idc, (byte)range_idc, (byte)flags_idc);
+						test.SetWireData(item, (int)ManualDMMTest.MeasType.IAC, value_iac, (byte)range_iac, (byte)flags_iac);
 					}
 				}
 				retval = true;
