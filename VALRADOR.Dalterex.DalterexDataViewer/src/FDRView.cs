@@ -370,13 +370,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             /// <param name="e"></param>
             protected override void OnDefaultCellStyleChanged(EventArgs e)
             {
-                Brush temp = backBrush;
+                Brush oldBrush = backBrush;
 
                 base.OnDefaultCellStyleChanged(e);
                 backBrush = new SolidBrush(this.DefaultCellStyle.BackColor);
 
-                if (temp != null)
-                    temp.Dispose();
+                if (oldBrush != null)
+                    oldBrush.Dispose();
             }
 
             protected override void Dispose(bool disposing)
@@ -417,15 +417,15 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                     if (Columns.Contains("colShow") && e.ColumnIndex != this.Columns["colShow"].Index)
                     {
                         e.Graphics.FillRectangle(backBrush, e.CellBounds);
-                        Color brush;
+                        Color cellColor;
 
                         if (this[e.ColumnIndex, e.RowIndex].Selected)
                         {
-                            brush = e.CellStyle.SelectionBackColor;
+                            cellColor = e.CellStyle.SelectionBackColor;
                         }
                         else
                         {
-                            brush = e.CellStyle.BackColor;
+                            cellColor = e.CellStyle.BackColor;
                         }
 
                         Rectangle cellBox = e.CellBounds;
@@ -438,7 +438,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                         // Paint if the cell is available
                         if (availablePairs[e.RowIndex])
                         {
-                            using(Brush b = new SolidBrush(brush))
+                            using(Brush b = new SolidBrush(cellColor))
                             {
                                 e.Graphics.FillPath(b, roundedRectangle);
                                 using(Pen p = new Pen(b))
@@ -740,7 +740,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                             }
 
                             LineItem l;
-                            l = p.AddCurve(((ManualTest)test).Name, list, this.graphInfo.Tests[i].Color, SymbolType.None);
+                            l = p.AddCurve(test.Name, list, this.graphInfo.Tests[i].Color, SymbolType.None);
                             graphInfo.Tests[i].Items.Add(l);
                         }
                     }
@@ -1049,12 +1049,12 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                     return;
 
                 int index;
-                bool isNew = (bool)newValue;
+                bool visible = (bool)newValue;
 
-                this.activePairs[e.RowIndex] = isNew;
+                this.activePairs[e.RowIndex] = visible;
                 index = this.graph.Graph.GraphPane.CurveList.IndexOf(primary + "-" + secondary);
                 if(index != -1)
-                    this.graph.Graph.GraphPane.CurveList[index].IsVisible = isNew;
+                    this.graph.Graph.GraphPane.CurveList[index].IsVisible = visible;
                 this.graph.Graph.Invalidate();
                 this.graph.Graph.Update();
             }
