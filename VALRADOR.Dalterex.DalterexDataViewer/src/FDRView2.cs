@@ -1120,7 +1120,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 								if(downSizedData.Length < Globals.FDR_CURRENTLY_USED_SIZE)
 									cnt = downSizedData.Length;
 								else
-									cnt = (int) Globals.FDR_CURRENTLY_USED_SIZE;
+									cnt = Globals.FDR_CURRENTLY_USED_SIZE;
 								for(int j = 0; j < cnt; j++)
 								{
 									downSizedData[j] *= trkGain.Value;
@@ -1192,7 +1192,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 								if(downSizedData.Length < Globals.FDR_CURRENTLY_USED_SIZE)
 									cnt = downSizedData.Length;
 								else
-									cnt = (int) Globals.FDR_CURRENTLY_USED_SIZE;
+									cnt = Globals.FDR_CURRENTLY_USED_SIZE;
 								for(int k = 0; k < cnt; k++)
 								{
 									downSizedData[k] *= trkGain.Value;
@@ -1271,7 +1271,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 								if(downSizedData.Length < Globals.FDR_CURRENTLY_USED_SIZE)
 									cnt = downSizedData.Length;
 								else
-									cnt = (int) Globals.FDR_CURRENTLY_USED_SIZE;
+									cnt = Globals.FDR_CURRENTLY_USED_SIZE;
 								for(int k = 0; k < cnt; k++)
 								{
 									downSizedData[k] *= trkGain.Value;
