@@ -978,11 +978,11 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 						System.Drawing.Drawing2D.GraphicsPath path = PairList.CreateRoundedRectanglePath(rect, 3);
 						if(availablePairs[e.RowIndex])
 						{
-							using(Brush lightBackBrush = new SolidBrush(cellColor))
+							using(Brush cellBrush = new SolidBrush(cellColor))
 							{
-								e.Graphics.FillPath(lightBackBrush, path);
-								using(Pen forePen = new Pen(lightBackBrush))
-									e.Graphics.DrawPath(forePen, path);
+								e.Graphics.FillPath(cellBrush, path);
+								using(Pen outlinePen = new Pen(cellBrush))
+									e.Graphics.DrawPath(outlinePen, path);
 							}
 							e.Paint(e.CellBounds, DataGridViewPaintParts.ContentForeground);
 						}
@@ -1135,22 +1135,22 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 									pointList.Add(currX, downSizedData[j]);
 									currX += pointDistance;
 
-									double z;
+									double midpoint;
 									if(j == 0)
-										z = (downSizedData[0] + downSizedData[1]) / 2;
+										midpoint = (downSizedData[0] + downSizedData[1]) / 2;
 									else if(j < downSizedData.Length-2)
-										z = (-downSizedData[j-1] + 5*(downSizedData[j]
+										midpoint = (-downSizedData[j-1] + 5*(downSizedData[j]
 											+ downSizedData[j+1]) - downSizedData[j+2]) / 8;
 									else if(j < downSizedData.Length-1)
-										z = (downSizedData[j] + downSizedData[j+1])/2;
+										midpoint = (downSizedData[j] + downSizedData[j+1])/2;
 									else
-										z = 0;
+										midpoint = 0;
 
-									if(z > 1)
-										z = 1;
-									else if(z < -1)
-										z = -1;
-									pointList.Add(currX, z);
+									if(midpoint > 1)
+										midpoint = 1;
+									else if(midpoint < -1)
+										midpoint = -1;
+									pointList.Add(currX, midpoint);
 									currX+=pointDistance;
 								}
 								LineItem line = pane.AddCurve(manual.Name, pointList, graphInfo.Tests[i].Color, SymbolType.None);
@@ -1207,21 +1207,21 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 									pointList.Add(currX, downSizedData[k]);
 									currX += pointDistance;
 
-									double z;
+									double midpoint;
 									if(k == 0)
-										z = (downSizedData[0] + downSizedData[1]) / 2;
+										midpoint = (downSizedData[0] + downSizedData[1]) / 2;
 									else if(k < downSizedData.Length-2)
-										z = (-downSizedData[k-1] + 5*(downSizedData[k] + downSizedData[k+1]) - downSizedData[k+2]) / 8;
+										midpoint = (-downSizedData[k-1] + 5*(downSizedData[k] + downSizedData[k+1]) - downSizedData[k+2]) / 8;
 									else if(k < downSizedData.Length-1)
-										z = (downSizedData[k] + downSizedData[k+1])/2;
+										midpoint = (downSizedData[k] + downSizedData[k+1])/2;
 									else
-										z = 0;
+										midpoint = 0;
 
-									if(z > 1)
-										z = 1;
-									else if(z < -1)
-										z = -1;
-									pointList.Add(currX, z);
+									if(midpoint > 1)
+										midpoint = 1;
+									else if(midpoint < -1)
+										midpoint = -1;
+									pointList.Add(currX, midpoint);
 									currX+=pointDistance;
 								}
 								LineItem line = pane.AddCurve(primary + "-" + secondary, pointList, color, SymbolType.None);
@@ -1286,21 +1286,21 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 									pointList.Add(currX, downSizedData[k]);
 									currX += pointDistance;
 
-									double z;
+									double midpoint;
 									if(k == 0)
-										z = (downSizedData[0] + downSizedData[1]) / 2;
+										midpoint = (downSizedData[0] + downSizedData[1]) / 2;
 									else if(k < downSizedData.Length-2)
-										z = (-downSizedData[k-1] + 5*(downSizedData[k] + downSizedData[k+1]) - downSizedData[k+2]) / 8;
+										midpoint = (-downSizedData[k-1] + 5*(downSizedData[k] + downSizedData[k+1]) - downSizedData[k+2]) / 8;
 									else if(k < downSizedData.Length-1)
-										z = (downSizedData[k] + downSizedData[k+1])/2;
+										midpoint = (downSizedData[k] + downSizedData[k+1])/2;
 									else
-										z = 0;
+										midpoint = 0;
 
-									if(z > 1)
-										z = 1;
-									else if(z < -1)
-										z = -1;
-									pointList.Add(currX, z);
+									if(midpoint > 1)
+										midpoint = 1;
+									else if(midpoint < -1)
+										midpoint = -1;
+									pointList.Add(currX, midpoint);
 									currX+=pointDistance;
 								}
 								LineItem line = pane.AddCurve(primary + "-" + secondary, pointList, color, SymbolType.None);
@@ -1443,12 +1443,12 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 				Utility.ConvertDataItemToPair(e.RowIndex, out primary, out secondary);
 				if(val is bool)
 				{
-					bool v = (bool) val;
-					activePairs[e.RowIndex] = v;
+					bool visible = (bool) val;
+					activePairs[e.RowIndex] = visible;
                     int i = graph.Graph.GraphPane.CurveList.IndexOf(primary+"-"+secondary);
 					if(i != -1)
 					{
-						graph.Graph.GraphPane.CurveList[i].IsVisible = v;
+						graph.Graph.GraphPane.CurveList[i].IsVisible = visible;
 					}
 					graph.Graph.Invalidate();
 					graph.Graph.Update();
@@ -1512,13 +1512,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 					{
 						selectedPair = (byte) newPair;
 						graph.Graph.GraphPane.ZoomStack.Push(graph.Graph.GraphPane, ZoomState.StateType.Zoom); // Temporarily store something on the zoom stack
-						ZoomState state1 = graph.Graph.GraphPane.ZoomStack.Top;
+						ZoomState zoomState = graph.Graph.GraphPane.ZoomStack.Top;
 						graph.Graph.GraphPane.ZoomStack.Push(graph.Graph.GraphPane, ZoomState.StateType.Pan); // Temporarily store something on the zoom stack
-						ZoomState state2 = graph.Graph.GraphPane.ZoomStack.Top;
+						ZoomState panState = graph.Graph.GraphPane.ZoomStack.Top;
 						graph.Graph.GraphPane.ZoomStack.Clear();
 						initGraph();
-						state2.ApplyState(graph.Graph.GraphPane);
-						state1.ApplyState(graph.Graph.GraphPane);
+						panState.ApplyState(graph.Graph.GraphPane);
+						zoomState.ApplyState(graph.Graph.GraphPane);
 						graph.Invalidate(true);
 						graph.Update();
 					}
@@ -1547,13 +1547,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer{
 			if(graph.Graph.GraphPane.CurveList.Count > 0)
 			{
 				graph.Graph.GraphPane.ZoomStack.Push(graph.Graph.GraphPane, ZoomState.StateType.Zoom); // Temporarily store something on the zoom stack
-				ZoomState state1 = graph.Graph.GraphPane.ZoomStack.Top;
+				ZoomState zoomState = graph.Graph.GraphPane.ZoomStack.Top;
 				graph.Graph.GraphPane.ZoomStack.Push(graph.Graph.GraphPane, ZoomState.StateType.Pan); // Temporarily store something on the zoom stack
-				ZoomState state2 = graph.Graph.GraphPane.ZoomStack.Top;
+				ZoomState panState = graph.Graph.GraphPane.ZoomStack.Top;
 				graph.Graph.GraphPane.ZoomStack.Clear();
 				initGraph();
-				state2.ApplyState(graph.Graph.GraphPane);
-				state1.ApplyState(graph.Graph.GraphPane);
+				panState.ApplyState(graph.Graph.GraphPane);
+				zoomState.ApplyState(graph.Graph.GraphPane);
 				graph.Graph.Invalidate();
 				graph.Graph.Update();
 			}
