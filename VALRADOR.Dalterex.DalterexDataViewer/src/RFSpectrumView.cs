@@ -298,7 +298,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         /// </summary>
         public RFSpectrumView()
         {
-            int ignoredPri, secondary;
+            int primary, secondary;
             InitializeComponent();
 
             graph.AllowAutoScroll = true;
@@ -315,16 +315,16 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             activePairs = new bool[ManualRFSpectrumTest.PAIR_COUNT];
             for (int i = 0; i < ManualRFSpectrumTest.PAIR_COUNT; i++)
             {
-                Utility.ConvertDataItemToPair(i, out ignoredPri, out secondary);
+                Utility.ConvertDataItemToPair(i, out primary, out secondary);
 
                 grdPairs.Rows.Add();
                 grdPairs["colShow", i].Value = true;
-                grdPairs["colPrimary", i].Value = ignoredPri;
+                grdPairs["colPrimary", i].Value = primary;
                 grdPairs["colSecondary", i].Value = secondary;
 
-                grdPairs["colShow", i].ToolTipText = "Display RF Spectrum Data for Pair " + ignoredPri + "-" + secondary;
-                grdPairs["colPrimary", i].ToolTipText = "Highlight Pair " + ignoredPri + "-" + secondary;
-                grdPairs["colSecondary", i].ToolTipText = "Highlight Pair " + ignoredPri + "-" + secondary;
+                grdPairs["colShow", i].ToolTipText = "Display RF Spectrum Data for Pair " + primary + "-" + secondary;
+                grdPairs["colPrimary", i].ToolTipText = "Highlight Pair " + primary + "-" + secondary;
+                grdPairs["colSecondary", i].ToolTipText = "Highlight Pair " + primary + "-" + secondary;
 
                 activePairs[i] = true;
             }
@@ -398,10 +398,10 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             if ((e.RowIndex < 0) || (e.ColumnIndex < 0)) return;
             if (grdPairs.Columns.Contains("colShow") && (e.ColumnIndex == grdPairs.Columns["colShow"].Index))
             {
-                object temp = grdPairs[e.ColumnIndex, e.RowIndex].Value;
+                object cellValue = grdPairs[e.ColumnIndex, e.RowIndex].Value;
                 Utility.ConvertDataItemToPair(e.RowIndex, out priL, out secL);
-                if (!(temp is bool)) return; //Sanity check.  This shouldn't happen since the column is a check box column.
-                bool visible = (bool)temp;
+                if (!(cellValue is bool)) return; //Sanity check.  This shouldn't happen since the column is a check box column.
+                bool visible = (bool)cellValue;
                 activePairs[e.RowIndex] = visible;
 
                 //Visibility should have changed.  Update the graph
@@ -526,7 +526,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         private void initGraph()
         {
             ZedGraphControl zed = graph.Graph;
-            GraphPane masterPane = graph.Graph.GraphPane;
+            GraphPane pane = graph.Graph.GraphPane;
 
             graphInfo.Panel = graph;
 
@@ -578,9 +578,9 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
                         graphInfo.Panel.Text = "";
 
-                        masterPane.YAxis.Scale.Max = 1.1;
-                        masterPane.YAxis.Scale.Min = -0.05;
-                        masterPane.YAxis.IsVisible = false;
+                        pane.YAxis.Scale.Max = 1.1;
+                        pane.YAxis.Scale.Min = -0.05;
+                        pane.YAxis.IsVisible = false;
 
                         ManualRFSpectrumTest test1 = graphInfo.Tests[t].Test as ManualRFSpectrumTest;
                         if (test1 == null)
@@ -600,12 +600,12 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                             else count = Globals.AnalogRFSpectrumFullSweepSize;
 
                             int skip = 1;
-                            if (masterPane.Rect.Width < count)
+                            if (pane.Rect.Width < count)
                             {
-                                double div = (double)count / (double)masterPane.Rect.Width;
+                                double div = (double)count / pane.Rect.Width;
                                 skip = (int)(Math.Ceiling(div) + 0.1);
                             }
-                            else if (masterPane.Rect.Width >= count * 2) skip = -1;
+                            else if (pane.Rect.Width >= count * 2) skip = -1;
                             else skip = 0;
 
                             for (int i = 0; i < count; i++)
@@ -645,7 +645,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                                 }
                             }
 
-                            LineItem myCurve = masterPane.AddCurve(test1.Name, pList, graphInfo.Tests[t].Color, SymbolType.None);
+                            LineItem myCurve = pane.AddCurve(test1.Name, pList, graphInfo.Tests[t].Color, SymbolType.None);
                             graphInfo.Tests[t].Items.Add(myCurve);
                         }
                     }
@@ -659,9 +659,9 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
                         graphInfo.Panel.Text = "";
 
-                        masterPane.YAxis.Scale.Max = 1.1;
-                        masterPane.YAxis.Scale.Min = -0.05;
-                        masterPane.YAxis.IsVisible = false;
+                        pane.YAxis.Scale.Max = 1.1;
+                        pane.YAxis.Scale.Min = -0.05;
+                        pane.YAxis.IsVisible = false;
 
                         for (int i = 0; i < ManualRFSpectrumTest.PAIR_COUNT; i++)
                         {
@@ -681,13 +681,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                             else count = Globals.AnalogRFSpectrumFullSweepSize;
 
                             int skip = 1;
-                            if (masterPane.Rect.Width < count)
+                            if (pane.Rect.Width < count)
                             {
                                 double div = count;
-                                div /= (double)masterPane.Rect.Width;
+                                div /= pane.Rect.Width;
                                 skip = (int)(Math.Ceiling(div) + 0.1);
                             }
-                            else if (masterPane.Rect.Width >= count * 2) skip = -1;
+                            else if (pane.Rect.Width >= count * 2) skip = -1;
                             else skip = 0;
 
                             for (int j = 0; j < count; j++)
@@ -727,7 +727,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                                 }
                             }
 
-                            LineItem myCurve = masterPane.AddCurve(priL + "-" + secL, pList, color, SymbolType.None);
+                            LineItem myCurve = pane.AddCurve(priL + "-" + secL, pList, color, SymbolType.None);
                             graphInfo.Tests[t].Items.Add(myCurve);
                             myCurve.IsVisible = (bool)grdPairs["colShow", i].Value;
                             if (selectedPair == i)
@@ -735,7 +735,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                                 LineItem lastItem = myCurve;
 
                                 lastItem.Line.Width *= 2;
-                                masterPane.CurveList.Move(masterPane.CurveList.IndexOf(lastItem), -1000);
+                                pane.CurveList.Move(pane.CurveList.IndexOf(lastItem), -1000);
                             }
                         }
                     }
@@ -749,9 +749,9 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
                         graphInfo.Panel.Text = "";
 
-                        masterPane.YAxis.Scale.Max = 1.1;
-                        masterPane.YAxis.Scale.Min = -0.05;
-                        masterPane.YAxis.IsVisible = false;
+                        pane.YAxis.Scale.Max = 1.1;
+                        pane.YAxis.Scale.Min = -0.05;
+                        pane.YAxis.IsVisible = false;
 
                         for (int i = 0; i < SequenceRFSpectrumTest.PAIR_COUNT; i++)
                         {
@@ -771,13 +771,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                             else count = Globals.AnalogRFSpectrumFullSweepSize;
 
                             int skip = 1;
-                            if (masterPane.Rect.Width < count)
+                            if (pane.Rect.Width < count)
                             {
                                 double div = count;
-                                div /= (double)masterPane.Rect.Width;
+                                div /= pane.Rect.Width;
                                 skip = (int)(Math.Ceiling(div) + 0.1);
                             }
-                            else if (masterPane.Rect.Width >= count * 2) skip = -1;
+                            else if (pane.Rect.Width >= count * 2) skip = -1;
                             else skip = 0;
 
                             for (int j = 0; j < count; j++)
@@ -817,7 +817,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                                 }
                             }
 
-                            LineItem myCurve = masterPane.AddCurve(priL + "-" + secL, pList, color, SymbolType.None);
+                            LineItem myCurve = pane.AddCurve(priL + "-" + secL, pList, color, SymbolType.None);
                             graphInfo.Tests[t].Items.Add(myCurve);
                             myCurve.IsVisible = (bool)grdPairs["colShow", i].Value;
                             if (selectedPair == i)
@@ -825,28 +825,28 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                                 LineItem lastItem = myCurve;
 
                                 lastItem.Line.Width *= 2;
-                                masterPane.CurveList.Move(masterPane.CurveList.IndexOf(lastItem), -1000);
+                                pane.CurveList.Move(pane.CurveList.IndexOf(lastItem), -1000);
                             }
                         }
                     }
                 }
             }
 
-            masterPane.AxisChange();
-            masterPane.YAxis.Scale.MajorStep = (masterPane.YAxis.Scale.Max - masterPane.YAxis.Scale.Min) * 0.9999 / 2;
-            masterPane.YAxis.Scale.MinorStep = masterPane.YAxis.Scale.MajorStep / 2;
-            masterPane.YAxis.MajorTic.Size = 5;
-            masterPane.YAxis.MinorTic.Size = 5;
-            masterPane.YAxis.MinorTic.IsInside = true;
-            masterPane.YAxis.MinorTic.IsOutside = false;
-            masterPane.YAxis.MinorTic.IsCrossInside = false;
-            masterPane.YAxis.Scale.Align = AlignP.Inside;
+            pane.AxisChange();
+            pane.YAxis.Scale.MajorStep = (pane.YAxis.Scale.Max - pane.YAxis.Scale.Min) * 0.9999 / 2;
+            pane.YAxis.Scale.MinorStep = pane.YAxis.Scale.MajorStep / 2;
+            pane.YAxis.MajorTic.Size = 5;
+            pane.YAxis.MinorTic.Size = 5;
+            pane.YAxis.MinorTic.IsInside = true;
+            pane.YAxis.MinorTic.IsOutside = false;
+            pane.YAxis.MinorTic.IsCrossInside = false;
+            pane.YAxis.Scale.Align = AlignP.Inside;
 
-            masterPane.Legend.IsVisible = false;
-            masterPane.Chart.Fill = new Fill(Brushes.White);
-            if (this.graph.Parent != null) masterPane.Fill = new Fill(this.graph.Parent.BackColor);
-            else masterPane.Fill = new Fill(SystemBrushes.Control);
-            masterPane.Border.IsVisible = false;
+            pane.Legend.IsVisible = false;
+            pane.Chart.Fill = new Fill(Brushes.White);
+            if (this.graph.Parent != null) pane.Fill = new Fill(this.graph.Parent.BackColor);
+            else pane.Fill = new Fill(SystemBrushes.Control);
+            pane.Border.IsVisible = false;
 
             zed.IsEnableHEdit = false;
             zed.IsEnableHZoom = false;
@@ -854,32 +854,32 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             zed.IsEnableVPan = false;
             zed.IsEnableVZoom = false;
 
-            masterPane.XAxis.Scale.FontSpec.Size = 12f;
-            masterPane.XAxis.MajorGrid.IsVisible = true;
-            masterPane.XAxis.MajorGrid.PenWidth = 1;
+            pane.XAxis.Scale.FontSpec.Size = 12f;
+            pane.XAxis.MajorGrid.IsVisible = true;
+            pane.XAxis.MajorGrid.PenWidth = 1;
 
-            masterPane.XAxis.Scale.BaseTic = 0.0;
+            pane.XAxis.Scale.BaseTic = 0.0;
 
-            masterPane.XAxis.Scale.Max = ((Globals.AnalogRFSpectrumFullSweepSize)
+            pane.XAxis.Scale.Max = ((Globals.AnalogRFSpectrumFullSweepSize)
                                                 - 1) * pairSpace + startBoardFreq;
-            masterPane.XAxis.Scale.Min = startBoardFreq;
+            pane.XAxis.Scale.Min = startBoardFreq;
             if (graph.HorizontalZoomFactor <= 8)
             {
-                masterPane.XAxis.Scale.MajorStep = masterPane.XAxis.Scale.Max / 8.5 / graph.HorizontalZoomFactor;
-                masterPane.XAxis.Scale.MinorStep = masterPane.XAxis.Scale.MajorStep;
+                pane.XAxis.Scale.MajorStep = pane.XAxis.Scale.Max / 8.5 / graph.HorizontalZoomFactor;
+                pane.XAxis.Scale.MinorStep = pane.XAxis.Scale.MajorStep;
             }
             else
             {
-                masterPane.XAxis.Scale.MajorStep = 8000000 / graph.HorizontalZoomFactor;
-                masterPane.XAxis.Scale.MinorStep = masterPane.XAxis.Scale.MajorStep;
+                pane.XAxis.Scale.MajorStep = 8000000 / graph.HorizontalZoomFactor;
+                pane.XAxis.Scale.MinorStep = pane.XAxis.Scale.MajorStep;
             }
-            masterPane.Title.Text = " ";
-            masterPane.Title.IsVisible = false;
-            masterPane.XAxis.Title.IsVisible = false;
-            masterPane.YAxis.Title.IsVisible = false;
+            pane.Title.Text = " ";
+            pane.Title.IsVisible = false;
+            pane.XAxis.Title.IsVisible = false;
+            pane.YAxis.Title.IsVisible = false;
             zed.IsShowPointValues = true;
 
-            masterPane.AxisChange();
+            pane.AxisChange();
         }
         #endregion
 
