@@ -206,7 +206,6 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 		{
             if (this.zedLegend.Parent != null)
             {
-                Color bgColor = this.zedLegend.Parent.BackColor;
                 this.zedLegend.BackColor = this.zedLegend.Parent.BackColor;
             }
             
@@ -346,14 +345,14 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             int rowCount = this.tblSequenceSummaryMain.RowCount;
             
             // we need to set the default to rowCount-1 because there will be 1 Absolute row for the control indicator
-            int height = (int)((double)this.tblSequenceSummaryMain.Height / (double)(rowCount - 1));
+            int height = (int)((double)this.tblSequenceSummaryMain.Height / (rowCount - 1));
             this.tblSequenceSummaryMain.SuspendLayout();
             this.tblSequenceSummaryMain.RowStyles.Clear();
             this.tblSequenceSummaryMain.RowStyles.Add(new RowStyle(SizeType.Absolute, 1));
             
             for (int i = 1; i < rowCount; i++)
             {
-                this.tblSequenceSummaryMain.RowStyles.Add(new RowStyle(SizeType.Percent, 100f / ((float)rowCount - 1f)));
+                this.tblSequenceSummaryMain.RowStyles.Add(new RowStyle(SizeType.Percent, 100f / (rowCount - 1f)));
                 if (this.tblSequenceSummaryMain.Controls.Count >= i)
                 {
                     if (height >= this.tblSequenceSummaryMain.Controls[i - 1].MinimumSize.Height)
@@ -445,8 +444,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 			zedGraph.GraphPane.IsFontsScaled = false;
             
 			#region Graph Helper Settings       
-            Size b = zedGraph.MinimumSize;
-			zedGraph.MinimumSize = new Size(b.Width, 100);
+			zedGraph.MinimumSize = new Size(zedGraph.MinimumSize.Width, 100);
             zedGraph.Size = new Size(this.tblSequenceSummaryMain.Width, 100);
 			#endregion
 
