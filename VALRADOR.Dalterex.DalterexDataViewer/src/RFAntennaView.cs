@@ -118,7 +118,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
              {
                  lblLowPercentage.Text = (lowLevel / 2.55).ToString("0.0") + "%";
                  toolTip.SetToolTip(picLow, "Low Antenna RF Level: " + (lowLevel / 2.55).ToString("0.0") + "%");
-                 picLow.Power = (double)lowLevel / (double)byte.MaxValue;
+                 picLow.Power = (double)lowLevel / byte.MaxValue;
                  picLow.ValidData = true;
              }
              if (highLevel == ushort.MaxValue)
@@ -132,7 +132,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
              {
                  lblHighPercentage.Text = (highLevel / 2.55).ToString("0.0") + "%";
                  toolTip.SetToolTip(picHigh, "High Antenna RF Level: " + (highLevel / 2.55).ToString("0.0") + "%");
-                 picHigh.Power = (double)highLevel / (double)byte.MaxValue;
+                 picHigh.Power = (double)highLevel / byte.MaxValue;
                  picHigh.ValidData = true;
              }
          }
