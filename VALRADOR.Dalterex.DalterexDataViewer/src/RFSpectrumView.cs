@@ -502,7 +502,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
         private void btnShowAll_Click(object sender, EventArgs e)
         {
-            for (int i = 0; i < ManualFDRTest.PAIR_COUNT; i++)
+            for (int i = 0; i < ManualRFSpectrumTest.PAIR_COUNT; i++)
             {
                 if (grdPairs.IsPairAvailable(i)) grdPairs["colShow", i].Value = true;
             }
@@ -510,7 +510,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
         private void btnHideAll_Click(object sender, EventArgs e)
         {
-            for (int i = 0; i < ManualFDRTest.PAIR_COUNT; i++)
+            for (int i = 0; i < ManualRFSpectrumTest.PAIR_COUNT; i++)
             {
                 grdPairs["colShow", i].Value = false;
             }
