@@ -807,8 +807,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             }
             else if (this.treeSequence.SelectedNode as LocationTreeNode != null)
             {
-                Location parentLocation = ((LocationTreeNode)this.treeSequence.SelectedNode).Location;
-                long parentLocationIID = parentLocation.IID;
+                Location location = ((LocationTreeNode)this.treeSequence.SelectedNode).Location;
+                long locationIID = location.IID;
 
                 using (frmEdit form = new frmEdit())
                 {
@@ -838,7 +838,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                                     command.Parameters.Add(pIID);
 
                                     pName.Value = form.ObjectName;
-                                    pIID.Value = parentLocationIID;
+                                    pIID.Value = locationIID;
 
                                     try
                                     {
@@ -868,7 +868,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                                         {
                                             LocationTreeNode node = (LocationTreeNode)this.treeSequence.SelectedNode;
 
-                                            parentLocation.Name = form.ObjectName;
+                                            location.Name = form.ObjectName;
                                             node.Text = form.ObjectName;
 
                                             this.treeSequence.Invalidate();
