@@ -77,10 +77,10 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             {
                 // The value is clamped because ProgressBar.Value throws outside its 0–100 range:
                 // 150 becomes 100 and -5 becomes 0.
-                int var = val;
-                if (var < 0) var = 0;
-                else if (var > 100) var = 100;
-                this.progressBar.Value = var;
+                int clamped = val;
+                if (clamped < 0) clamped = 0;
+                else if (clamped > 100) clamped = 100;
+                this.progressBar.Value = clamped;
                 // Invalidate followed by Update repaints at once, even while the UI thread is
                 // busy.
                 this.Invalidate();
