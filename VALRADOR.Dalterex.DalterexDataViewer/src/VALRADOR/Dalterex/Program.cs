@@ -64,15 +64,15 @@ namespace VALRADOR.Dalterex {
             if (offset > 0 && e.CommandLine[1].Equals("/debug"))
                 offset--;
 
-            string[] cl = new string[offset];
+            string[] args = new string[offset];
 
             for (int i = 0; i < offset; i++) {
-                cl[i] = e.CommandLine[e.CommandLine.Count - offset + i];
+                args[i] = e.CommandLine[e.CommandLine.Count - offset + i];
             }
 
             // The base handler runs before the arguments are handed to the main form.
             base.OnStartupNextInstance(e);
-            mainForm.NewProcessStarted(cl);
+            mainForm.NewProcessStarted(args);
         }
 
         static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e) {
