@@ -52,7 +52,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             initialWireSelectionRemoved = false;
 
             // build the rows in the grids for the pair data
-            grdPairData.Rows.Add(28);
+            grdPairData.Rows.Add(SequenceDMMTest.PAIR_COUNT);
             try
             {
                 // Layout is suspended while the label cells are filled and resumed in finally, so
@@ -62,7 +62,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 // every pair column later gets element i of its data array, so the meaning of each
                 // shown value depends on this order.
                 string[] pairLabels = new string[] { "1-2", "1-3", "1-4", "1-5", "1-6", "1-7", "1-8", "2-3", "2-4", "2-5", "2-6", "2-7", "2-8", "3-4", "3-5", "3-6", "3-7", "3-8", "4-5", "4-6", "4-7", "4-8", "5-6", "5-7", "5-8", "6-7", "6-8", "7-8" };
-                for (int row = 0; row < 28; row++)
+                for (int row = 0; row < SequenceDMMTest.PAIR_COUNT; row++)
                 {
                     // Label cells get no Tag, so grid_CellPainting leaves them to the default
                     // painting.
@@ -76,11 +76,11 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             }
 
             // build the rows in the grids for the wire data
-            grdWireData.Rows.Add(8);
+            grdWireData.Rows.Add(SequenceDMMTest.WIRE_COUNT);
             try
             {
                 grdWireData.SuspendLayout();
-                for (int row = 0; row < 8; row++)
+                for (int row = 0; row < SequenceDMMTest.WIRE_COUNT; row++)
                 {
                     // Wires are shown one-based: row 0 is wire 1.
                     grdWireData["colWire", row].Value = (row + 1).ToString();
@@ -249,36 +249,36 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             // both. For pair columns the label is read from grdPairData at the cell's row; for
             // current columns it is read from grdWireData.
             string preamble = "";
-            string unl = "";
+            string unit = "";
             if (cell.DataGridView.Columns.Contains("colRes") && cell.DataGridView.Columns[cell.ColumnIndex].Name == "colRes")
             {
                 preamble = grdPairData["colPair", cell.RowIndex].Value.ToString() + ": Resistance: ";
-                unl = "Ω";
+                unit = "Ω";
             }
             else if (cell.DataGridView.Columns.Contains("colCap") && cell.DataGridView.Columns[cell.ColumnIndex].Name == "colCap")
             {
                 preamble = grdPairData["colPair", cell.RowIndex].Value.ToString() + ": Capacitance: ";
-                unl = "F";
+                unit = "F";
             }
             else if (cell.DataGridView.Columns.Contains("colVDC") && cell.DataGridView.Columns[cell.ColumnIndex].Name == "colVDC")
             {
                 preamble = grdPairData["colPair", cell.RowIndex].Value.ToString() + ": Voltage (DC): ";
-                unl = "V";
+                unit = "V";
             }
             else if (cell.DataGridView.Columns.Contains("colVAC") && cell.DataGridView.Columns[cell.ColumnIndex].Name == "colVAC")
             {
                 preamble = grdPairData["colPair", cell.RowIndex].Value.ToString() + ": Voltage (AC): ";
-                unl = "V";
+                unit = "V";
             }
             else if (cell.DataGridView.Columns.Contains("colIDC") && cell.DataGridView.Columns[cell.ColumnIndex].Name == "colIDC")
             {
                 preamble = grdWireData["colWire", cell.RowIndex].Value.ToString() + ": Current (DC): ";
-                unl = "A";
+                unit = "A";
             }
             else if (cell.DataGridView.Columns.Contains("colIAC") && cell.DataGridView.Columns[cell.ColumnIndex].Name == "colIAC")
             {
                 preamble = grdWireData["colWire", cell.RowIndex].Value.ToString() + ": Current (AC): ";
-                unl = "A";
+                unit = "A";
             }
             // Every special case below sets Tag to "0.00" so no bar is drawn, and returns before
             // any scaling.
@@ -323,7 +323,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             {
                 cell.Tag = "0.00";
                 cell.Value = "0.00";
-                cell.ToolTipText = preamble + " 0.00 " + unl;
+                cell.ToolTipText = preamble + " 0.00 " + unit;
                 return;
             }
 
@@ -412,7 +412,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             cell.Value = val.ToString(format);
             // The tooltip adds the unit right after the prefix, for example "1-2: Voltage (DC):
             // 4.70 mV".
-            cell.ToolTipText = preamble + val.ToString(format) + unl;
+            cell.ToolTipText = preamble + val.ToString(format) + unit;
         }
 
         /// <summary>
@@ -449,7 +449,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 // Layout is suspended for the whole fill and resumed in finally, even if a value
                 // fails to format.
                 grdPairData.SuspendLayout();
-                for (int i = 0; i < 28; i++)
+                for (int i = 0; i < SequenceDMMTest.PAIR_COUNT; i++)
                 {
                     formatData(valdc[i], grdPairData["colVDC", i], maxvdc);
                     formatData(valac[i], grdPairData["colVAC", i], maxvac);
@@ -465,7 +465,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             try
             {
                 grdWireData.SuspendLayout();
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < SequenceDMMTest.WIRE_COUNT; i++)
                 {
                     formatData(idcdata[i], grdWireData["colIDC", i], maxidc);
                     formatData(iacdata[i], grdWireData["colIAC", i], maxiac);
@@ -501,7 +501,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             try
             {
                 grdPairData.SuspendLayout();
-                for (int i = 0; i < 28; i++)
+                for (int i = 0; i < ManualDMMTest.PAIR_COUNT; i++)
                 {
                     formatData(valdc[i], grdPairData["colVDC", i], maxvdc);
                     formatData(valac[i], grdPairData["colVAC", i], maxvac);
@@ -517,7 +517,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             try
             {
                 grdWireData.SuspendLayout();
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < ManualDMMTest.WIRE_COUNT; i++)
                 {
                     formatData(idcdata[i], grdWireData["colIDC", i], maxidc);
                     formatData(iacdata[i], grdWireData["colIAC", i], maxiac);
