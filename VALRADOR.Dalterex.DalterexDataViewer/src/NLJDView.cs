@@ -466,29 +466,29 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                             e.Graphics.FillRectangle(brush, e.CellBounds);
                         }
                     }
-                    NLJDValue c2 = (NLJDValue)c.Value;
-                    if (double.IsNaN(c2.second))
+                    NLJDValue levels = (NLJDValue)c.Value;
+                    if (double.IsNaN(levels.second))
                     {
-                        c2.second = 0;
-                        c2.secondPeak = 0;
+                        levels.second = 0;
+                        levels.secondPeak = 0;
                     }
-                    if (double.IsNaN(c2.third))
+                    if (double.IsNaN(levels.third))
                     {
-                        c2.third = 0;
-                        c2.thirdPeak = 0;
+                        levels.third = 0;
+                        levels.thirdPeak = 0;
                     }
                     int barHeight = (e.CellBounds.Height - 4) / 2;
 
-                    if (c2.showPeaks)
+                    if (levels.showPeaks)
                     {
-                        e.Graphics.FillRectangle(Brushes.DarkRed, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + 1, (int)((e.CellBounds.Width - 3) * c2.secondPeak), barHeight));
-                        e.Graphics.FillRectangle(Brushes.Olive, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + barHeight + 1, (int)((e.CellBounds.Width - 3) * c2.thirdPeak), barHeight));
+                        e.Graphics.FillRectangle(Brushes.DarkRed, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + 1, (int)((e.CellBounds.Width - 3) * levels.secondPeak), barHeight));
+                        e.Graphics.FillRectangle(Brushes.Olive, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + barHeight + 1, (int)((e.CellBounds.Width - 3) * levels.thirdPeak), barHeight));
                     }
-                    e.Graphics.FillRectangle(Brushes.Red, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + 1, (int)((e.CellBounds.Width - 3) * c2.second), barHeight));
-                    e.Graphics.FillRectangle(Brushes.Yellow, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + barHeight + 1, (int)((e.CellBounds.Width - 3) * c2.third), barHeight));
+                    e.Graphics.FillRectangle(Brushes.Red, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + 1, (int)((e.CellBounds.Width - 3) * levels.second), barHeight));
+                    e.Graphics.FillRectangle(Brushes.Yellow, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + barHeight + 1, (int)((e.CellBounds.Width - 3) * levels.third), barHeight));
 
-                    e.Graphics.DrawRectangle(Pens.Black, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + 1, (int)((e.CellBounds.Width - 3) * (c2.showPeaks ? c2.secondPeak : c2.second)), barHeight));
-                    e.Graphics.DrawRectangle(Pens.Black, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + barHeight + 1, (int)((e.CellBounds.Width - 3) * (c2.showPeaks ? c2.thirdPeak : c2.third)), barHeight));
+                    e.Graphics.DrawRectangle(Pens.Black, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + 1, (int)((e.CellBounds.Width - 3) * (levels.showPeaks ? levels.secondPeak : levels.second)), barHeight));
+                    e.Graphics.DrawRectangle(Pens.Black, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + barHeight + 1, (int)((e.CellBounds.Width - 3) * (levels.showPeaks ? levels.thirdPeak : levels.third)), barHeight));
 
                     e.Paint(e.ClipBounds, DataGridViewPaintParts.Border | DataGridViewPaintParts.Focus);
 
@@ -519,8 +519,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
                 return;
             }
 
-            double[] second2 = stage.NLJD.GetSecondHarmonicPercentages();
-            double[] third2 = stage.NLJD.GetThirdHarmonicPercentages();
+            double[] second = stage.NLJD.GetSecondHarmonicPercentages();
+            double[] third = stage.NLJD.GetThirdHarmonicPercentages();
             double[] power = stage.NLJD.GetPowerPercentages();
 
             for (int i = 0; i < power.Length; i++)
@@ -537,11 +537,11 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             try
             {
                 this.grdPairData.SuspendLayout();
-                for (int i = 0; i < 28; i++)
+                for (int i = 0; i < SequenceNLJDTest.PAIR_COUNT; i++)
                 {
                     NLJDValue newVal = new NLJDValue();
-                    newVal.second = second2[i];
-                    newVal.third = third2[i];
+                    newVal.second = second[i];
+                    newVal.third = third[i];
                     newVal.showPeaks = false;
                     this.grdPairData["colLevels", i].Value = newVal;
                     this.grdPairData["colLevels", i].ToolTipText = "Pair " + this.grdPairData["colPair", i].Value.ToString() + ":  2nd: " + (double.IsNaN(newVal.second) ? "Not Tested" : (newVal.second * 100).ToString("0") + "%") + "  3rd: " + (double.IsNaN(newVal.third) ? "Not Tested" : (newVal.third * 100).ToString("0") + "%");
@@ -557,8 +557,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
         {
             double[] second = test.GetSecondHarmonicPercentages();
             double[] third = test.GetThirdHarmonicPercentages();
-            double[] second2 = test.GetSecondHarmonicPeakPercentages();
-            double[] third2 = test.GetThirdHarmonicPeakPercentages();
+            double[] secondPeak = test.GetSecondHarmonicPeakPercentages();
+            double[] thirdPeak = test.GetThirdHarmonicPeakPercentages();
 
             this.flowPower.Visible = false;
             this.tblNLJDMain.ColumnStyles[0].Width = 0;
@@ -569,13 +569,13 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             try
             {
                 this.grdPairData.SuspendLayout();
-                for (int i = 0; i < 28; i++)
+                for (int i = 0; i < ManualNLJDTest.PAIR_COUNT; i++)
                 {
                     NLJDValue newVal = new NLJDValue();
                     newVal.second = second[i];
                     newVal.third = third[i];
-                    newVal.secondPeak = second2[i];
-                    newVal.thirdPeak = third2[i];
+                    newVal.secondPeak = secondPeak[i];
+                    newVal.thirdPeak = thirdPeak[i];
                     if (newVal.secondPeak < newVal.second)
                     {
                         newVal.secondPeak = newVal.second;
