@@ -236,7 +236,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer {
 
                 // A value that is not an RFLevelValue, or one that holds NaN, fills the cell gray
                 // and skips both the bar and the text.
-                if (cell.Value is RFLevelValue == false || double.IsNaN((double)((RFLevelValue)cell.Value).Value)) {
+                if (cell.Value is RFLevelValue == false || double.IsNaN(((RFLevelValue)cell.Value).Value)) {
                     //Data not available
                     e.Graphics.FillRectangle(Brushes.Gray, e.CellBounds);
                     // Border and focus are drawn over the custom fill, and setting Handled stops
@@ -383,7 +383,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer {
 
             // The restore loop below depends on this collection still holding the cells that were
             // selected before every row is selected.
-            DataGridViewSelectedCellCollection cells = tbl.SelectedCells;
+            DataGridViewSelectedCellCollection oldSelection = tbl.SelectedCells;
             foreach (DataGridViewRow row in tbl.Rows) {
                 row.Selected = true;
             }
@@ -394,7 +394,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer {
             // Cells that were selected only for the copy are deselected again, leaving the user's
             // earlier selection.
             foreach (DataGridViewCell cell in tbl.SelectedCells) {
-                if (!cells.Contains(cell))
+                if (!oldSelection.Contains(cell))
                     cell.Selected = false;
             }
             // Invalidate followed by Update repaints the grid at once, so the bars show the
@@ -409,9 +409,9 @@ namespace VALRADOR.Dalterex.DalterexDataViewer {
 
             // Copies only the current selection; the null check leaves the clipboard untouched
             // when the grid returns no content.
-            DataObject obj = tbl.GetClipboardContent();
-            if (obj != null)
-                Clipboard.SetDataObject(obj);
+            DataObject data = tbl.GetClipboardContent();
+            if (data != null)
+                Clipboard.SetDataObject(data);
 
             tbl.Invalidate();
             tbl.Update();
