@@ -157,9 +157,9 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
                 // The bar is inset 1 px and sized from the level, e.g. width 259 and level 0.5
                 // give (259-4)*0.5 = 127 px, with height CellBounds.Height-4.
-                int top = e.CellBounds.Height - 4;
-                e.Graphics.FillRectangle(Brushes.Red, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + 1, (int) ((e.CellBounds.Width - 4)*level), top));
-                e.Graphics.DrawRectangle(Pens.Black, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + 1, (int) ((e.CellBounds.Width - 4)*level), top));
+                int barHeight = e.CellBounds.Height - 4;
+                e.Graphics.FillRectangle(Brushes.Red, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + 1, (int) ((e.CellBounds.Width - 4)*level), barHeight));
+                e.Graphics.DrawRectangle(Pens.Black, new Rectangle(e.CellBounds.X + 1, e.CellBounds.Y + 1, (int) ((e.CellBounds.Width - 4)*level), barHeight));
 
                 if (text != "")
                 {
