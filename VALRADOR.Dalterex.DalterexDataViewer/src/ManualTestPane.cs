@@ -128,7 +128,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             this.tblDataPaneMain.MouseClick += new MouseEventHandler(this.tblDataPaneMain_MouseClick);
             this.flowManualMenu.Anchor = ((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right;
             this.flowManualMenu.AutoSize = true;
-            this.flowManualMenu.BackColor = Color.FromArgb(0x75, 0x71, 0x65);
+            this.flowManualMenu.BackColor = DataViewerColors.DarkBackground;
             this.flowManualMenu.Controls.Add(this.btnChartData);
             this.flowManualMenu.Controls.Add(this.pnlChartData);
             this.flowManualMenu.Controls.Add(this.btnCompare);
@@ -140,7 +140,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             this.flowManualMenu.Size = new Size(150, 344);
             this.flowManualMenu.TabIndex = 1;
             this.flowManualMenu.MouseClick += new MouseEventHandler(this.flowManualMenu_MouseClick);
-            this.btnChartData.BackColor = Color.FromArgb(0x75, 0x71, 0x65);
+            this.btnChartData.BackColor = DataViewerColors.DarkBackground;
             this.btnChartData.BackgroundImage = (Image)Resources.taskButtonOn;
             this.btnChartData.BackgroundImageLayout = ImageLayout.Stretch;
             this.btnChartData.Font = new Font("Microsoft Sans Serif", 10F, FontStyle.Bold, GraphicsUnit.Point, 0);
@@ -347,40 +347,40 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             }
             else if (item as ManualAudioTest != null)
             {
-                AudioView view3 = new AudioView();
-                view3.OpenManualTest((ManualAudioTest)item);
-                view3.Text = "Manual Audio Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString();
-                control = view3;
+                AudioView view = new AudioView();
+                view.OpenManualTest((ManualAudioTest)item);
+                view.Text = "Manual Audio Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString();
+                control = view;
             }
             else if (item as ManualRFLevelTest != null)
             {
-                RFLevelView view4 = new RFLevelView();
-                view4.OpenManualTest((ManualRFLevelTest)item);
-                view4.Text = "Manual RF Level Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString();
-                control = view4;
+                RFLevelView view = new RFLevelView();
+                view.OpenManualTest((ManualRFLevelTest)item);
+                view.Text = "Manual RF Level Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString();
+                control = view;
             }
             else if (item as ManualRFSpectrumTest != null)
             {
-                RFSpectrumView view5 = new RFSpectrumView();
+                RFSpectrumView view = new RFSpectrumView();
                 RFSpectrumView.RFSpectrumGraphInfo info = new RFSpectrumView.RFSpectrumGraphInfo("RF Spectrum Manual Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString(), RFSpectrumView.RFSpectrumGraphInfo.RFSpectrumGraphType.RF_SPECTRUM_SINGLE_TEST);
                 info.AddTest(new RFSpectrumView.RFSpectrumTestInfo(item, Color.Gray));
-                view5.OpenGraph(info);
-                control = view5;
+                view.OpenGraph(info);
+                control = view;
             }
             else if (item as ManualNLJDTest != null)
             {
-                NLJDView view6 = new NLJDView();
-                view6.OpenManualTest((ManualNLJDTest)item);
-                view6.Text = "Manual NLJD Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString();
-                control = view6;
+                NLJDView view = new NLJDView();
+                view.OpenManualTest((ManualNLJDTest)item);
+                view.Text = "Manual NLJD Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString();
+                control = view;
             }
             else if (item as ManualFDRTest != null)
             {
-                FDRView2 view7 = new FDRView2();
-                FDRView2.FDRGraphInfo info2 = new FDRView2.FDRGraphInfo("FDR Manual Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString(), FDRView2.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
-                info2.AddTest(new FDRView2.FDRTestInfo(item, Color.Gray));
-                view7.OpenGraph(info2);
-                control = view7;
+                FDRView2 view = new FDRView2();
+                FDRView2.FDRGraphInfo info = new FDRView2.FDRGraphInfo("FDR Manual Test: " + item.Name + " - " + item.Date.ToShortDateString() + " " + item.Date.ToLongTimeString(), FDRView2.FDRGraphInfo.FDRGraphType.FDR_SINGLE_TEST);
+                info.AddTest(new FDRView2.FDRTestInfo(item, Color.Gray));
+                view.OpenGraph(info);
+                control = view;
             }
             if (control != null)
             {
@@ -484,16 +484,16 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             }
             else
                 this.cboChartTest_SelectedValueChanged(sender, e);
-            this.btnCompare.BackgroundImage = (Bitmap)Resources.taskButtonOff;
-            this.btnChartData.BackgroundImage = (Bitmap)Resources.taskButtonOn;
+            this.btnCompare.BackgroundImage = Resources.taskButtonOff;
+            this.btnChartData.BackgroundImage = Resources.taskButtonOn;
             this.pnlCompare.Visible = false;
             this.pnlChartData.Visible = true;
         }
 
         private void btnCompare_Click(object sender, EventArgs e)
         {
-            this.btnCompare.BackgroundImage = (Bitmap)Resources.taskButtonOn;
-            this.btnChartData.BackgroundImage = (Bitmap)Resources.taskButtonOff;
+            this.btnCompare.BackgroundImage = Resources.taskButtonOn;
+            this.btnChartData.BackgroundImage = Resources.taskButtonOff;
             this.pnlCompare.Visible = true;
             this.pnlChartData.Visible = false;
             if (this.comparePane == null)
@@ -836,8 +836,7 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 
             protected override Point ScrollToControl(Control activeControl)
             {
-                Point pnt = this.AutoScrollPosition;
-                return pnt;
+                return this.AutoScrollPosition;
             }
         }
     }
