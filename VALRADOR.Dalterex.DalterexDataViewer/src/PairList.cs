@@ -77,11 +77,11 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 		{
 			get 
 			{
-				bool[] valMet = new bool[PAIR_COUNT];
+				bool[] copy = new bool[PAIR_COUNT];
 
 				for (int i=0; i<PAIR_COUNT; i++)
-					valMet[i] = selectedPairs[i];
-				return valMet;
+					copy[i] = selectedPairs[i];
+				return copy;
 			}
 			set 
 			{
@@ -131,10 +131,10 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 		{
 			base.OnMouseMove (e);
 
-			// Hit test: for y=40, col=2, top=37 and bot=52, so the pointer is on row 2; for y=53
+			// Hit test: for y=40, row=2, top=37 and bot=52, so the pointer is on row 2; for y=53
 			// it lies in the gap after row 2, and the tooltip hides.
-			int col = e.Y/VALUE_HEIGHT;
-			int top = col*VALUE_HEIGHT + 1;
+			int row = e.Y/VALUE_HEIGHT;
+			int top = row*VALUE_HEIGHT + 1;
 			int bot = top+WIRE_DIAM;
 
 			if (e.Y < top)
@@ -149,18 +149,18 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
 				return;
 			}
 
-			// Catches points below the last row, for example y=510, which gives col 28.
-			if (col < 0 || col >= selectedPairs.Length)
+			// Catches points below the last row, for example y=510, which gives row 28.
+			if (row < 0 || row >= selectedPairs.Length)
 			{
 				toolTip.Hide(this);
 				return;
 			}
 
 			int frwire, towire;
-			Utility.ConvertDataItemToPair(col, out frwire, out towire);
-			if (availablePairs[col])
+			Utility.ConvertDataItemToPair(row, out frwire, out towire);
+			if (availablePairs[row])
 			{
-				if (selectedPairs[col])
+				if (selectedPairs[row])
 					toolTip.Show("Pair " + frwire + "-" + towire + " is shown", this, e.X+10, e.Y+10, 10000);
 				else
 					toolTip.Show("Pair " + frwire + "-" + towire + " is hidden", this, e.X+10, e.Y+10, 10000);
