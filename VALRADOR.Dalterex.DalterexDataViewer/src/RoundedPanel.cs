@@ -116,8 +116,8 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             Brush b = new SolidBrush(this.BackColor);
 
             // Main rectangle
-            int x = this.Width;
-            int y = this.Height;
+            int mainWidth = this.Width;
+            int mainHeight = this.Height;
             int dx = 0;
             int dy = 0;
             // Each edge is inset only when both corners on that edge are rounded. For example,
@@ -125,27 +125,27 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             // becomes (5, 5, 90, 40).
             if (roundTopLeft && roundTopRight)
             {
-                y -= radius;
+                mainHeight -= radius;
                 dy += radius;
             }
 
             if (roundBottomLeft && roundBottomRight)
             {
-                y -= radius;
+                mainHeight -= radius;
             }
 
             if (roundTopLeft && roundBottomLeft)
             {
-                x -= radius;
+                mainWidth -= radius;
                 dx += radius;
             }
 
             if (roundTopRight && roundBottomRight)
             {
-                x -= radius;
+                mainWidth -= radius;
             }
 
-            g.FillRectangle(b, new Rectangle(dx, dy, x, y));
+            g.FillRectangle(b, new Rectangle(dx, dy, mainWidth, mainHeight));
 
             // Top rectangle
             if (roundTopLeft && roundTopRight && Width - 2 * radius > 0)
