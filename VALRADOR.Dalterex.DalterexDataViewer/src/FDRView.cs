@@ -627,20 +627,20 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             graphInfo.Panel = this.graph;
 
             // Set up display limits.
-            double feetPerPoint = Double.Parse(cboVelocityCoeff.SelectedItem.ToString(), System.Globalization.CultureInfo.InvariantCulture) * 983571000d; // Feet/Second * Constant
+            double distancePerPoint = Double.Parse(cboVelocityCoeff.SelectedItem.ToString(), System.Globalization.CultureInfo.InvariantCulture) * 983571000d; // Feet/Second * Constant
             if (rdoDistanceLong.Checked)
             {
-                feetPerPoint /= 40960000d;
+                distancePerPoint /= 40960000d;
             }
             else
             {
-                feetPerPoint /= 163840000d;
+                distancePerPoint /= 163840000d;
             }
             if (rdoMetric.Checked)
             {
-                feetPerPoint /= 3.28d;
+                distancePerPoint /= 3.28d;
             }
-            double interval = feetPerPoint / 2;
+            double interval = distancePerPoint / 2;
 
             if (!graphInfo.Panel.Font.Bold)
                 graphInfo.Panel.Font = new Font(graphInfo.Panel.Font, FontStyle.Bold);
@@ -950,9 +950,9 @@ namespace VALRADOR.Dalterex.DalterexDataViewer
             p.XAxis.MajorGrid.IsVisible = true;
             p.XAxis.MajorGrid.PenWidth = 1f;
 
-            p.XAxis.Scale.Max = Globals.FDR_CURRENTLY_USED_SIZE * feetPerPoint;
+            p.XAxis.Scale.Max = Globals.FDR_CURRENTLY_USED_SIZE * distancePerPoint;
             p.XAxis.Scale.Min = 0d;
-            p.XAxis.Scale.MajorStep = feetPerPoint * (64 / this.graph.HorizontalZoomFactor);
+            p.XAxis.Scale.MajorStep = distancePerPoint * (64 / this.graph.HorizontalZoomFactor);
             p.XAxis.Scale.MinorStep = p.XAxis.Scale.MajorStep / 4d;
 
             // Hide useless labels
